@@ -1,0 +1,370 @@
+using UnityEngine;
+
+/// <summary>
+/// Menu controller: shows one screen at a time and limits input and rendering to that screen's
+/// layer. curTag is the screen being shown and preTag the screen Back or Escape goes to.
+/// </summary>
+public class GCK : MonoBehaviour {
+	#region Unity Inherited Method.
+	void Start () {
+		Initialize ();
+	}
+	
+	void Update () {
+		QuitFromGUI();
+	}
+	
+	#endregion
+	
+	#region UI
+	private void SelectUI(byte tid){
+		/// UI is changed, according to the tag, tid.
+		switch (tid){
+		case(GOU.MainGUI_ID): SwitchToMainGUI(); break;
+		case(GOU.HelpGUI_ID): SwitchToHelpGUI(); break;
+		case(GOU.SetGUI_ID): SwitchToSetGUI(); break;
+		case(GOU.PassGUI_ID): SwitchToPassGUI(); break;
+		case(GOU.FailGUI_ID): SwitchToFailGUI(); break;
+		// Dialog IDs overlap the screen IDs in value, so the dialog kind lives in CURDLOGTAG and
+		// is never passed through as a screen tag.
+		case(GOU.DialogGUI_ID): SwDg(CURDLOGTAG); break;
+		case(GOU.MainEsc_ID): SwDg(GOU.DialogH_ID); break;
+		default: break;
+		}
+	}
+	
+	private void CloseUI(byte tid) {
+		/// When cancel/close button is pressed, UI is swithed from GUI,
+		/// according to Tag, tid.
+	  	string name=System.String.Empty;
+		switch (tid){
+		case(GOU.MainGUI_ID): name="MainGUI"; break;
+		case(GOU.HelpGUI_ID): name="HelpGUI"; break;
+		case(GOU.SetGUI_ID): name="SetGUI"; break;
+		case(GOU.PassGUI_ID): name="PassGUI"; break;
+		case(GOU.FailGUI_ID): name="FailGUI"; break;
+		case(GOU.DialogGUI_ID): name="DialogGUI"; break;
+		default: break;
+		}
+		if (name.Length>0){
+			Transform ta =transform.FindChild(name);
+			if (ta!=null){
+				// The win screen's changes are saved only when it was actually showing, so closing
+				// a hidden one saves nothing.
+				if (tid==GOU.PassGUI_ID){
+					if (ta.gameObject.activeInHierarchy)
+						ta.GetComponent<PG>().saveChange(true);
+				}
+				ta.gameObject.SetActive(false);
+
+			}
+		}	
+	}
+	
+	private void Ucbn(){
+		Mg tMsg=GameObject.FindWithTag("Mg").GetComponent<Mg>();
+		// Runs NameSelection only when the label L3 differs from func_name, then always calls
+		// setDispClg.
+		if (!transform.FindChild("L3").GetComponent<UILabel>().text.Equals(tMsg.func_name))
+			GameObject.FindWithTag("GD").GetComponent<GD>().NameSelection();
+		tMsg.setDispClg();
+	}
+	
+	#endregion
+	
+	#region Public Method
+	public void OnBUI(){
+		// Closes the screen being shown first, then opens the one recorded in preTag; from the
+		// main screen that is the exit dialog.
+		CloseUI(curTag);
+		SelectUI(preTag);
+	}
+	
+	public void OnMS(){
+		Application.LoadLevel("Game");
+		System.GC.Collect();
+	}
+	public void OnMH(){
+		nClickHelpBtn++;
+		CloseUI(curTag);
+		SwitchToHelpGUI();
+	}
+	private void SwitchToHelpGUI(){
+		Enb=true;
+		curTag=GOU.HelpGUI_ID;
+		preTag=GOU.MainGUI_ID;
+		Camera cam=NGUITools.FindCameraForLayer(gameObject.layer);
+
+		// Only this screen's layer gets input. The culling mask also keeps layer 5 visible, since
+		// 32 is 1 << 5.
+		cam.GetComponent<UICamera>().eventReceiverMask=1<<GOU.HelpGUI_Lay;
+		cam.cullingMask=(1<<GOU.HelpGUI_Lay)+32;
+		Transform child=transform.FindChild("HelpGUI");
+		if (child!=null){
+			child.gameObject.SetActive(true);
+			Transform his=child.FindChild("Scroll Bar");
+			if (his!=null){
+				his.GetComponent<UIScrollBar>().value=0.0f;
+			}
+			// After the tenth visit to help, item 2 swaps text T1 for T2. nClickHelpBtn is a byte,
+			// so it wraps back to 0 after 255 visits.
+			if (nClickHelpBtn>9) {
+				his=child.FindChild("Scroll View/Grid/Item2");
+				if (his!=null)
+				{
+					his.FindChild("T1").gameObject.SetActive(false);
+					his.FindChild("T2").gameObject.SetActive(true);
+				}
+			}
+		}
+	}
+	
+	public void OnMSt(){
+		CloseUI(curTag);
+		SwitchToSetGUI();
+	}
+
+	private void SwitchToSetGUI(){
+		Enb=true;
+		curTag=GOU.SetGUI_ID;
+		preTag=GOU.MainGUI_ID;
+		Camera cam=NGUITools.FindCameraForLayer(gameObject.layer);
+
+		cam.GetComponent<UICamera>().eventReceiverMask=1<<GOU.SetGUI_Lay;
+		cam.cullingMask=(1<<GOU.SetGUI_Lay)+32;
+		transform.FindChild("SetGUI").gameObject.SetActive(true);
+		GD tmpGD=GameObject.FindWithTag("GD").GetComponent<GD>();
+		UISprite ty_0=transform.FindChild("SetGUI/Window/Weapon/WeaponSprite").GetComponent<UISprite>();
+		ty_0.spriteName=dravavex.Gid.ib[tmpGD.selectArrow];
+		UILabel ty_1=transform.FindChild("SetGUI/Window/Weapon/ID").GetComponent<UILabel>();
+		// Shows the selected weapon as a one-based position out of AR, for example index 0 of 5
+		// reads 1/5.
+		ty_1.text=(tmpGD.selectArrow+1).ToString()+'/'+(tmpGD.AR).ToString();				
+		UISlider ty_3=transform.FindChild("SetGUI/Window/Volume/Horizontal Slider").GetComponent<UISlider>();
+		ty_3.value=tmpGD.bg;				
+	}	
+
+	public void OnMore(){
+	}
+	public void OnDgO(){
+		switch (CURDLOGTAG){
+		case(GOU.DialogA_ID): OnBUI(); break;
+		case(GOU.DialogR_ID):
+			GameObject.FindWithTag("GD").GetComponent<GD>().NameSelection();
+			break;
+		case(GOU.DialogB_ID):
+		case(GOU.DialogH_ID):
+			GameObject.FindWithTag("GD").GetComponent<GD>().NameSelection();
+			break;
+		default: break;
+		}
+	}
+
+	#endregion
+	
+	#region Constant.
+
+	/// <summary>
+	///  Constant for the value in tag.
+	/// </summary>
+	private static class GOU {
+		public const	byte	MainGUI_ID=0x02;
+		public const	byte	HelpGUI_ID=0x03;
+		public const	byte	SetGUI_ID=0x04;
+		public const	byte	PassGUI_ID=0x05;
+		public const	byte	FailGUI_ID=0x06;
+		public const	byte	DialogGUI_ID=0x08;
+		public const	byte	MainEsc_ID=0x09;
+		/// <summary>
+		/// These dialog kinds reuse the values 1 to 4, which clash with the screen IDs above; the
+		/// two sets are kept apart by context only.
+		/// </summary>
+		public const	byte	DialogA_ID=0x03;
+		public const	byte	DialogR_ID=0x04;
+		public const	byte	DialogB_ID=0x01;
+		public const	byte	DialogH_ID=0x02;
+
+		public const int	MainGUI_Lay=11;
+		public const int	HelpGUI_Lay=12;
+		public const int	SetGUI_Lay=13;
+		public const int	PassGUI_Lay=16;
+		public const int	FailGUI_Lay=17;
+		public const int	DialogGUI_Lay=15;
+	}
+	
+	#endregion
+
+	#region All member.
+	/// <summary>
+	/// Enb turns Escape handling on or off; some dialogs switch it off so they cannot be backed out
+	/// of with Escape.
+	/// </summary>
+	private bool Enb;
+	private byte preTag;
+	private byte curTag;
+	private byte CURDLOGTAG;
+	private byte nClickHelpBtn;
+	#endregion
+
+	#region Methodsss.
+	private void Initialize(){
+		CURDLOGTAG=(byte)0x00;
+		curTag=(byte)0x00;
+		preTag=(byte)0x00;
+		nClickHelpBtn=(byte)0x00;
+		Mg tMsg=GameObject.FindWithTag("Mg").GetComponent<Mg>();
+		tMsg.isQGQ=false;
+		GD tmpGD=GameObject.FindWithTag("GD").GetComponent<GD>();
+		// Coming back from a finished game: shows the win or loss screen instead of the main menu
+		// and clears both flags so it appears only once.
+		if (tmpGD.show_rw)
+		{
+			Invoke("Ucbn",4.0f);
+			// showLose being true leads to the win screen, and false to the loss screen.
+			if (tmpGD.showLose){
+				SwitchToPassGUI();
+			}
+			else{
+				SwitchToFailGUI();
+			}
+			tmpGD.show_rw=false;
+			tmpGD.showLose=false;
+		}
+		else {
+			SwitchToMainGUI();
+		}
+		// Always restarts the menu music from the start at the saved volume.
+		tmpGD.msc_c.Stop();
+		tmpGD.msc_c.clip = tmpGD.msc;
+		tmpGD.msc_c.volume = tmpGD.bg;
+		tmpGD.msc_c.Play();
+	}
+
+	private void QuitFromGUI(){
+		if (Enb && Input.GetKeyDown(KeyCode.Escape)){
+			OnBUI();
+		}
+	}
+	
+	private void SwitchToMainGUI(){
+		/// Switch to Main GUI.
+		Enb=true;
+		curTag=GOU.MainGUI_ID;
+		preTag=GOU.MainEsc_ID;
+		Camera cam=NGUITools.FindCameraForLayer(gameObject.layer);
+
+		cam.GetComponent<UICamera>().eventReceiverMask=1<<GOU.MainGUI_Lay;
+		cam.cullingMask=(1<<GOU.MainGUI_Lay)+32;
+		transform.FindChild("MainGUI").gameObject.SetActive(true);
+	}
+
+	private void SwitchToPassGUI(){
+		/// Switch to Pass GUI.
+		Enb=true;
+		curTag=GOU.PassGUI_ID;
+		preTag=GOU.MainGUI_ID;
+		Camera cam=NGUITools.FindCameraForLayer(gameObject.layer);
+
+		cam.GetComponent<UICamera>().eventReceiverMask=1<<GOU.PassGUI_Lay;
+		cam.cullingMask=(1<<GOU.PassGUI_Lay)+32;
+		transform.FindChild("PassGUI").gameObject.SetActive(true);
+	}
+
+	private void SwitchToFailGUI(){
+		/// Switch to Fail GUI.
+		Enb=true;
+		curTag=GOU.FailGUI_ID;
+		preTag=GOU.MainGUI_ID;
+		Camera cam=NGUITools.FindCameraForLayer(gameObject.layer);
+
+		cam.GetComponent<UICamera>().eventReceiverMask=1<<GOU.FailGUI_Lay;
+		cam.cullingMask=(1<<GOU.FailGUI_Lay)+32;
+		transform.FindChild("FailGUI").gameObject.SetActive(true);
+		// Four seconds later the loss screen swaps its text for the new-game, continue and close
+		// buttons, unless it has been closed by then.
+		Invoke("ActivityFail",4);
+	}
+
+	private void ActivityFail(){
+		Transform tmp=transform.FindChild("FailGUI");
+		if (tmp.gameObject.activeInHierarchy)
+		{
+			tmp.FindChild("Window/Text1").gameObject.SetActive(false);
+			tmp.FindChild("Window/AnewGame").gameObject.SetActive(true);
+			tmp.FindChild("Window/ContinueGame").gameObject.SetActive(true);
+			tmp.FindChild("Window/Close").gameObject.SetActive(true);
+		}
+	}
+
+	
+	public void OnNtLl(){
+		Application.LoadLevel("Game");
+	}
+	public void OnCGe(){
+		Application.LoadLevel("Game");
+	}
+	
+	public void OnAGe(){
+		GD tmpGD=GameObject.FindWithTag("GD").GetComponent<GD>();
+		// Sets lvl to 60 and saves before reloading the Game scene.
+		tmpGD.lvl=60;
+		tmpGD.saveCurrent();
+		Application.LoadLevel("Game");
+	}
+	#endregion
+	#region Funcccc.
+	public void SwDg(byte err){
+		/// Switch to Dialog GUI.
+		if (err<1) return;
+		CloseUI(curTag);
+		// The screen under the dialog becomes the Back target, so closing the dialog returns to
+		// it.
+		preTag=curTag;
+		curTag=GOU.DialogGUI_ID;
+		Camera cam=NGUITools.FindCameraForLayer(gameObject.layer);
+
+		cam.GetComponent<UICamera>().eventReceiverMask=1<<GOU.DialogGUI_Lay;
+		cam.cullingMask=(1<<GOU.DialogGUI_Lay)+32;
+		Transform child=transform.FindChild("DialogGUI");
+		if (child!=null){
+			child.gameObject.SetActive(true);
+		}
+		child=child.FindChild("Window");		
+		CURDLOGTAG=err;
+		GD tmpGD=GameObject.FindWithTag("GD").GetComponent<GD>();
+		switch(CURDLOGTAG){
+		case(GOU.DialogA_ID):
+			Enb=true;
+			// Hides whichever text the last dialog showed before showing this one's; id_dialog_id
+			// records which text is visible.
+			child.FindChild("T"+tmpGD.id_dialog_id.ToString()).gameObject.SetActive(false);
+			tmpGD.id_dialog_id=1;
+			child.FindChild("T1").gameObject.SetActive(true);
+			child.FindChild("Close").gameObject.SetActive(true);
+			break;
+		case(GOU.DialogR_ID):
+			Enb=false;
+			child.FindChild("T"+tmpGD.id_dialog_id.ToString()).gameObject.SetActive(false);
+			tmpGD.id_dialog_id=1;
+			child.FindChild("T1").gameObject.SetActive(true);
+			child.FindChild("Close").gameObject.SetActive(false);
+			break;
+		case(GOU.DialogB_ID):
+			Enb=false;
+			child.FindChild("T"+tmpGD.id_dialog_id.ToString()).gameObject.SetActive(false);
+			tmpGD.id_dialog_id=2;
+			child.FindChild("T2").gameObject.SetActive(true);
+			child.FindChild("Close").gameObject.SetActive(false);
+			break;
+		case(GOU.DialogH_ID):
+			Enb=true;
+			child.FindChild("T"+tmpGD.id_dialog_id.ToString()).gameObject.SetActive(false);
+			tmpGD.id_dialog_id=3;
+			child.FindChild("T3").gameObject.SetActive(true);
+			child.FindChild("Close").gameObject.SetActive(true);
+			break;
+		default: break;
+		}
+	}
+	#endregion
+}

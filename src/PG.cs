@@ -1,0 +1,142 @@
+using UnityEngine;
+using BelnoRo;
+using dravavex;
+
+/// <summary>
+/// Result dialog: shows the score, picks one message by level and award state, and later saves
+/// progress.
+/// </summary>
+public class PG : MonoBehaviour {
+    public AudioClip myAudio;
+    private bool isGameOver;
+
+	// Use this for initialization
+	void Start () {
+        isGameOver = false;
+        GD gd = GameObject.FindWithTag("GD").GetComponent<GD>();
+
+        GameObject ga = new GameObject();
+        ga.transform.position = new Vector3(0f, 0f, -10f);
+        AudioSource audioSource = ga.AddComponent<AudioSource>();
+        audioSource.volume = gd.audioValue;
+        audioSource.clip = myAudio;
+        audioSource.Play();
+        // 何秒後に削除
+        Destroy(ga, audioSource.clip.length);
+
+        Transform tran0 = transform.FindChild("Window/Star_1/StarLevel");
+        tran0.GetComponent<UILabel>().text = gd.score.ToString();
+
+        // Above level 60 the dialog only chooses between two messages; no weapon award is shown.
+        if(gd.level > 60)
+        {
+            if(gd.isAward)
+            {
+                transform.FindChild("Window/Dialog/T1").gameObject.SetActive(true);
+            }
+            else
+            {
+                transform.FindChild("Window/Dialog/T2").gameObject.SetActive(true);
+            }
+        }
+        else
+        {
+            if (gd.isAward)
+            {
+                transform.FindChild("Window/Dialog/T3").gameObject.SetActive(true);
+            }
+            else if(gd.haveAward)
+            {
+                // Cleared here so the new-weapon panel is shown once only.
+                gd.haveAward = false;
+                transform.FindChild("Window/Dialog/T4").gameObject.SetActive(true);
+
+                transform.FindChild("Window/Award").gameObject.SetActive(true);
+                // maxWeapon counts weapons from 1 while Gid.ib is indexed from 0, so maxWeapon
+                // must be at least 1.
+                transform.FindChild("Window/Award/WeaponSprite").GetComponent<UISprite>().spriteName = Gid.ib[gd.maxWeapon - 1];
+            }
+            else
+            {
+                // Every sixth bout gets a different message, e.g. bouts 6, 12, 18.
+                if (gd.bout % 6 == 0)
+                {
+                    transform.FindChild("Window/Dialog/T5").gameObject.SetActive(true);
+                }
+                else
+                {
+                    transform.FindChild("Window/Dialog/T6").gameObject.SetActive(true);
+                }
+            }
+        }
+
+
+
+
+
+	}
+
+    public void OnRiseOver()
+    {
+        myRiseOver(false);
+    }
+
+    public void myRiseOver(bool isPlayAnima)
+    {
+        // Guard so a second call (button plus timed close) cannot add score or save twice.
+        if(isGameOver == false)
+        {
+            isGameOver = true;
+            transform.FindChild("Window/Star_1/Add1").gameObject.SetActive(false);
+
+            GD gd = GameObject.FindWithTag("GD").GetComponent<GD>();
+            // Score stops at 65535.
+            if (gd.score < 65535)
+            {
+                gd.score++;
+            }
+
+            Transform tran0 = transform.FindChild("Window/Star_1/StarLevel");
+            tran0.GetComponent<UILabel>().text = gd.score.ToString();
+
+            if (gd.isAward)
+            {
+                gd.isAward = false;
+                // Awarded rounds move the level forward by 5 before comGameAward and writeData
+                // run.
+                gd.level += 5;
+                gd.comGameAward();
+            }
+
+            gd.writeData();
+
+            if (isPlayAnima)
+            {
+                RiseOver();
+            }
+            else 
+            {
+                // Without the animation the buttons appear after a fixed 4 second delay.
+                Invoke("OnCloseDialog", 4f);
+            }
+
+        }
+    }
+
+    void RiseOver()
+    {
+        transform.FindChild("Window/Dialog").gameObject.SetActive(false);
+
+        transform.FindChild("Window/NextLevel").gameObject.SetActive(true);
+        transform.FindChild("Window/AnewGame").gameObject.SetActive(true);
+        transform.FindChild("Window/Close").gameObject.SetActive(true);
+
+        transform.FindChild("Window/Award").gameObject.SetActive(false);
+    }
+
+    void OnCloseDialog()
+    {
+        RiseOver();
+    }
+
+}
