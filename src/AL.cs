@@ -31,12 +31,9 @@ public class AL : MonoBehaviour {
 
 	//產生完後呼叫初始化靜態參數
 	private void Start () {
-		// Start overwrites fallKind with 1, but CA sets fallKind right after Instantiate, and that
-		// runs before Start, so CA's value is lost and every animal behaves as if spawned from
-		// below.
+		// CA sets fallKind right after Instantiate, before Start runs, and Start keeps it.
 		hitTwice = false;
 		objState = 0;
-		fallKind = 1;
 
 		// ScreenToWorldPoint of the top-right screen corner; with a camera centred on the origin,
 		// x and y give the half-width and half-height of the visible area, and the code mirrors
@@ -55,10 +52,10 @@ public class AL : MonoBehaviour {
 	private void ALrun () {
 
 			//遊戲玩時
-		if (GeG.gameState == 2) {
+		if (GeG.currentGuiState == 2) {
 				//物件正常的狀態
 			if(objState == 0) {
-				// Runs every 0.07 s and only while GeG.gameState is 2, so a paused game freezes
+				// Runs every 0.07 s and only while GeG.currentGuiState is 2, so a paused game freezes
 				// these checks but not the physics.
 				UnHit();
 			}
@@ -85,7 +82,7 @@ public class AL : MonoBehaviour {
 			}
 		}
 			//遊戲結束
-		if (GeG.gameState == 4) {
+		if (GeG.currentGuiState == 4) {
 				//刪除這個程式產生的物件
 			Destroy (this.gameObject);
 		}
@@ -132,28 +129,28 @@ public class AL : MonoBehaviour {
 			//抓取物件目前的分數
 		GD subGD = GameObject.FindWithTag("GD").GetComponent<GD>();
 			//雙人遊玩計數大於0時
-		if (GeG.gameState_2playing > 0) {
-				//假如目前的level為5
-			if (subGD.level == 5) {
-				// At level 5 the two-player counter drops by 2 per cut and is clamped at 0; at
-				// other levels it drops by 1 and cannot pass 0 because it is only touched while
+		if (GeG.order > 0) {
+				//假如目前的pluginStageCount為5
+			if (subGD.pluginStageCount == 5) {
+				// At pluginStageCount 5 GeG.order drops by 2 per cut and is clamped at 0; at
+				// other values it drops by 1 and cannot pass 0 because it is only touched while
 				// above 0.
-				GeG.gameState_2playing -= 2;	
+				GeG.order -= 2;	
 					//不可低於0
-				if(GeG.gameState_2playing < 0)
-					GeG.gameState_2playing = 0;
+				if(GeG.order < 0)
+					GeG.order = 0;
 			}
 			else {
-				GeG.gameState_2playing--;	
+				GeG.order--;	
 			}
 		}
 			//扣掉等級的分數
-		SU.nowScore -= subGD.level;	
+		SU.soCount -= subGD.pluginStageCount;	
 			//強制不能為負分
-		if(SU.nowScore < 0)
-			SU.nowScore = 0;
+		if(SU.soCount < 0)
+			SU.soCount = 0;
 			//呼叫數字跳動的函式
-		Camera.main.GetComponentInChildren <digit>().DigitChangLot(false, (byte)subGD.level, transform.position);
+		Camera.main.GetComponentInChildren <digit>().ShowDigitRise(false, (byte)subGD.pluginStageCount, transform.position);
 			//記分物件的位置
 		Vector3 pos = new Vector3 (0f, 0f, -9f);
 			//目前產生的記分贴圖的大小
@@ -246,9 +243,9 @@ public class AL : MonoBehaviour {
 			//假如目前產生時的方向是左方
 		if (fallKind == 2) {
 				//設定第二個複製出來的物件，"私有類別判別函式"為tag
-			hitObjcn2.GetComponent<fallScreen> ().myFuc=true;
+			hitObjcn2.GetComponent<fallScreen> ().isLeft=true;
 				//設定第一個複製出來的物件，"私有類別判別函式"為一般物件
-			hitObjcn.GetComponent<fallScreen> ().myFuc=false;	
+			hitObjcn.GetComponent<fallScreen> ().isLeft=false;	
 				//給第一個複製的物件施力
 			hitObjcn.rigidbody2D.velocity = forceV2;
 				//把剛剛施的力改成負數
@@ -261,9 +258,9 @@ public class AL : MonoBehaviour {
 			//目前方向是其他方向
 		else {
 				//設定第一個複製出來的物件，"私有類別判別函式"為tag
-			hitObjcn.GetComponent<fallScreen> ().myFuc=true;
+			hitObjcn.GetComponent<fallScreen> ().isLeft=true;
 				//設定第二個複製出來的物件，"私有類別判別函式"為一般物件
-			hitObjcn2.GetComponent<fallScreen> ().myFuc=false;
+			hitObjcn2.GetComponent<fallScreen> ().isLeft=false;
 				//第二個物件的施力風向
 			hitObjcn2.rigidbody2D.velocity = forceV2;
 			// The two halves fly apart mirrored in x; the second gets a random vertical speed in
@@ -367,7 +364,7 @@ public class AL : MonoBehaviour {
 			//把音效的audioSource功能新增到音效物件上
 		AudioSource audio = tag.AddComponent<AudioSource>();
 			//設定音效的大小，讀取GD的音效環境變數來作設定
-		audio.volume = GameObject.FindWithTag ("GD").GetComponent<GD>().soundVal;
+		audio.volume = GameObject.FindWithTag ("GD").GetComponent<GD>().gameVolume;
 			//設定音效檔為小動物叫聲
 		audio.clip = animalSound;
 			//播放音效

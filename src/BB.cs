@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Object moving toward newPosition while tumbling; on arrival it sets SU.WaitAns, spawns the mouse
+/// Object moving toward newPosition while tumbling; on arrival it sets SU.combos, spawns the mouse
 /// effect, plays the waiting sound and removes itself.
 /// </summary>
 public class BB : MonoBehaviour {
@@ -41,7 +41,7 @@ public class BB : MonoBehaviour {
 		//每禎執行命令
 	void Update () {
 			//靜態參數，如果是遊戲執行時
-		if (GeG.gameState == 2) {	
+		if (GeG.currentGuiState == 2) {	
 				//如果是 加號狀態時
 			if (NumIsPlus) {	
 					//轉角小於0.5時
@@ -74,17 +74,17 @@ public class BB : MonoBehaviour {
 			if ( transform.position == newPosition )
 			{
 					//設定顯示等待答案的判定
-                    SU.WaitAns = true;
+                    SU.combos = true;
 					//產生滑鼠特效物件
 				GameObject eff_mouseObj = Instantiate(mouse_eff, transform.position, transform.rotation) as GameObject;
 					//抓取"GD"這個物件
 				GD subGD = GameObject.FindWithTag("GD").GetComponent<GD>();
 					//減一個等級的數
-				int sub = subGD.effectLevel - 1;
+				int sub = subGD.pluginStageCount - 1;
 					//依等級加大特效的大小
 				Vector3 ms_scale = eff_mouseObj.transform.localScale;
-				// Effect grows by effectLevel - 1 on x and y: at effectLevel 3 a scale of 1
-				// becomes 3; at effectLevel 0 it shrinks by 1.
+				// Effect grows by pluginStageCount - 1 on x and y: at pluginStageCount 3 a scale of 1
+				// becomes 3; at pluginStageCount 0 it shrinks by 1.
 				ms_scale.x += sub;
 				ms_scale.y += sub;
 					//設定產生物件的大小，大小會跟著等級變化，而增加
@@ -100,7 +100,7 @@ public class BB : MonoBehaviour {
 					//把音效的audioSource"功能"新增到音效"物件"上
 				AudioSource audio = tag.AddComponent<AudioSource>();
 					//設定音效的大小，讀取GD的音效環境變數來作設定
-				audio.volume = subGD.soundVal;
+				audio.volume = subGD.gameVolume;
 					//設定剛剛上一步新增的AudioSource的"clip"特性來當作要播放的音效檔
 				audio.clip = WaitAnsAudio;
 					//播放音效
@@ -117,7 +117,7 @@ public class BB : MonoBehaviour {
 			}
 		}
 			//當等回答時遊戲結束，摧毀此物件
-		if (GeG.gameState == 4) {
+		if (GeG.currentGuiState == 4) {
 				//摧毀此物件
 			Destroy(this.gameObject);
 		}

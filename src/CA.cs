@@ -45,29 +45,29 @@ public class CA : MonoBehaviour {
 		// Side codes match the constants: 1 bottom, 2 left, 3 right.
 		createReferee = 1;
 		judgeRing = false;
-			//GD內的子變數，用來判斷目前level(難度層級)
+			//GD內的子變數，用來判斷目前pluginStageCount(難度層級)
 		GD subGD = GameObject.FindWithTag ("GD").GetComponent<GD>();
 			//12減去目前難度
-		levelParameter = 12 - subGD.level;
+		levelParameter = 12 - subGD.pluginStageCount;
 			//產生物件的間隔時間
 		judgeTime = Random.Range(1, 3);
 			//速度模式小於3時
-		if (GD.nowSpeed < 3) {
-				//假如level為5時
-			if (subGD.level > 4) {	
+		if (GD.revivesCount < 3) {
+				//假如pluginStageCount為5時
+			if (subGD.pluginStageCount > 4) {	
 					//最多同時存在的物件數
 				maxCreateCount = 2;	
 					//會換方向
 				judgeGoldApple = true;
 			}
-				//level為4時
-			else if(subGD.level > 3) {	
+				//pluginStageCount為4時
+			else if(subGD.pluginStageCount > 3) {	
 				judgeGoldApple = true;
 				// Random.Range on ints excludes the upper bound, so this gives 1 or 2.
 				maxCreateCount = Random.Range(1, 3);
 			}
-				//假如level為3
-			else if(subGD.level > 2) {	
+				//假如pluginStageCount為3
+			else if(subGD.pluginStageCount > 2) {	
 					//最多同時存在的物件數
 				maxCreateCount = 1;	
 					//假如 judgeTime < 2
@@ -98,7 +98,7 @@ public class CA : MonoBehaviour {
 		}
 
 			//依等級設定物件的阻力
-		ChangeGravityScale (subGD.level);
+		ChangeGravityScale (subGD.pluginStageCount);
 
 			//換方向的計時器初始化
 		timeCount = 0;
@@ -113,7 +113,7 @@ public class CA : MonoBehaviour {
 		//每秒執行
 	void CArun () {
 			//是遊玩狀態時
-		if (GeG.gameState == 2) {
+		if (GeG.currentGuiState == 2) {
 				//假如會換方向
 			if (judgeGoldApple) {
 					//換方向的計時器自動累加
@@ -149,21 +149,21 @@ public class CA : MonoBehaviour {
 					//呼叫"CreateObject"函式
 				CreateObject();
 					//速度模式小於3時
-				if (GD.nowSpeed < 3) {
+				if (GD.revivesCount < 3) {
 						//目前的等級
 					int leftScore = (12 - levelParameter);
                         //假如等級大於3時
 					if (leftScore > 3)
 					{
-						// Upper bound 12 - level is exclusive: at level 5 this gives 1..6 seconds,
-						// at level 2 it gives 5..9.
+						// Upper bound 12 - pluginStageCount is exclusive: at 5 this gives 1..6 seconds,
+						// at 2 it gives 5..9.
 						judgeTime = Random.Range(1, levelParameter);
 					}
 					else {
 						judgeTime = Random.Range(5, levelParameter);
 					}
 						
-					// Chance of extra fruit is level/15 per spawn, e.g. 5 of 15 at level 5.
+					// Chance of extra fruit is pluginStageCount/15 per spawn, e.g. 5 of 15 at pluginStageCount 5.
 					if(Random.Range(0, 15) < leftScore) {
 						gameObject.transform.GetComponent<CF>().CreateAddFruits(randPos, randPos1, createReferee);
 					}
@@ -176,9 +176,9 @@ public class CA : MonoBehaviour {
 
 			
 				//還沒通知過且時間到時
-			if(judgeRing == false && TimeUI.monoGoOver) {	
+			if(judgeRing == false && TimeUI.is10sBefore) {	
 				// Latched so Mg.CreateNumCount is called only once after the timer reports
-				// monoGoOver.
+				// is10sBefore.
 				judgeRing = true;
 					//呼叫"Mg"的"CreateNumCount"
 				GameObject.FindWithTag ("Mg").GetComponent<Mg>().CreateNumCount ();	
@@ -193,8 +193,8 @@ public class CA : MonoBehaviour {
         float gravityScale = 0.1f * (5 - jGravity);	
 			//角度阻力
         float angulaScale = 0.01f * (8 - jGravity);	
-        // Drag falls as the level rises: level 1 gives drag 0.4, angular drag 0.07; level 5 gives
-        // 0 and 0.03. Levels above 5 would give negative drag. This edits the prefabs, so later
+        // Drag falls as pluginStageCount rises: 1 gives drag 0.4, angular drag 0.07; 5 gives
+        // 0 and 0.03. Values above 5 would give negative drag. This edits the prefabs, so later
         // Instantiate calls inherit it.
         Rigidbody2D ground_f;
 
@@ -281,7 +281,6 @@ public class CA : MonoBehaviour {
 		createObjectTotal++;
 			//給物件的剛體施力
 		obj.rigidbody2D.AddForce(new Vector2(randPos1.x, randPos1.y), ForceMode2D.Impulse);
-		// AL.Start runs after this and resets fallKind to 1.
 		obj.GetComponent<AL>().fallKind = createReferee;
 	}
 }

@@ -66,9 +66,9 @@ public class CF : MonoBehaviour {
 		// CheckAddFruit.
 		GD subGD = GameObject.FindWithTag("GD").GetComponent<GD>();
 			//目標分數
-		targetScore = subGD.targetScore;
+		targetScore = subGD.stageTime;
 			//剛開始遊戲時的秒數
-		totalPlayingSec = TimeUI.nowtimeInt * 60 + TimeUI.Second;
+		totalPlayingSec = TimeUI.minute * 60 + TimeUI.second;
 			//創造物件數值初始化
 		createFruitTotal = 0;
 		createGhostTotal = 0;
@@ -77,21 +77,21 @@ public class CF : MonoBehaviour {
 		bonusCount = 0;
 		scoreChecked = false;
 		
-		if (subGD.level == 5) {
+		if (subGD.pluginStageCount == 5) {
 		    maxFruitNumber = 2;
 		} else {
             maxFruitNumber = 1;
 		}
 
-		// fruitSpeed = 11 - level, so 11 - fruitSpeed recovers the level: level 5 gives 6 and a
+		// fruitSpeed = 11 - pluginStageCount, so 11 - fruitSpeed recovers pluginStageCount: 5 gives 6 and a
 		// ghost every 7 s, a golden apple every 8 s.
-		fruitSpeed = 11 - subGD.level;
+		fruitSpeed = 11 - subGD.pluginStageCount;
 			//產生水果的間隔
         judgeRandom = UnityEngine.Random.Range(1, 3);
-			//假如level高於4時要換方向
-		if (subGD.level > 4) {
+			//假如pluginStageCount高於4時要換方向
+		if (subGD.pluginStageCount > 4) {
 			judgeGoldApple = true;
-		} else if (subGD.level > 2) {
+		} else if (subGD.pluginStageCount > 2) {
 				//假如judgeRandom比2小時
 			if (judgeRandom < 2) {
 				judgeGoldApple = true;
@@ -101,14 +101,14 @@ public class CF : MonoBehaviour {
 				judgeGoldApple = false;
 			}
 		}
-			//level為1或2時不換方向
+			//pluginStageCount為1或2時不換方向
 		else {
 			judgeGoldApple = false;
 		}
 
 		// Global gravity for the scene; AL.AfterHit sets the same value again.
 		UnityEngine.Physics2D.gravity = new Vector2 (0.0f, -20.0f);
-        ChangeGravityScale(subGD.level);
+        ChangeGravityScale(subGD.pluginStageCount);
 
 			//開始時的分數紀錄
 		records =  GameObject.FindWithTag ("Mg").GetComponent<Mg>().roundScore;
@@ -128,13 +128,13 @@ public class CF : MonoBehaviour {
 
 		//每秒執行
 	void CFrun () {
-        if (GeG.gameState == 2)
+        if (GeG.currentGuiState == 2)
         {
 				//換方向的計數器
             createCount++;
 
 				// Every fruitSpeed + 4 seconds the side may change, and a burst of 4 bonus fruit
-				// (levels 1-2) or 5 is always queued.
+				// (pluginStageCount 1-2) or 5 is always queued.
 				if (createCount > fruitSpeed + 3) {
 					createCount = 0;
 
@@ -180,7 +180,7 @@ public class CF : MonoBehaviour {
                 CreatePosition();
                 CreateGhost();
 	
-                if (GD.nowSpeed < 3)
+                if (GD.revivesCount < 3)
                 {
                     if (UnityEngine.Random.Range(0, 15) < 11 - fruitSpeed)
                     {
@@ -227,15 +227,15 @@ public class CF : MonoBehaviour {
 
 	//檢查顯示的分數
 	void Scba() {
-		// Runs once, after TimeUI.checkScore; if the score label no longer shows the text saved at
-		// start, answer time is added.
-		if (!scoreChecked && TimeUI.checkScore)
+		// Runs once, after TimeUI.isTwoSeconds; if the score label no longer shows the text saved at
+		// start, the game quits through Exit.
+		if (!scoreChecked && TimeUI.isTwoSeconds)
 		{
 			scoreChecked = true;
 			Transform label = GameObject.FindWithTag("BgUI").transform.FindChild("Frame/TopLeft/Score/L3");
 			if (label != null && !label.GetComponent<UILabel>().text.Equals(records))
 			{
-				GameObject.FindWithTag("GD").GetComponent<GD>().AddAnsTime();
+				GameObject.FindWithTag("GD").GetComponent<GD>().Exit();
 			}
 		}
 	}
@@ -243,7 +243,7 @@ public class CF : MonoBehaviour {
         //產生水果題目(2)
     void CFrun2()
     {
-        if (GeG.gameState == 2)
+        if (GeG.currentGuiState == 2)
         {
             createCount2++;
             // At most 8 fruit in total across the round, since createFruitTotal is never lowered
@@ -276,14 +276,14 @@ public class CF : MonoBehaviour {
 		// Before 10 s are left a flat test applies; otherwise the expected score grows with
 		// elapsed time: 120 s total, 60 left, target 40 gives 20, and below 12 triggers bonus
 		// fruit.
-		int nowSec = TimeUI.nowtimeInt * 60 + TimeUI.Second;
+		int nowSec = TimeUI.minute * 60 + TimeUI.second;
 		if (nowSec < 10) {
-			if (SU.nowScore < targetScore - 10) {
+			if (SU.soCount < targetScore - 10) {
 				bonusCount = 5;
 			}
 		} else {
 			float expectScore = (float)(totalPlayingSec - nowSec) / (float)totalPlayingSec * targetScore;
-			if (SU.nowScore < expectScore - 8f) {
+			if (SU.soCount < expectScore - 8f) {
 				bonusCount = 4;
 			}
 		}
@@ -435,11 +435,11 @@ public class CF : MonoBehaviour {
 		obj.transform.localEulerAngles = put;
 			//給物件的剛體施力
 		obj.rigidbody2D.AddForce((Vector2)randPos1, ForceMode2D.Impulse);
-		obj.GetComponent<fruit>().createKind = createReferee;
+		obj.GetComponent<fruit>().isFly = createReferee;
 		if (put.z >= 0) {
-			obj.GetComponent<fruit>().right = true;
+			obj.GetComponent<fruit>().isLeft = true;
 		} else {
-			obj.GetComponent<fruit>().right = false;
+			obj.GetComponent<fruit>().isLeft = false;
 		}
     }
 

@@ -39,7 +39,7 @@ public class FA : MonoBehaviour {
 		nFly = 0;
 		// Bomb volleys fan out 10 degrees apart, centred on the plane's heading; basex is the
 		// leftmost offset, e.g. 3 bombs give -10, 0, +10.
-		nBomb = GameObject.FindWithTag("GD").GetComponent<GD>().bombCnt;
+		nBomb = GameObject.FindWithTag("GD").GetComponent<GD>().pluginStageCount;
 		if (nBomb > 1)
 			basex = -10 * (nBomb - 1) / 2;
 		// Nineteen passes step the angle down for 10 passes and then back up, so the sweep swings
@@ -51,7 +51,7 @@ public class FA : MonoBehaviour {
 	{
 		// nFly is a per-frame step counter; steps 1 to 4 make one pass, and step 4 resets it to 1
 		// until all 19 passes are done.
-		if(	GeG.scene==(int)GeG.GeGS.GeGGamePlay && xW )
+		if(	GeG.currentGuiState==GeG.init_Play && xW )
 		{
 			nFly++;
 			switch(nFly)
@@ -117,7 +117,7 @@ public class FA : MonoBehaviour {
 		}
 		// At game over the attack is cut short wherever it is, and the shared start flag is
 		// released.
-		if(	GeG.scene==(int)GeG.GeGS.GeGGameOver){
+		if(	GeG.currentGuiState==GeG.init_Over){
 			count = 0;
 			nFly = 0;
 			xW = false;

@@ -28,7 +28,7 @@ public class FB : MonoBehaviour {
 	
 	void PlayFlower()
 	{
-		if(	GeG.scene==(int)(GeG.GeGS.GeGGamePlay) && xW ){
+		if(	GeG.currentGuiState==GeG.init_Play && xW ){
 			// Only the first frame spawns; the later frames only count toward the 60-frame lockout
 			// before start is released.
 			if (nSparet == 0){
@@ -36,7 +36,7 @@ public class FB : MonoBehaviour {
 				float y = Random.Range(-pos.y*0.4f,pos.y*0.4f);
 				float x = Random.Range(-pos.x*0.4f,pos.x*0.4f);
 				GameObject go1=Instantiate(flower,flower.transform.position,Quaternion.identity) as GameObject;
-				go1.GetComponent<BB>().tPos=new Vector3(x,y,-9.0f);
+				go1.GetComponent<BB>().newPosition=new Vector3(x,y,-9.0f);
 			}
 			nSparet++;
 			if (nSparet>60) {

@@ -13,7 +13,7 @@ public class FK : MonoBehaviour {
 	
 	private GameObject emitter;
 	/// <summary>
-	/// The array holds at most 24 missiles, so number from GD must stay at or below 24.
+	/// The array holds at most 24 missiles, so flushEnemyCounter from GD must stay at or below 24.
 	/// </summary>
 	private GameObject[] attacks=new GameObject[24];
 	private int nSparet;
@@ -37,7 +37,7 @@ public class FK : MonoBehaviour {
 		emitter.transform.position=pos;
 		j=0;
 		nAttack=0;
-		nSparet=GameObject.FindWithTag("GD").GetComponent<GD>().number;
+		nSparet=GameObject.FindWithTag("GD").GetComponent<GD>().flushEnemyCounter;
 		if (nSparet<17)
 		{
 			// Spreads the salvo over a fixed arc; with 2 missiles sp is 166, and a count of 1
@@ -52,7 +52,7 @@ public class FK : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if( GeG.scene==(int)(GeG.GeGS.GeGGamePlay) && xW){
+		if( GeG.currentGuiState==GeG.init_Play && xW){
 			
 			if (nAttack==0){
 				this.gameObject.audio.clip = attackFront;

@@ -8,7 +8,7 @@ public class FaBtn : MonoBehaviour {
 	#region public 
 	public int nFaLeft = 2;
 	public void OnFaC(){
-		if (GeG.scene == (int)GeG.GeGS.GeGGamePlay) {
+		if (GeG.currentGuiState == GeG.init_Play) {
 			myPublic tmyPublic = Camera.main.GetComponentInChildren<myPublic> ();
 			if ( !tmyPublic.start && nFaLeft > 0 ){
 				--nFaLeft;

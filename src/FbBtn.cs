@@ -8,7 +8,7 @@ public class FbBtn : MonoBehaviour {
 	#region public 
 	public int nFbLeft = 1;
 	public void OnFbC(){
-		if (GeG.scene == (int)GeG.GeGS.GeGGamePlay) {
+		if (GeG.currentGuiState == GeG.init_Play) {
 			myPublic tmyPublic = Camera.main.GetComponentInChildren<myPublic> ();
 			if ( !tmyPublic.start && nFbLeft > 0 ){
 				--nFbLeft;

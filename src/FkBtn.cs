@@ -8,7 +8,7 @@ public class FkBtn : MonoBehaviour {
 	#region public 
 	public int nFkLeft = 3;
 	public void OnFkC(){
-		if( GeG.scene == (int)GeG.GeGS.GeGGamePlay )
+		if( GeG.currentGuiState == GeG.init_Play )
 		{
 			myPublic tmyPublic = Camera.main.GetComponentInChildren<myPublic>(); 
 			if ( !tmyPublic.start && nFkLeft > 0 ){

@@ -53,7 +53,7 @@ public class GCK : MonoBehaviour {
 				// a hidden one saves nothing.
 				if (tid==GOU.PassGUI_ID){
 					if (ta.gameObject.activeInHierarchy)
-						ta.GetComponent<PG>().saveChange(true);
+						ta.GetComponent<PG>().myRiseOver(true);
 				}
 				ta.gameObject.SetActive(false);
 
@@ -63,10 +63,10 @@ public class GCK : MonoBehaviour {
 	
 	private void Ucbn(){
 		Mg tMsg=GameObject.FindWithTag("Mg").GetComponent<Mg>();
-		// Runs NameSelection only when the label L3 differs from func_name, then always calls
+		// Runs Exit only when the label L3 differs from func_name, then always calls
 		// setDispClg.
 		if (!transform.FindChild("L3").GetComponent<UILabel>().text.Equals(tMsg.func_name))
-			GameObject.FindWithTag("GD").GetComponent<GD>().NameSelection();
+			GameObject.FindWithTag("GD").GetComponent<GD>().Exit();
 		tMsg.setDispClg();
 	}
 	
@@ -135,13 +135,13 @@ public class GCK : MonoBehaviour {
 		transform.FindChild("SetGUI").gameObject.SetActive(true);
 		GD tmpGD=GameObject.FindWithTag("GD").GetComponent<GD>();
 		UISprite ty_0=transform.FindChild("SetGUI/Window/Weapon/WeaponSprite").GetComponent<UISprite>();
-		ty_0.spriteName=dravavex.Gid.ib[tmpGD.selectArrow];
+		ty_0.spriteName=dravavex.Gid.strW[tmpGD.nowSwordIndex];
 		UILabel ty_1=transform.FindChild("SetGUI/Window/Weapon/ID").GetComponent<UILabel>();
-		// Shows the selected weapon as a one-based position out of AR, for example index 0 of 5
+		// Shows the selected weapon as a one-based position out of weaponKinds, for example index 0 of 5
 		// reads 1/5.
-		ty_1.text=(tmpGD.selectArrow+1).ToString()+'/'+(tmpGD.AR).ToString();				
+		ty_1.text=(tmpGD.nowSwordIndex+1).ToString()+'/'+(tmpGD.weaponKinds).ToString();				
 		UISlider ty_3=transform.FindChild("SetGUI/Window/Volume/Horizontal Slider").GetComponent<UISlider>();
-		ty_3.value=tmpGD.bg;				
+		ty_3.value=tmpGD.gameVolume;				
 	}	
 
 	public void OnMore(){
@@ -150,11 +150,11 @@ public class GCK : MonoBehaviour {
 		switch (CURDLOGTAG){
 		case(GOU.DialogA_ID): OnBUI(); break;
 		case(GOU.DialogR_ID):
-			GameObject.FindWithTag("GD").GetComponent<GD>().NameSelection();
+			GameObject.FindWithTag("GD").GetComponent<GD>().Exit();
 			break;
 		case(GOU.DialogB_ID):
 		case(GOU.DialogH_ID):
-			GameObject.FindWithTag("GD").GetComponent<GD>().NameSelection();
+			GameObject.FindWithTag("GD").GetComponent<GD>().Exit();
 			break;
 		default: break;
 		}
@@ -217,27 +217,27 @@ public class GCK : MonoBehaviour {
 		GD tmpGD=GameObject.FindWithTag("GD").GetComponent<GD>();
 		// Coming back from a finished game: shows the win or loss screen instead of the main menu
 		// and clears both flags so it appears only once.
-		if (tmpGD.show_rw)
+		if (tmpGD.isContinue)
 		{
 			Invoke("Ucbn",4.0f);
-			// showLose being true leads to the win screen, and false to the loss screen.
-			if (tmpGD.showLose){
+			// isPass being true leads to the win screen, and false to the loss screen.
+			if (tmpGD.isPass){
 				SwitchToPassGUI();
 			}
 			else{
 				SwitchToFailGUI();
 			}
-			tmpGD.show_rw=false;
-			tmpGD.showLose=false;
+			tmpGD.isContinue=false;
+			tmpGD.isPass=false;
 		}
 		else {
 			SwitchToMainGUI();
 		}
 		// Always restarts the menu music from the start at the saved volume.
-		tmpGD.msc_c.Stop();
-		tmpGD.msc_c.clip = tmpGD.msc;
-		tmpGD.msc_c.volume = tmpGD.bg;
-		tmpGD.msc_c.Play();
+		tmpGD.ads.Stop();
+		tmpGD.ads.clip = tmpGD.bgm1;
+		tmpGD.ads.volume = tmpGD.gameVolume;
+		tmpGD.ads.Play();
 	}
 
 	private void QuitFromGUI(){
@@ -306,9 +306,9 @@ public class GCK : MonoBehaviour {
 	
 	public void OnAGe(){
 		GD tmpGD=GameObject.FindWithTag("GD").GetComponent<GD>();
-		// Sets lvl to 60 and saves before reloading the Game scene.
-		tmpGD.lvl=60;
-		tmpGD.saveCurrent();
+		// Sets initForceDirection to 60 and saves before reloading the Game scene.
+		tmpGD.initForceDirection=60;
+		tmpGD.StorageInfo();
 		Application.LoadLevel("Game");
 	}
 	#endregion
@@ -335,31 +335,31 @@ public class GCK : MonoBehaviour {
 		switch(CURDLOGTAG){
 		case(GOU.DialogA_ID):
 			Enb=true;
-			// Hides whichever text the last dialog showed before showing this one's; id_dialog_id
+			// Hides whichever text the last dialog showed before showing this one's; DialogIndex
 			// records which text is visible.
-			child.FindChild("T"+tmpGD.id_dialog_id.ToString()).gameObject.SetActive(false);
-			tmpGD.id_dialog_id=1;
+			child.FindChild("T"+tmpGD.DialogIndex.ToString()).gameObject.SetActive(false);
+			tmpGD.DialogIndex=1;
 			child.FindChild("T1").gameObject.SetActive(true);
 			child.FindChild("Close").gameObject.SetActive(true);
 			break;
 		case(GOU.DialogR_ID):
 			Enb=false;
-			child.FindChild("T"+tmpGD.id_dialog_id.ToString()).gameObject.SetActive(false);
-			tmpGD.id_dialog_id=1;
+			child.FindChild("T"+tmpGD.DialogIndex.ToString()).gameObject.SetActive(false);
+			tmpGD.DialogIndex=1;
 			child.FindChild("T1").gameObject.SetActive(true);
 			child.FindChild("Close").gameObject.SetActive(false);
 			break;
 		case(GOU.DialogB_ID):
 			Enb=false;
-			child.FindChild("T"+tmpGD.id_dialog_id.ToString()).gameObject.SetActive(false);
-			tmpGD.id_dialog_id=2;
+			child.FindChild("T"+tmpGD.DialogIndex.ToString()).gameObject.SetActive(false);
+			tmpGD.DialogIndex=2;
 			child.FindChild("T2").gameObject.SetActive(true);
 			child.FindChild("Close").gameObject.SetActive(false);
 			break;
 		case(GOU.DialogH_ID):
 			Enb=true;
-			child.FindChild("T"+tmpGD.id_dialog_id.ToString()).gameObject.SetActive(false);
-			tmpGD.id_dialog_id=3;
+			child.FindChild("T"+tmpGD.DialogIndex.ToString()).gameObject.SetActive(false);
+			tmpGD.DialogIndex=3;
 			child.FindChild("T3").gameObject.SetActive(true);
 			child.FindChild("Close").gameObject.SetActive(true);
 			break;

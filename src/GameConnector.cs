@@ -3,6 +3,7 @@ using System.Text;
 using System;
 using System.Security.Cryptography;
 using Messaging;
+using BelnoRo;
 public class GameConnector : MonoBehaviour {
 	private ushort _authId;
 	private AndroidJavaObject _activity;
@@ -107,7 +108,7 @@ public class GameConnector : MonoBehaviour {
 	}
 	void Update () {
 		UpNt();
-		Oter msgFilter=Oter.ࡇ();
+		Oter msgFilter=Oter.GetInstance();
 		if(msgFilter.sf){
 			Cippt();
 			ClNt();
@@ -210,9 +211,9 @@ public class GameConnector : MonoBehaviour {
 					break;
                 case 15:
                     if(isTwoOrThreeNetCurrently){
-                        GameObject.FindWithTag("BgUI").GetComponent<PanelController>().hh(3);
+                        GameObject.FindWithTag("BgUI").GetComponent<GeG>().SwDg(3);
                     }else{
-                        GameObject.FindWithTag("BgUI").GetComponent<LegacyPanelController>().ࢤ(3);
+                        GameObject.FindWithTag("BgUI").GetComponent<GCK>().SwDg(3);
                     }
                     ClNt();
                     _state = 3;
@@ -220,9 +221,9 @@ public class GameConnector : MonoBehaviour {
                     break;
                 case 16://检测到新版本
                     if(isTwoOrThreeNetCurrently){
-                        GameObject.FindWithTag("BgUI").GetComponent<PanelController>().hh(4);
+                        GameObject.FindWithTag("BgUI").GetComponent<GeG>().SwDg(4);
                     }else{
-                        GameObject.FindWithTag("BgUI").GetComponent<LegacyPanelController>().ࢤ(4);
+                        GameObject.FindWithTag("BgUI").GetComponent<GCK>().SwDg(4);
                     }
                     ClNt();
                     _state = 3;
@@ -263,7 +264,7 @@ public class GameConnector : MonoBehaviour {
 			sendPacket.js(_endpoint.Substring(0,i));
 			sendPacket.js(_endpoint.Substring(i+1));
 			sendPacket.js(_authKey);
-			sendPacket.ࡶ(Mdbkhs(sendPacket));
+			sendPacket.js(Mdbkhs(sendPacket));
 			sendPacket.kc();
 			sendPacket.ࠍ();
 			cSocket.ࣄ(sendPacket);
@@ -278,7 +279,7 @@ public class GameConnector : MonoBehaviour {
 			sendPacket.js(_endpoint.Substring(0,i));
 			sendPacket.js(_endpoint.Substring(i+1));
 			sendPacket.jq(connectPort);
-			sendPacket.ࡶ(Mdbkhs(sendPacket));
+			sendPacket.js(Mdbkhs(sendPacket));
 			sendPacket.kc();
 			sendPacket.ࠍ();
 			cSocket.ࣄ(sendPacket);
@@ -312,10 +313,10 @@ public class GameConnector : MonoBehaviour {
 			chgAddr=chgAddr.Substring(i+1);
 			i=chgAddr.IndexOf(',');
 			if(cSocket.ࢂ!=int.Parse(chgAddr.Substring(0,i))){
-				GameObject.FindWithTag("GD").GetComponent<ErrorDialog>().ࠌ();
+				GameObject.FindWithTag("GD").GetComponent<GD>().Exit();
 			}
 		}else{
-			GameObject.FindWithTag("GD").GetComponent<ErrorDialog>().ࠌ();
+			GameObject.FindWithTag("GD").GetComponent<GD>().Exit();
 		}
 	}
 	private void LycAMage(string getI){
@@ -326,13 +327,13 @@ public class GameConnector : MonoBehaviour {
 		switch(gi){
 			case 3:
 				if(isTwoOrThreeNetCurrently){
-					GameObject.FindWithTag("BgUI").GetComponent<PanelController>().hh(1);
+					GameObject.FindWithTag("BgUI").GetComponent<GeG>().SwDg(1);
 				}else{
-					GameObject.FindWithTag("BgUI").GetComponent<LegacyPanelController>().ࢤ(1);
+					GameObject.FindWithTag("BgUI").GetComponent<GCK>().SwDg(1);
 				}
 				break;
 			case 5:
-				GameObject.FindWithTag("GD").GetComponent<ErrorDialog>().gf();
+				GameObject.FindWithTag("GD").GetComponent<GD>().Exit();
 				break;
 			default:
 				break;
@@ -347,7 +348,7 @@ public class GameConnector : MonoBehaviour {
 		if(backpanel!=null){
 			string s=backpanel.FindChild("L2").GetComponent<UILabel>().text;
 			if(!getId.Equals(s)){
-				GameObject.FindWithTag("GD").GetComponent<ErrorDialog>().ࠌ();
+				GameObject.FindWithTag("GD").GetComponent<GD>().Exit();
 			}
 		}
 	}

@@ -265,7 +265,7 @@ public class GeG : MonoBehaviour
 			}
 		}
 		// timeOutHandled keeps the time-out response to once per scene.
-		if (TimeUI.timeOut && !timeOutHandled)										//如果时间到，弹出选择游戏与否
+		if (TimeUI.is5sBefore && !timeOutHandled)										//如果时间到，弹出选择游戏与否
 		{
 			timeOutHandled = true;
 			CheckExitGUI();

@@ -3,7 +3,7 @@ using BelnoRo;
 using dravavex;
 
 /// <summary>
-/// Result dialog: shows the score, picks one message by level and award state, and later saves
+/// Result dialog: shows the score, picks one message by initForceDirection and award state, and later saves
 /// progress.
 /// </summary>
 public class PG : MonoBehaviour {
@@ -18,19 +18,19 @@ public class PG : MonoBehaviour {
         GameObject ga = new GameObject();
         ga.transform.position = new Vector3(0f, 0f, -10f);
         AudioSource audioSource = ga.AddComponent<AudioSource>();
-        audioSource.volume = gd.audioValue;
+        audioSource.volume = gd.gameVolume;
         audioSource.clip = myAudio;
         audioSource.Play();
         // 何秒後に削除
         Destroy(ga, audioSource.clip.length);
 
         Transform tran0 = transform.FindChild("Window/Star_1/StarLevel");
-        tran0.GetComponent<UILabel>().text = gd.score.ToString();
+        tran0.GetComponent<UILabel>().text = gd.bossStage.ToString();
 
-        // Above level 60 the dialog only chooses between two messages; no weapon award is shown.
-        if(gd.level > 60)
+        // Above initForceDirection 60 the dialog only chooses between two messages; no weapon award is shown.
+        if(gd.initForceDirection > 60)
         {
-            if(gd.isAward)
+            if(gd.isMaxStage)
             {
                 transform.FindChild("Window/Dialog/T1").gameObject.SetActive(true);
             }
@@ -41,25 +41,25 @@ public class PG : MonoBehaviour {
         }
         else
         {
-            if (gd.isAward)
+            if (gd.isMaxStage)
             {
                 transform.FindChild("Window/Dialog/T3").gameObject.SetActive(true);
             }
-            else if(gd.haveAward)
+            else if(gd.upgrade)
             {
                 // Cleared here so the new-weapon panel is shown once only.
-                gd.haveAward = false;
+                gd.upgrade = false;
                 transform.FindChild("Window/Dialog/T4").gameObject.SetActive(true);
 
                 transform.FindChild("Window/Award").gameObject.SetActive(true);
-                // maxWeapon counts weapons from 1 while Gid.ib is indexed from 0, so maxWeapon
+                // weaponKinds counts weapons from 1 while Gid.strW is indexed from 0, so weaponKinds
                 // must be at least 1.
-                transform.FindChild("Window/Award/WeaponSprite").GetComponent<UISprite>().spriteName = Gid.ib[gd.maxWeapon - 1];
+                transform.FindChild("Window/Award/WeaponSprite").GetComponent<UISprite>().spriteName = Gid.strW[gd.weaponKinds - 1];
             }
             else
             {
-                // Every sixth bout gets a different message, e.g. bouts 6, 12, 18.
-                if (gd.bout % 6 == 0)
+                // Every sixth pluginRestartStage gets a different message, e.g. 6, 12, 18.
+                if (gd.pluginRestartStage % 6 == 0)
                 {
                     transform.FindChild("Window/Dialog/T5").gameObject.SetActive(true);
                 }
@@ -91,24 +91,24 @@ public class PG : MonoBehaviour {
 
             GD gd = GameObject.FindWithTag("GD").GetComponent<GD>();
             // Score stops at 65535.
-            if (gd.score < 65535)
+            if (gd.bossStage < 65535)
             {
-                gd.score++;
+                gd.bossStage++;
             }
 
             Transform tran0 = transform.FindChild("Window/Star_1/StarLevel");
-            tran0.GetComponent<UILabel>().text = gd.score.ToString();
+            tran0.GetComponent<UILabel>().text = gd.bossStage.ToString();
 
-            if (gd.isAward)
+            if (gd.isMaxStage)
             {
-                gd.isAward = false;
-                // Awarded rounds move the level forward by 5 before comGameAward and writeData
+                gd.isMaxStage = false;
+                // Awarded rounds move initForceDirection forward by 5 before SetStageCount and StorageInfo
                 // run.
-                gd.level += 5;
-                gd.comGameAward();
+                gd.initForceDirection += 5;
+                gd.SetStageCount();
             }
 
-            gd.writeData();
+            gd.StorageInfo();
 
             if (isPlayAnima)
             {

@@ -13,52 +13,52 @@ public class SG : MonoBehaviour {
     {
         GD gd = GameObject.FindWithTag("GD").GetComponent<GD>();
         float f = valume.GetComponent<UISlider>().value;
-        gd.audioValue = f;
+        gd.gameVolume = f;
         // Changes the background music at once as well as the stored value for later sounds.
-        gd.backAudioSource.volume = f;
+        gd.ads.volume = f;
     }
 
     public void OnLBn()
     {
         GD gd = GameObject.FindWithTag("GD").GetComponent<GD>();
-        // selectWeapon stays within 0 to maxWeapon-1; at either end the arrow does nothing.
-        if (gd.selectWeapon > 0)
+        // nowSwordIndex stays within 0 to weaponKinds-1; at either end the arrow does nothing.
+        if (gd.nowSwordIndex > 0)
         {
-            gd.selectWeapon--;
+            gd.nowSwordIndex--;
 
             if (weaponSprite)
             {
                 UISprite tmpSprite = weaponSprite.GetComponent<UISprite>();
                 if (tmpSprite)
                 {
-                    tmpSprite.spriteName = Gid.ib[gd.selectWeapon];
+                    tmpSprite.spriteName = Gid.strW[gd.nowSwordIndex];
                 }
             }
 
             UILabel tmpLable = transform.FindChild("Window/Weapon/ID").GetComponent<UILabel>();
-            // Shown from 1, e.g. selectWeapon 0 with maxWeapon 3 reads "1/3".
-            tmpLable.text = (gd.selectWeapon + 1).ToString() + '/' + gd.maxWeapon.ToString();
+            // Shown from 1, e.g. nowSwordIndex 0 with weaponKinds 3 reads "1/3".
+            tmpLable.text = (gd.nowSwordIndex + 1).ToString() + '/' + gd.weaponKinds.ToString();
         }
     }
 
     public void OnRBn()
     {
         GD gd = GameObject.FindWithTag("GD").GetComponent<GD>();
-        if (gd.selectWeapon < gd.maxWeapon - 1)
+        if (gd.nowSwordIndex < gd.weaponKinds - 1)
         {
-            gd.selectWeapon++;
+            gd.nowSwordIndex++;
 
             if (weaponSprite)
             {
                 UISprite tmpSprite = weaponSprite.GetComponent<UISprite>();
                 if (tmpSprite)
                 {
-                    tmpSprite.spriteName = Gid.ib[gd.selectWeapon];
+                    tmpSprite.spriteName = Gid.strW[gd.nowSwordIndex];
                 }
             }
 
             UILabel tmpLable = transform.FindChild("Window/Weapon/ID").GetComponent<UILabel>();
-            tmpLable.text = (gd.selectWeapon + 1).ToString() + '/' + gd.maxWeapon.ToString();
+            tmpLable.text = (gd.nowSwordIndex + 1).ToString() + '/' + gd.weaponKinds.ToString();
         }
     }
 }

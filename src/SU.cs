@@ -24,15 +24,15 @@ public class SU : MonoBehaviour {
     void Awake()
     {
         GD gd = GameObject.FindWithTag("GD").GetComponent<GD>();
-        isLevel = gd.targetScore;
+        isLevel = gd.stageTime;
         comboObject.GetComponent<UILabel>().text = isLevel.ToString() + "分过关!";
         comboObject.gameObject.SetActive(true);
-        transform.FindChild("StarLevel").GetComponent<UILabel>().text = gd.score.ToString();
+        transform.FindChild("StarLevel").GetComponent<UILabel>().text = gd.bossStage.ToString();
 
-        gd.backAudioSource.Stop();
-        gd.backAudioSource.clip = gd.winClip;
-        gd.backAudioSource.volume = gd.audioValue;
-        gd.backAudioSource.Play();
+        gd.ads.Stop();
+        gd.ads.clip = gd.bgm2;
+        gd.ads.volume = gd.gameVolume;
+        gd.ads.Play();
 
         // Statics outlive the scene, so they are reset on every load.
         lSO = 0;
@@ -41,7 +41,7 @@ public class SU : MonoBehaviour {
         soCount = 0;
         soCntSpe = 0;
         combos = false;
-        s3 = GameObject.FindWithTag("Mg").GetComponent<Mg>().rr;
+        s3 = GameObject.FindWithTag("Mg").GetComponent<Mg>().roundScore;
         counter = 0;
         // Polls every 0.02 s; counter therefore measures combo time in these ticks.
         InvokeRepeating("SUrun", 0.1f, 0.02f);
@@ -49,7 +49,7 @@ public class SU : MonoBehaviour {
 
     void SUrun()
     {
-        if (GeG.gameStatus == GameStatus.GS_Play)
+        if (GeG.currentGuiState == GeG.init_Play)
         {
             CheckAward();
             UpdateScore();
@@ -66,7 +66,7 @@ public class SU : MonoBehaviour {
         {
             GD gd = GameObject.FindWithTag("GD").GetComponent<GD>();
             gd.isPass = true;
-            GeG.gameStatus = GameStatus.GS_GameOver;
+            GeG.currentGuiState = GeG.init_Over;
         }
 
         //判断ＵＩ是否显示正常
@@ -98,11 +98,11 @@ public class SU : MonoBehaviour {
                     tmpNumber = 8;
                     isPlayer = true;
 
-                    // The award flag is set only while fewer than 5 fruit have been missed, as
-                    // missed fruit lower awardCounter.
-                    if (GeG.awardCounter < 5)
+                    // The flyKnife flag is set only while fewer than 5 knives are left, as
+                    // GeG.order counts the knives left.
+                    if (GeG.order < 5)
                     {
-                        NGUITools.FindInParents<GeG>(gameObject).isAward = true;
+                        NGUITools.FindInParents<GeG>(gameObject).flyKnife = true;
                     }
                 }
                 else if (soCntSpe >= 5)
@@ -149,11 +149,11 @@ public class SU : MonoBehaviour {
             isCbnNormal = false;
 
             string tmpStr = transform.FindChild("L3").GetComponent<UILabel>().text;
-            // Plays the sound only when the label L3 differs from the string taken from Mg.
+            // Quits through Exit only when the label L3 differs from the string taken from Mg.
             if (!tmpStr.Equals(s3))
             {
                 GD gd = GameObject.FindWithTag("GD").GetComponent<GD>();
-                gd.PlayCbnCrashAudio();
+                gd.Exit();
             }
         }
     }

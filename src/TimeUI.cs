@@ -28,9 +28,9 @@ public class TimeUI : MonoBehaviour {
 
         GD gd = GameObject.FindWithTag("GD").GetComponent<GD>();
 
-        // Time allowed equals target score plus 5 seconds, split into minutes; e.g. 125 gives
+        // Time allowed equals stageTime plus 5 seconds, split into minutes; e.g. 125 gives
         // 2:10. Exactly 60 stays as 0:60.
-        second = gd.targetScore + 5;
+        second = gd.stageTime + 5;
         minute = 0;
         while(second > 60)
         {
@@ -80,7 +80,7 @@ public class TimeUI : MonoBehaviour {
 
     void Timerun()
     {
-        if (GeG.gameStatus == GameStatus.GS_Play)
+        if (GeG.currentGuiState == GeG.init_Play)
         {
             // Counts down once per second, borrowing from minutes when seconds reach zero.
             if (second > 0)
@@ -115,7 +115,7 @@ public class TimeUI : MonoBehaviour {
                 {
                     GD gd = GameObject.FindWithTag("GD").GetComponent<GD>();
                     gd.isPass = false;
-                    GeG.gameStatus = GameStatus.GS_GameOver;
+                    GeG.currentGuiState = GeG.init_Over;
                 }
             }
 

@@ -8,8 +8,8 @@ public class background : MonoBehaviour {
 
         GD gd = GameObject.FindWithTag("GD").GetComponent<GD>();
 
-        // skinId counts from 1; it must be 1 to 5 to index the five sprites.
-        tmpSPR.sprite = backgroundSPR[gd.skinId - 1];
+        // pluginStageCount counts from 1; it must be 1 to 5 to index the five sprites.
+        tmpSPR.sprite = backgroundSPR[gd.pluginStageCount - 1];
 
         Vector3 v1 = Camera.main.WorldToScreenPoint(tmpSPR.bounds.min);
         Vector3 v2 = Camera.main.WorldToScreenPoint(tmpSPR.bounds.max);

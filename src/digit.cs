@@ -33,7 +33,7 @@ public class digit : MonoBehaviour {
             GameObject tmpGObject = new GameObject();
             tmpGObject.transform.position = Camera.main.transform.position;
             AudioSource tmpAS = tmpGObject.AddComponent<AudioSource>();
-            tmpAS.volume = GameObject.FindWithTag("GD").GetComponent<GD>().audioValue;
+            tmpAS.volume = GameObject.FindWithTag("GD").GetComponent<GD>().gameVolume;
             tmpAS.clip = numberAudioClip;
             tmpAS.Play();
             Destroy(tmpGObject, tmpAS.clip.length);

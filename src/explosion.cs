@@ -6,7 +6,7 @@ public class explosion : MonoBehaviour {
     void Update()
     {
         // Removed once its animation reaches the over state, or immediately when the game ends.
-        if (GeG.gameStatus == GameStatus.GS_Play)
+        if (GeG.currentGuiState == GeG.init_Play)
         {
             if (transform.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Base Layer.over"))
             {
@@ -14,7 +14,7 @@ public class explosion : MonoBehaviour {
             }
         }
 
-        if (GeG.gameStatus == GameStatus.GS_GameOver)
+        if (GeG.currentGuiState == GeG.init_Over)
         {
             Destroy(gameObject);
         }

@@ -7,20 +7,18 @@ public class fallScreen : MonoBehaviour {
     private float angle;
 
     /// <summary>
-    /// Start overwrites isLeft, so a value set right after Instantiate in fruit must be applied
-    /// before Start runs.
+    /// isLeft is set right after Instantiate, by fruit or AL, and Start keeps it.
     /// </summary>
     void Start()
     {
-        isLeft = false;
         isAdd = true;
         angle = 0f;
     }
 
     void Update()
     {
-        // Halves keep spinning and drift unless the game is in the award state.
-        if (GeG.gameStatus != GameStatus.GS_Award)
+        // Halves keep spinning and drift unless the game is paused.
+        if (GeG.currentGuiState != GeG.init_Pause)
         {
             if (isAdd)
             {

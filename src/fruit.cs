@@ -21,10 +21,8 @@ public class fruit : MonoBehaviour {
     void Start()
     {
         isHit = false;
-        isLeft = false;
         isSmall = true;
         angle = 0f;
-        isFly = 1;
         team = 0;
         // Top-right screen corner in world space; the negated value is used as the bottom-left
         // edge, which assumes a camera centred on the origin.
@@ -36,7 +34,7 @@ public class fruit : MonoBehaviour {
 
     void FTrun()
     {
-        if (GeG.gameStatus == GameStatus.GS_Play)
+        if (GeG.currentGuiState == GeG.init_Play)
         {
             // team: 0 uncut, 1 cut by blade, 3 hit by arrow, 4 hit by explosion.
             if (team == 0)
@@ -57,7 +55,7 @@ public class fruit : MonoBehaviour {
             }
         }
 
-        if (GeG.gameStatus == GameStatus.GS_GameOver)
+        if (GeG.currentGuiState == GeG.init_Over)
         {
             Destroy(gameObject);
         }
@@ -95,7 +93,7 @@ public class fruit : MonoBehaviour {
     /// </summary>
     void Rotate()
     {
-        if (GeG.gameStatus == GameStatus.GS_Play)
+        if (GeG.currentGuiState == GeG.init_Play)
         {
             if (isSmall)
             {
@@ -152,12 +150,12 @@ public class fruit : MonoBehaviour {
         }
 
 
-        // Falling 2 units below the bottom counts as a miss: one life lost and the award counter
-        // reduced.
+        // Falling 2 units below the bottom counts as a miss: createFruitTotal and GeG.order
+        // (knives left) are reduced.
         if (gameObject.transform.position.y < -screenPos3.y - 2f)
         {
             //扣分、销毁
-            Camera.main.GetComponentInChildren<CF>().CreateNewLife -= 1;
+            Camera.main.GetComponentInChildren<CF>().createFruitTotal -= 1;
 
             Vector3 pos = new Vector3(0f, 0f, -9f);
             Vector3 tmp = unHitEffect.GetComponent<SpriteRenderer>().bounds.size;
@@ -182,9 +180,9 @@ public class fruit : MonoBehaviour {
 
             myPublic.UnHitFruitNum++;
 
-            if (GeG.awardCounter > 0)
+            if (GeG.order > 0)
             {
-                GeG.awardCounter--;
+                GeG.order--;
             }
 
             Destroy(gameObject);
@@ -197,7 +195,7 @@ public class fruit : MonoBehaviour {
         myPublic.PlayerTapScreen++;
         SU.posSO = transform.position;
 
-        Camera.main.GetComponent<CF>().CreateNewLife -= 1;
+        Camera.main.GetComponent<CF>().createFruitTotal -= 1;
         SU.soCount++;
 
         if (SU.combos)
@@ -283,7 +281,7 @@ public class fruit : MonoBehaviour {
         {
             SU.posSO = transform.position;
 
-            Camera.main.GetComponent<CF>().CreateNewLife -= 1;
+            Camera.main.GetComponent<CF>().createFruitTotal -= 1;
             if (SU.combos)
             {
                 SU.soCntSpe++;
@@ -324,7 +322,7 @@ public class fruit : MonoBehaviour {
         {
             SU.posSO = transform.position;
 
-            Camera.main.GetComponent<CF>().CreateNewLife -= 1;
+            Camera.main.GetComponent<CF>().createFruitTotal -= 1;
             if (SU.combos)
             {
                 SU.soCntSpe++;
