@@ -10,7 +10,7 @@ public static class Program
 	public static void Main()
 	{
 		Scenes.Register();
-		Host.Reset(Environment.TickCount);
+		Host.Reset(1);
 		Host.Start("Start");
 		Host.Frame();
 		Console.WriteLine(Status());

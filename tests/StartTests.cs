@@ -1,0 +1,18 @@
+using Xunit;
+
+public class StartTests
+{
+	[Fact]
+	public void MenuStartsARoundThatIsInPlayAfterTheSplash()
+	{
+		World.Boot();
+		Assert.Equal("Start", UnityEngine.Host.Scene);
+		World.Send("/BgUI", "OnMS");
+		World.Frames(1);
+		Assert.Equal("Game", UnityEngine.Host.Scene);
+		Assert.Equal(GeG.init_Start, GeG.currentGuiState);
+		World.Seconds(2.1f);
+		Assert.Equal(GeG.init_Play, GeG.currentGuiState);
+		Assert.Empty(UnityEngine.Host.Errors);
+	}
+}
