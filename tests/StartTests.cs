@@ -8,7 +8,7 @@ public class StartTests
 		World.Boot();
 		Assert.Equal("Start", UnityEngine.Host.Scene);
 		World.Send("/BgUI", "OnMS");
-		World.Frames(1);
+		World.Frames(2);
 		Assert.Equal("Game", UnityEngine.Host.Scene);
 		Assert.Equal(GeG.init_Start, GeG.currentGuiState);
 		World.Seconds(2.1f);
