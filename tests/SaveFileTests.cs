@@ -1,15 +1,33 @@
 using System.IO;
+using System.Xml;
+using UnityEngine;
 using Xunit;
 
 public class SaveFileTests
 {
+	static XmlElement Saved(string dir, string name)
+	{
+		XmlDocument doc = new XmlDocument();
+		doc.Load(Path.Combine(dir, "dd", "st.xml"));
+		return doc.DocumentElement[name];
+	}
+
 	[Fact]
 	public void ProgressSavedByExitIsLoadedAfterARestart()
 	{
 		string dir = World.Boot();
 		Assert.Empty(UnityEngine.Host.Errors);
 		Assert.True(File.Exists(Path.Combine(dir, "dd", "st.xml")));
+		Assert.Equal("0", Saved(dir, "ecItem").GetAttribute("ec"));
+		XmlElement list = Saved(dir, "List1");
+		for (int i = 0; i < 6; i++)
+		{
+			Assert.Equal("Item" + i, list.ChildNodes[i].Name);
+		}
 		GD gd = World.Gd;
+		gd.pluginStageCount = 3;
+		gd.initForceDirection = 65;
+		gd.bossStage = 1234;
 		for (int i = 0; i < 7; i++)
 		{
 			gd.SetStageCount();
@@ -21,6 +39,8 @@ public class SaveFileTests
 		Assert.Equal(7, gd.pluginRestartStage);
 		Assert.Equal(5, gd.weaponKinds);
 		Assert.Equal(10, gd.flushEnemyCounter);
-		Assert.Equal(60 + 5 * 7, gd.stageTime);
+		Assert.Equal(3, gd.pluginStageCount);
+		Assert.Equal(1234, gd.bossStage);
+		Assert.Equal(65 + 5 * 7, gd.stageTime);
 	}
 }
