@@ -43,4 +43,36 @@ public class SaveFileTests
 		Assert.Equal(1234, gd.bossStage);
 		Assert.Equal(65 + 5 * 7, gd.stageTime);
 	}
+
+	[Fact]
+	public void ABrokenFileKeepsTheDefaultsAndIsWrittenAnewWithTheCountRaised()
+	{
+		foreach (string broken in new[] { "value", "Item2", "xml" })
+		{
+			string dir = World.Boot();
+			World.Gd.bossStage = 7;
+			World.Gd.StorageInfo();
+			XmlElement list = Saved(dir, "List1");
+			((XmlElement)list.PreviousSibling).SetAttribute("ec", "2");
+			if (broken == "value")
+			{
+				((XmlElement)list.ChildNodes[3]).SetAttribute("v", "bad");
+			}
+			else if (broken != "xml")
+			{
+				list.RemoveChild(list[broken]);
+			}
+			string file = Path.Combine(dir, "dd", "st.xml");
+			list.OwnerDocument.Save(file);
+			if (broken == "xml")
+			{
+				File.AppendAllText(file, "<");
+			}
+			World.Boot(dir);
+			Assert.True(0 == World.Gd.bossStage, broken);
+			Assert.Equal(broken == "xml" ? "1" : "3", Saved(dir, "ecItem").GetAttribute("ec"));
+			Assert.Equal(broken != "xml", World.Gd.manyLaunches);
+			Assert.Equal(6, Saved(dir, "List1").ChildNodes.Count);
+		}
+	}
 }
