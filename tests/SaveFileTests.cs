@@ -12,6 +12,11 @@ public class SaveFileTests
 		return doc.DocumentElement[name];
 	}
 
+	static string Progress(GD gd)
+	{
+		return gd.pluginRestartStage + " " + gd.pluginStageCount + " " + gd.weaponKinds + " " + gd.flushEnemyCounter + " " + gd.upgrade + " " + gd.isMaxStage + " " + gd.stageTime;
+	}
+
 	[Fact]
 	public void ProgressSavedByExitIsLoadedAfterARestart()
 	{
@@ -74,5 +79,49 @@ public class SaveFileTests
 			Assert.Equal(broken != "xml", World.Gd.manyLaunches);
 			Assert.Equal(6, Saved(dir, "List1").ChildNodes.Count);
 		}
+	}
+
+	[Fact]
+	public void SetStageCountWrapsAtTwentyAndAddsWeaponsAndEnemiesUpToTheirCaps()
+	{
+		World.Boot();
+		GD gd = World.Gd;
+		int[] rounds = { 4, 1, 15, 60, 40 };
+		string[] after = { "4 1 4 9 False False 80", "5 1 5 9 True False 85", "0 2 6 12 True False 60", "0 5 11 21 True False 60", "0 5 11 24 False True 60" };
+		for (int step = 0; step < rounds.Length; step++)
+		{
+			if (step == 4)
+			{
+				gd.upgrade = false;
+			}
+			for (int i = 0; i < rounds[step]; i++)
+			{
+				gd.SetStageCount();
+			}
+			Assert.Equal(after[step], Progress(gd));
+		}
+	}
+
+	[Fact]
+	public void KeptObjectsAreMadeOnceAndSurviveLoadsToTheRoundAndBack()
+	{
+		World.Boot();
+		GD gd = World.Gd;
+		Mg mg = World.Mg;
+		World.Send("/BgUI", "OnMS");
+		foreach (string scene in new[] { "Game", "Start" })
+		{
+			for (int i = 0; i < 1500 && Host.Scene != scene; i++)
+			{
+				World.Frames(1);
+			}
+			World.Frames(1);
+			Assert.Equal(scene, Host.Scene);
+			Assert.Same(gd, World.Gd);
+			Assert.Same(mg, World.Mg);
+			Assert.Single(GameObject.FindGameObjectsWithTag("GD"));
+			Assert.Single(GameObject.FindGameObjectsWithTag("Mg"));
+		}
+		Assert.Empty(Host.Errors);
 	}
 }
