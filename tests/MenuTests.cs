@@ -103,4 +103,84 @@ public class MenuTests
 		World.Boot(dir);
 		Assert.Equal(42, World.Gd.bossStage);
 	}
+
+	[Fact]
+	public void ResultScreenButtonsStartARoundAndAnewGameSavesTheBaseTime()
+	{
+		foreach (string button in new[] { "OnNtLl", "OnCGe", "OnAGe" })
+		{
+			string dir = World.Boot();
+			World.Gd.initForceDirection = 80;
+			World.Gd.bossStage = 3;
+			World.Send("/BgUI", button);
+			World.Frames(1);
+			Assert.Equal("Game", Host.Scene);
+			Assert.Equal(button == "OnAGe" ? 60 : 80, World.Gd.initForceDirection);
+			Assert.Empty(Host.Errors);
+			World.Boot(dir);
+			Assert.Equal(button == "OnAGe" ? 3 : 0, World.Gd.bossStage);
+		}
+	}
+
+	[Fact]
+	public void PassScreenAfterAWonRoundShowsTheAwardThenSavesOnce()
+	{
+		string dir = World.Boot();
+		GD gd = World.Gd;
+		gd.pluginRestartStage = 4;
+		gd.bossStage = 6;
+		World.Send("/BgUI", "OnMS");
+		World.Seconds(2.1f);
+		SU.soCount = 999;
+		Until(() => Host.Scene == "Start");
+		Assert.Equal("PassGUI", Shown());
+		Assert.False(gd.isContinue || gd.isPass);
+		UILabel stars = World.Get<UILabel>("/BgUI/PassGUI/Window/Star_1/StarLevel");
+		Assert.Equal("6", stars.text);
+		Assert.Equal("000100", Ons("PassGUI/Window/Dialog/", "T1", "T2", "T3", "T4", "T5", "T6"));
+		Assert.True(On("PassGUI/Window/Award"));
+		Assert.Equal("sword_05", World.Get<UISprite>("/BgUI/PassGUI/Window/Award/WeaponSprite").spriteName);
+		Assert.False(gd.upgrade);
+		World.Send("/BgUI/PassGUI", "OnRiseOver");
+		Assert.Equal("7", stars.text);
+		World.Seconds(3.9f);
+		Assert.Equal("1000", Ons("PassGUI/Window/", "Dialog", "NextLevel", "AnewGame", "Close"));
+		World.Seconds(0.2f);
+		Assert.Equal("0111", Ons("PassGUI/Window/", "Dialog", "NextLevel", "AnewGame", "Close"));
+		World.Send("/BgUI", "OnBUI");
+		Assert.Equal("MainGUI", Shown());
+		Assert.Equal(7, gd.bossStage);
+		Assert.Empty(Host.Errors);
+		World.Boot(dir);
+		Assert.Equal(7, World.Gd.bossStage);
+		Assert.Equal(5, World.Gd.weaponKinds);
+	}
+
+	[Fact]
+	public void FailScreenAfterALostRoundShowsItsButtonsUnlessClosed()
+	{
+		World.Boot();
+		GD gd = World.Gd;
+		World.Send("/BgUI", "OnMSt");
+		Program.Run(new[] { "set", "/BgUI/SetGUI/Window/Volume/Horizontal Slider", "0.4" });
+		World.Send("/BgUI", "OnBUI");
+		for (int round = 0; round < 2; round++)
+		{
+			World.Send("/BgUI", round == 0 ? "OnMS" : "OnCGe");
+			World.Frames(1);
+			Until(() => Host.Scene == "Start");
+			Assert.Equal("FailGUI", Shown());
+			Assert.False(gd.isContinue || gd.isPass);
+			Assert.Equal("bgm1 0.4 True", gd.ads.clip.name + " " + gd.ads.volume + " " + gd.ads.isPlaying);
+			if (round == 1)
+			{
+				World.Send("/BgUI", "OnBUI");
+			}
+			World.Seconds(3.9f);
+			Assert.Equal("1000", Ons("FailGUI/Window/", "Text1", "AnewGame", "ContinueGame", "Close"));
+			World.Seconds(0.2f);
+			Assert.Equal(round == 0 ? "0111" : "1000", Ons("FailGUI/Window/", "Text1", "AnewGame", "ContinueGame", "Close"));
+		}
+		Assert.Empty(Host.Errors);
+	}
 }
