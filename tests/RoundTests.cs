@@ -1,0 +1,112 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The round's jobs (issue 7) through the example's Game scene, opened from the menu.
+public class RoundTests
+{
+	const string Banner = "/BgUI/Frame/Center/ShowPassScore", Score = "/BgUI/Frame/TopLeft/Score", Time_ = "/BgUI/Frame/TopLeft/Time";
+
+	/// <summary>Boots, sets GD as given, opens the round from the menu; the splash is up.</summary>
+	static GD Round(int seed = 1, int stage = 1, int time = 60)
+	{
+		World.Boot(null, null, seed);
+		GD gd = World.Gd;
+		gd.pluginStageCount = stage;
+		gd.stageTime = time;
+		World.Send("/BgUI", "OnMS");
+		World.Frames(2);
+		return gd;
+	}
+
+	static bool Shown(string path) { return World.Find(path).activeInHierarchy; }
+	static string Text(string path) { return World.Get<UILabel>(path).text; }
+	static Color Knife(int i) { return World.Get<UISprite>("/BgUI/Frame/TopRight/Knife" + i).color; }
+	static GameObject Clone(string name) { return Host.Objects.FirstOrDefault(g => g.name == name + "(Clone)"); }
+	static bool Playing(string clip) { return Host.Objects.Any(g => g.GetComponent<AudioSource>() != null && g.GetComponent<AudioSource>().clip != null && g.GetComponent<AudioSource>().clip.name == clip && g.GetComponent<AudioSource>().isPlaying); }
+	static void Escape() { Host.Key(KeyCode.Escape); World.Frames(1); }
+
+	[Fact]
+	public void RoundOpensOnTheSplashThenPlays()
+	{
+		World.Boot();
+		GD gd = World.Gd;
+		gd.nowSwordIndex = 2;
+		gd.gameVolume = 0.5f;
+		gd.bossStage = 7;
+		gd.pluginStageCount = 3;
+		World.Send("/BgUI", "OnMS");
+		World.Frames(2);
+		Assert.Equal(GeG.init_Start, GeG.currentGuiState);
+		Assert.Equal(5, GeG.order);
+		Assert.True(Shown(Banner));
+		Assert.Equal("60分过关!", Text(Banner));
+		Assert.Equal("7", Text(Score + "/StarLevel"));
+		Assert.True(Playing("bgm2"));
+		Assert.Equal(0.5f, gd.ads.volume);
+		Assert.Equal(2, Camera.main.GetComponent<weapon>().haveSwords);
+		SpriteRenderer bg = World.Get<SpriteRenderer>("/background");
+		Assert.Equal("background3", bg.sprite.name);
+		Vector3 size = Camera.main.WorldToScreenPoint(bg.bounds.max) - Camera.main.WorldToScreenPoint(bg.bounds.min);
+		Assert.Equal(Screen.width, size.x, 2);
+		Assert.Equal(Screen.height, size.y, 2);
+		World.Seconds(1.9f);
+		Assert.Equal(GeG.init_Start, GeG.currentGuiState);
+		World.Seconds(0.2f);
+		Assert.Equal(GeG.init_Play, GeG.currentGuiState);
+		Assert.False(Shown(Banner));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void CombosGiveBonusesAndAKnifeAndTheTargetPasses()
+	{
+		GD gd = Round(time: 12);
+		World.Seconds(2.1f);
+		while (GeG.order == 5) World.Frames(1);
+		int left = GeG.order;
+		SU.combos = true;
+		SU.soCntSpe = 6;
+		while (SU.combos) World.Frames(1);
+		World.Frames(1);
+		Assert.Equal("8", Text(Score));
+		Assert.Equal("digit8", Clone("digit").transform.FindChild("sprite/sprite2_down").GetComponent<SpriteRenderer>().sprite.name);
+		Assert.True(Playing("number"));
+		Assert.Equal(left + 1, GeG.order);
+		Assert.Equal(Color.white, Knife(5 - left));
+		GameObject knife = GameObject.FindWithTag("flyKnife");
+		Assert.True(knife.GetComponent<outOfScreen>().enabled);
+		Assert.True(knife.transform.FindChild("TopTrail").GetComponent<SpriteRenderer>().enabled);
+		Assert.True(knife.transform.FindChild("ButtomTrail").GetComponent<SpriteRenderer>().enabled);
+		Assert.True(Playing("flySword"));
+		// A second flower: its combo stays open for cuts, then 4 give +4, which reaches stageTime.
+		SU.combos = true;
+		SU.soCntSpe = 4;
+		World.Seconds(1.5f);
+		Assert.True(SU.combos);
+		World.Seconds(0.6f);
+		Assert.Equal("12", Text(Score));
+		Assert.True(gd.isPass);
+		Assert.Equal(GeG.init_Over, GeG.currentGuiState);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void TimerCountsDownInPlayTurnsRedAndEndsTheRound()
+	{
+		// Seed 15: the trial's time-out comes no earlier than the clock's 0.
+		GD gd = Round(15, 1, 5);
+		Assert.Equal("00:10", Text(Time_));
+		World.Seconds(1.9f);
+		Assert.Equal("00:10", Text(Time_));
+		Assert.Equal(Color.white, World.Get<UILabel>(Time_).gradientTop);
+		World.Seconds(0.2f);
+		Assert.Equal("00:09", Text(Time_));
+		Assert.Equal(Color.red, World.Get<UILabel>(Time_).gradientTop);
+		World.Seconds(9f);
+		Assert.Equal("00:00", Text(Time_));
+		Assert.False(gd.isPass);
+		Assert.Equal(GeG.init_Over, GeG.currentGuiState);
+		Assert.Empty(Host.Errors);
+	}
+}
