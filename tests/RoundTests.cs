@@ -109,4 +109,108 @@ public class RoundTests
 		Assert.Equal(GeG.init_Over, GeG.currentGuiState);
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void PauseAndTheInGameScreensStopAndResumePlay()
+	{
+		GD gd = Round(4, 5);
+		World.Seconds(8.1f);
+		Rigidbody2D ghost = GameObject.FindWithTag("ghost").rigidbody2D;
+		World.Send("/BgUI", "OnPUI");
+		Assert.True(Shown("/BgUI/PauseGUI"));
+		Assert.Equal(0f, Time.timeScale);
+		Assert.False(gd.ads.isPlaying);
+		Assert.Equal(0f, ghost.velocity.y);
+		Assert.Equal(0f, ghost.gravityScale);
+		Assert.False(Shown("/BgUI/Frame/BottomRight/PauseButton"));
+		World.Send("/BgUI", "OnStUI");
+		Assert.Equal(dravavex.Gid.strW[0], World.Get<UISprite>("/BgUI/SetGUI/Window/Weapon/WeaponSprite").spriteName);
+		Assert.Equal("1/4", Text("/BgUI/SetGUI/Window/Weapon/ID"));
+		Assert.Equal(1f, World.Get<UISlider>("/BgUI/SetGUI/Window/Volume/Horizontal Slider").value);
+		Program.Run(new[] { "set", "/BgUI/SetGUI/Window/Volume/Horizontal Slider", "0.25" });
+		World.Send("/BgUI", "OnBUI");
+		Assert.Equal(0.25f, Camera.main.GetComponent<AudioSource>().volume);
+		World.Get<UIScrollBar>("/BgUI/HelpGUI/Scroll Bar").value = 0.6f;
+		World.Send("/BgUI", "OnHUI");
+		Assert.True(Shown("/BgUI/HelpGUI"));
+		Assert.Equal(0f, World.Get<UIScrollBar>("/BgUI/HelpGUI/Scroll Bar").value);
+		World.Send("/BgUI", "OnBUI");
+		Assert.True(Shown("/BgUI/PauseGUI"));
+		Escape();
+		Assert.Equal(GeG.init_Play, GeG.currentGuiState);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(gd.ads.isPlaying);
+		Assert.True(Shown("/BgUI/Frame/BottomRight/PauseButton"));
+		Assert.False(Shown("/BgUI/PauseGUI"));
+		World.Send("/BgUI", "SwDg", "3");
+		Assert.True(Shown("/BgUI/DialogGUI/Window/Close"));
+		Escape();
+		Assert.False(Shown("/BgUI/DialogGUI"));
+		Assert.Equal(GeG.init_Play, GeG.currentGuiState);
+		World.Send("/BgUI", "SwDg", "1");
+		Assert.True(Shown("/BgUI/DialogGUI/Window/T2"));
+		World.Send("/BgUI", "SwDg", "4");
+		Assert.True(Shown("/BgUI/DialogGUI/Window/T1"));
+		Assert.False(Shown("/BgUI/DialogGUI/Window/Close"));
+		Escape();
+		Assert.True(Shown("/BgUI/DialogGUI"));
+		World.Send("/BgUI", "OnDgO");
+		Assert.True(Host.QuitRequested);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void AWonRoundPlaysStarsAndOpensPassGui()
+	{
+		GD gd = Round(time: 8);
+		gd.pluginRestartStage = 11;
+		GD.revivesCount = 2;
+		World.Seconds(2.1f);
+		SU.combos = true;
+		SU.soCntSpe = 6;
+		while (GeG.currentGuiState != GeG.init_Over) World.Frames(1);
+		while (Clone("star") == null) World.Frames(1);
+		Assert.True(gd.isPass);
+		Assert.True(Playing("passOver"));
+		Assert.False(World.Mg.canMove);
+		GameObject first = Clone("star");
+		Assert.Equal(new Color(1f, 1f, 0f, 1f), first.GetComponent<SpriteRenderer>().color);
+		Assert.True(first.audio.isPlaying);
+		World.Seconds(1.25f);
+		Assert.True(first == null);
+		World.Seconds(2f);
+		Assert.Equal("Start", Host.Scene);
+		Assert.True(Shown("/BgUI/PassGUI"));
+		Assert.Equal(12, gd.pluginRestartStage);
+		Assert.Equal(0, GD.revivesCount);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void KnivesReddenOneByOneAndLossesCycleRevivesCount()
+	{
+		World.Boot();
+		foreach (int revives in new[] { 1, 2, 3, 1 })
+		{
+			World.Send("/BgUI", "OnMS");
+			World.Frames(2);
+			while (GeG.currentGuiState != GeG.init_Over)
+			{
+				int left = GeG.order;
+				World.Frames(1);
+				for (int i = 1; i <= 5 && left == GeG.order; i++)
+				{
+					Assert.Equal(i <= 5 - left ? Color.red : Color.white, Knife(i));
+				}
+			}
+			World.Frames(1);
+			Assert.False(World.Gd.isPass);
+			Assert.True(Playing("failOver"));
+			World.Seconds(3.1f);
+			Assert.Equal("Start", Host.Scene);
+			Assert.True(Shown("/BgUI/FailGUI"));
+			Assert.Equal(revives, GD.revivesCount);
+		}
+		Assert.Empty(Host.Errors);
+	}
 }
