@@ -66,6 +66,8 @@ public class RoundTests
 		while (GeG.order == 5) World.Frames(1);
 		int left = GeG.order;
 		SU.combos = true;
+		World.Seconds(1.5f);
+		Assert.True(SU.combos);
 		SU.soCntSpe = 6;
 		while (SU.combos) World.Frames(1);
 		World.Frames(1);
@@ -79,12 +81,9 @@ public class RoundTests
 		Assert.True(knife.transform.FindChild("TopTrail").GetComponent<SpriteRenderer>().enabled);
 		Assert.True(knife.transform.FindChild("ButtomTrail").GetComponent<SpriteRenderer>().enabled);
 		Assert.True(Playing("flySword"));
-		// A second flower: its combo stays open for cuts, then 4 give +4, which reaches stageTime.
-		SU.combos = true;
-		SU.soCntSpe = 4;
-		World.Seconds(1.5f);
-		Assert.True(SU.combos);
-		World.Seconds(0.6f);
+		// Four more cuts reach stageTime.
+		SU.soCount += 4;
+		World.Frames(6);
 		Assert.Equal("12", Text(Score));
 		Assert.True(gd.isPass);
 		Assert.Equal(GeG.init_Over, GeG.currentGuiState);
