@@ -80,4 +80,30 @@ public class LicenceTests
 			server.Stop();
 		}
 	}
+
+	[Fact]
+	public void RefusedAuthenticationEndsTheTry()
+	{
+		int port = FreePort();
+		GameConnector gc = Boot(port);
+		EndsWithoutServer(gc);
+		RefusingServer server = new RefusingServer(port);
+		server.Start();
+		try
+		{
+			World.Send("/GameConnector", "StartCAS");
+			Assert.True(Until(() => server.Received.Count == 3 && gc.Session == null));
+			Assert.All(server.Received, m => Assert.Equal(14, m.Id));
+			Assert.Equal(1, gc.FailCount);
+			World.Send("/GameConnector", "ContinueLogin");
+			Assert.True(Until(() => server.Received.Count == 6 && gc.Session == null));
+			Assert.Equal(2, gc.FailCount);
+			Assert.False(Host.QuitRequested);
+			Assert.Empty(Host.Errors);
+		}
+		finally
+		{
+			server.Stop();
+		}
+	}
 }
