@@ -106,4 +106,29 @@ public class LicenceTests
 			server.Stop();
 		}
 	}
+
+	[Fact]
+	public void NoServerOrNoAnswerEndsWithoutQuitting()
+	{
+		EndsWithoutServer(Boot(FreePort()));
+		Assert.Empty(Host.Errors);
+
+		TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+		silent.Start();
+		try
+		{
+			silent.AcceptTcpClientAsync();
+			GameConnector gc = Boot(((IPEndPoint)silent.LocalEndpoint).Port);
+			bool open = false;
+			Stopwatch w = Stopwatch.StartNew();
+			Assert.True(Until(() => (open |= gc.Session != null) && gc.Session == null));
+			Assert.InRange(w.Elapsed.TotalSeconds, 2.5, 5);
+			Assert.False(Host.QuitRequested);
+			Assert.Empty(Host.Errors);
+		}
+		finally
+		{
+			silent.Stop();
+		}
+	}
 }
