@@ -131,4 +131,16 @@ public class LicenceTests
 			silent.Stop();
 		}
 	}
+
+	[Fact]
+	public void ActivityMessagesOpenTheDialogAndQuit()
+	{
+		Boot(FreePort());
+		World.Send("/GameConnector", "LycAMage", "3");
+		Assert.True(World.Find("/BgUI/DialogGUI/Window/T2").activeInHierarchy);
+		Assert.False(Host.QuitRequested);
+		World.Send("/GameConnector", "LycAMage", "5");
+		Assert.True(Host.QuitRequested);
+		Assert.Empty(Host.Errors);
+	}
 }
