@@ -143,4 +143,23 @@ public class LicenceTests
 		Assert.True(Host.QuitRequested);
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void OterAsWritten()
+	{
+		Oter t = new Oter();
+		t.Start(false, 100, "a");
+		t.Start(false, 100, "b");
+		Assert.Equal("a", t.ot);
+		t.Start(true, 100, "c");
+		Assert.Equal("c", t.ot);
+		Assert.True(SpinWait.SpinUntil(() => t.sf, 2000));
+		t.Stop();
+		Assert.False(t.sf);
+		t.Start(false, 50, "d");
+		Assert.True(SpinWait.SpinUntil(() => t.sf, 2000));
+		t.sf = false;
+		Thread.Sleep(300);
+		Assert.False(t.sf);
+	}
 }
