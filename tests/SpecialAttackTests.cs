@@ -1,0 +1,58 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class SpecialAttackTests
+{
+	const string B = "/BgUI/Frame/BottomLeft/";
+	static readonly Color Grey = new Color(0.5f, 0.5f, 0.5f, 1f);
+	static bool Locked { get { return Camera.main.GetComponent<myPublic>().start; } }
+	static GameObject[] All(string name) { return Host.Objects.Where(g => g.name == name || g.tag == name).ToArray(); }
+	static bool Near(Vector3 a, Vector3 b) { return (a - b).magnitude < 0.01f; }
+
+	static void Play(int level = 1)
+	{
+		World.Boot();
+		World.Gd.pluginStageCount = level;
+		World.Send("/BgUI", "OnMS");
+		World.Frames(2);
+		World.Seconds(2.1f);
+	}
+
+	[Fact]
+	public void AirStrikeSweepsNineteenBombFansAndStopsAtGameOver()
+	{
+		Play(3);
+		World.Send(B + "FaButton", "OnFaC");
+		World.Frames(1);
+		Transform plane = All("plane(Clone)").Single().transform;
+		Assert.True(Near(plane.position, new Vector3(0f, -4.5f, -9f)));
+		World.Frames(3);
+		Assert.Equal(85f, plane.eulerAngles.z, 2);
+		GameObject[] bombs = All("explosion");
+		Assert.Equal(new[] { 75.0, 85, 95 }, bombs.Select(b => System.Math.Round(b.transform.eulerAngles.z)).OrderBy(z => z));
+		Assert.All(bombs, b => Assert.True(Near((Vector3)b.rigidbody2D.velocity / 20f, b.transform.up)));
+		Assert.All(bombs, b => Assert.True((b.transform.position - plane.position - plane.up).magnitude < 0.5f));
+		Assert.Contains(Host.Objects, g => g.name == "One shot audio" && g.audio.clip.name == "plane");
+		World.Frames(25);
+		Assert.Equal(275f, plane.eulerAngles.z, 2);
+		World.Frames(27);
+		Assert.Equal(85f, plane.eulerAngles.z, 2);
+		World.Frames(2);
+		Assert.Equal(57, All("explosion").Length);
+		Assert.Empty(All("plane(Clone)"));
+		World.Frames(56);
+		Assert.True(Locked);
+		World.Frames(1);
+		Assert.False(Locked);
+
+		World.Send(B + "FaButton", "OnFaC");
+		World.Frames(10);
+		World.Mg.PlayFailed();
+		World.Frames(1);
+		Assert.Empty(All("plane(Clone)"));
+		Assert.False(Locked);
+		Assert.Equal(Grey, World.Get<UISprite>(B + "FaButton").color);
+		Assert.Empty(Host.Errors);
+	}
+}
