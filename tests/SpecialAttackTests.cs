@@ -55,4 +55,36 @@ public class SpecialAttackTests
 		Assert.Equal(Grey, World.Get<UISprite>(B + "FaButton").color);
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void FlowerOpensAComboWhereItLands()
+	{
+		Play(3);
+		World.Send(B + "FbButton", "OnFbC");
+		World.Frames(3);
+		World.Mg.PlayFailed();
+		World.Frames(1);
+		Assert.Empty(All("flower(Clone)"));
+
+		Play(3);
+		World.Send(B + "FbButton", "OnFbC");
+		World.Frames(2);
+		Transform flower = All("flower(Clone)").Single().transform;
+		Vector3 to = flower.GetComponent<BB>().newPosition;
+		Assert.True(System.Math.Abs(to.x) <= 3.56f && System.Math.Abs(to.y) <= 2f);
+		Assert.NotEqual(0f, flower.eulerAngles.z);
+		World.Frames(18);
+		Assert.Empty(All("flower(Clone)"));
+		Assert.True(SU.combos);
+		GameObject fx = All("flowerEffect(Clone)").Single();
+		Assert.True(Near(fx.transform.position, to));
+		Assert.True(Near(fx.transform.localScale, new Vector3(3f, 3f, 1f)));
+		Assert.True(fx.GetComponent<Animator>().enabled);
+		Assert.Contains(Host.Objects, g => g.audio?.clip?.name == "wait" && g.audio.isPlaying);
+		World.Frames(40);
+		Assert.True(Locked);
+		World.Frames(1);
+		Assert.False(Locked);
+		Assert.Empty(Host.Errors);
+	}
 }
