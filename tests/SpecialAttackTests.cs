@@ -87,4 +87,32 @@ public class SpecialAttackTests
 		Assert.False(Locked);
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void MissileSalvoFansOutFiresAndLeavesTheScreen()
+	{
+		Play();
+		World.Send(B + "FkButton", "OnFkC");
+		World.Frames(1);
+		Assert.Equal(2, All("arrow").Length);
+		Assert.Equal("attackFront", Camera.main.audio.clip.name);
+		World.Frames(4);
+		GameObject[] m = All("arrow");
+		Assert.Equal(9, m.Length);
+		Assert.All(m, g => Assert.Equal(1.2f, (g.transform.position - new Vector3(0f, -5f, -9f)).magnitude, 3));
+		World.Frames(9);
+		Assert.All(m, g => Assert.True(Near(g.rigidbody2D.velocity, Vector3.zero)));
+		World.Frames(1);
+		Assert.All(m, g => Assert.True(Near((Vector3)g.rigidbody2D.velocity / -20f, g.transform.right)));
+		Assert.Equal("attackLaunch", Camera.main.audio.clip.name);
+		Assert.False(m[0].GetComponent<outOfScreen>().enabled);
+		World.Frames(2);
+		Assert.All(m, g => Assert.True(g.GetComponent<outOfScreen>().enabled && g.transform.FindChild("TopTrail").GetComponent<SpriteRenderer>().enabled));
+		World.Frames(30);
+		Assert.Empty(All("arrow"));
+		Assert.True(Locked);
+		World.Frames(9);
+		Assert.False(Locked);
+		Assert.Empty(Host.Errors);
+	}
 }
