@@ -115,4 +115,38 @@ public class SpecialAttackTests
 		Assert.False(Locked);
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void OneAttackAtATimeOnlyInPlayAndSpentButtonsGoGrey()
+	{
+		World.Boot();
+		World.Send("/BgUI", "OnMS");
+		World.Frames(2);
+		World.Send(B + "FkButton", "OnFkC");
+		World.Frames(1);
+		Assert.False(Locked);
+		Assert.Empty(All("arrow"));
+		World.Seconds(2.1f);
+		World.Send(B + "FkButton", "OnFkC");
+		World.Send(B + "FaButton", "OnFaC");
+		World.Send(B + "FbButton", "OnFbC");
+		World.Frames(1);
+		Assert.Equal(2, All("arrow").Length);
+		Assert.Empty(All("plane(Clone)"));
+		Assert.Empty(All("flower(Clone)"));
+		Assert.Equal(Color.white, World.Get<UISprite>(B + "FbButton").color);
+		World.Frames(60);
+		World.Send(B + "FbButton", "OnFbC");
+		World.Send(B + "FkButton", "OnFkC");
+		World.Frames(1);
+		Assert.Single(All("flower(Clone)"));
+		Assert.Empty(All("arrow"));
+		Assert.Equal(Grey, World.Get<UISprite>(B + "FbButton").color);
+		World.Frames(60);
+		World.Send(B + "FbButton", "OnFbC");
+		World.Frames(1);
+		Assert.False(Locked);
+		Assert.Empty(All("flower(Clone)"));
+		Assert.Empty(Host.Errors);
+	}
 }
