@@ -1,0 +1,79 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class SpawnCutTests
+{
+	static CF Cf { get { return Camera.main.GetComponent<CF>(); } }
+	static CA Ca { get { return Camera.main.GetComponent<CA>(); } }
+	static string Score { get { return World.Get<UILabel>("/BgUI/Frame/TopLeft/Score").text; } }
+
+	// A round in play at a stage reached by passing rounds (20 passes a stage).
+	static void Round(int stage)
+	{
+		World.Boot();
+		for (int i = 0; i < 20 * (stage - 1); i++) World.Gd.SetStageCount();
+		World.Send("/BgUI", "OnMS");
+		World.Seconds(2.2f);
+	}
+
+	static GameObject[] All(string name) { return Host.Objects.Where(g => g.name.StartsWith(name) && (g.name.EndsWith(")") || g.name == name)).ToArray(); }
+
+	static void Until(Func<bool> done) { for (int i = 0; i < 900 && !done(); i++) World.Frames(1); }
+
+	static GameObject Flying(string name)
+	{
+		Until(() => All(name).Any(g => g.transform.position.y > -3f));
+		return All(name).First(g => g.transform.position.y > -3f);
+	}
+
+	// A short vertical swipe of the blade through the object.
+	static void Cut(GameObject g)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(g.transform.position);
+		Program.Drag(p + new Vector3(0f, 60f, 0f), p - new Vector3(0f, 60f, 0f), 3);
+	}
+
+	// Plays until done, cutting each fruit that is clear of animals; check runs after each move.
+	static void Play(Func<bool> done, Action check = null)
+	{
+		for (int i = 0; i < 900 && !done(); i++)
+		{
+			GameObject f = All("fruit").FirstOrDefault(x => Math.Abs(x.transform.position.y) < 4f && x.GetComponent<fruit>().team == 0
+				&& !All("animal").Any(a => Math.Abs(a.transform.position.x - x.transform.position.x) < 1.2f && Math.Abs(a.transform.position.y - x.transform.position.y) < 2.5f));
+			if (f != null) Cut(f); else World.Frames(1);
+			if (check != null) check();
+		}
+	}
+
+	[Fact]
+	public void FruitGhostsAndGoldenApplesFlyInFromTheSidesWithinTheirLimits()
+	{
+		Round(5);
+		var seen = new System.Collections.Generic.HashSet<GameObject>();
+		Play(() => Time.time > 13.7f, () =>
+		{
+			GameObject[] fruit = All("fruit"), ghosts = All("ghost"), apples = All("goldApple");
+			Assert.Equal(fruit.Length, Cf.createFruitTotal);
+			Assert.InRange(fruit.Length, 0, 8);
+			Assert.Equal(ghosts.Length, Cf.createGhostTotal);
+			Assert.Equal(apples.Length, Cf.createGoldAppleTotal);
+			Assert.InRange(ghosts.Length, 0, 2);
+			Assert.InRange(apples.Length, 0, 2);
+			foreach (GameObject g in fruit.Concat(ghosts).Concat(apples).Where(seen.Add))
+			{
+				Vector3 p = g.transform.position;
+				Assert.True(p.y < -3.3f || Math.Abs(p.x) > 8.2f, g.name + p);
+				Assert.True(g.rigidbody2D.velocity.y > 10f);
+				Assert.Equal(0.03f, g.rigidbody2D.angularDrag, 4);
+			}
+		});
+		Assert.All(seen.Where(g => g.GetComponent<fruit>() != null), g => Assert.Matches("^fruit[0-7]\\(Clone\\)$", g.name));
+		Assert.Contains(seen, g => g.name == "ghost(Clone)");
+		Assert.Contains(seen, g => g.name == "goldApple(Clone)");
+		Assert.Equal(CF.leftSide, Cf.createReferee);
+		Assert.Equal(CA.rightSide, Ca.createReferee);
+		Assert.Empty(Host.Errors);
+	}
+}
