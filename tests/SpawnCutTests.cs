@@ -76,4 +76,32 @@ public class SpawnCutTests
 		Assert.Equal(CA.rightSide, Ca.createReferee);
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void BombBladeAndMissScoreOrCostOnceEach()
+	{
+		Round(1);
+		Flying("animal");
+		World.Send("/BgUI/Frame/BottomLeft/FaButton", "OnFaC");
+		World.Seconds(1f);
+		Assert.Equal("1", Score);
+		Assert.Empty(All("fruit"));
+		Color c = Flying("fruit").GetComponent<fruit>().color;
+		Cut(Flying("fruit"));
+		Assert.Equal("2", Score);
+		Assert.Equal(c, All("explosion")[0].GetComponent<SpriteRenderer>().color);
+		GameObject[] halves = All("half");
+		Assert.Equal(2, halves.Length);
+		Assert.All(halves, h => Assert.Equal(h.GetComponent<fallScreen>().isLeft, h.rigidbody2D.velocity.x < 0f));
+		World.Seconds(1.5f);
+		Assert.Empty(All("explosion").Concat(All("half")));
+		GameObject f = Flying("fruit");
+		Until(() => !f);
+		World.Frames(1);
+		Assert.Equal(1, myPublic.UnHitFruitNum);
+		Assert.Equal(4, GeG.order);
+		Assert.Equal(Color.red, World.Get<UISprite>("/BgUI/Frame/TopRight/Knife1").color);
+		Assert.Equal(-4.5f, All("miss")[0].transform.position.y, 3);
+		Assert.Empty(Host.Errors);
+	}
 }
