@@ -104,4 +104,37 @@ public class SpawnCutTests
 		Assert.Equal(-4.5f, All("miss")[0].transform.position.y, 3);
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void AnimalsArePinnedOrCutAtACostOrFallAway()
+	{
+		Round(1);
+		World.Send("/BgUI/Frame/BottomLeft/FkButton", "OnFkC");
+		GameObject a = Flying("animal");
+		Until(() => a.GetComponent<HingeJoint2D>() != null);
+		World.Frames(4);
+		Assert.Equal("1", Score);
+		Assert.Equal("arrow", a.GetComponent<HingeJoint2D>().connectedBody.tag);
+		Assert.Single(All("animalSoundObject"));
+		Assert.Equal(0, Ca.createObjectTotal);
+		Until(() => !a);
+		Play(() => All("animal").Any(g => g.transform.position.y > 0.5f));
+		a = All("animal")[0];
+		Assert.Equal(CA.downSide, a.GetComponent<AL>().fallKind);
+		AudioClip sound = a.GetComponent<AL>().animalSound;
+		int score = SU.soCount;
+		Cut(a);
+		World.Frames(3);
+		Assert.Equal((score - 1).ToString(), Score);
+		Assert.Equal(4, GeG.order);
+		Assert.Equal(Color.red, All("digit")[0].transform.FindChild("sprite/sprite2_down").GetComponent<SpriteRenderer>().color);
+		Assert.Equal(-4.5f, All("scoreMark")[0].transform.position.y, 3);
+		Assert.Equal(new[] { "animal0a", "animal0b" }, All("half").Select(h => h.GetComponent<SpriteRenderer>().sprite.name));
+		Assert.Equal(sound, All("animalSoundObject")[0].GetComponent<AudioSource>().clip);
+		Play(() => All("animal").Any());
+		a = All("animal")[0];
+		Play(() => !a);
+		Assert.Equal(0, Ca.createObjectTotal);
+		Assert.Empty(Host.Errors);
+	}
 }
