@@ -137,4 +137,31 @@ public class SpawnCutTests
 		Assert.Equal(0, Ca.createObjectTotal);
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void SidesSkipTheAnimalsSidePenaltiesStopAtZeroEdgesPushInward()
+	{
+		Round(5);
+		Play(() => Time.time > 10.7f);
+		Ca.createReferee = CA.leftSide;
+		Play(() => Time.time > 12.2f);
+		Assert.Equal(CF.rightSide, Cf.createReferee);
+
+		Round(5);
+		foreach (int side in new[] { CF.downSide, CF.leftSide })
+		{
+			GameObject f = (GameObject)UnityEngine.Object.Instantiate(Cf.hitObj[0], new Vector3(-9.5f, 0f, -9f), Quaternion.identity);
+			GameObject a = (GameObject)UnityEngine.Object.Instantiate(Ca.hitObj[0], new Vector3(-9.5f, 2f, -9f), Quaternion.identity);
+			f.GetComponent<fruit>().isFly = a.GetComponent<AL>().fallKind = side;
+			World.Frames(8);
+			Assert.Equal(side == CF.downSide, f.rigidbody2D.velocity.x > 0f);
+			Assert.Equal(side == CF.downSide, a.rigidbody2D.velocity.x > 0f);
+			UnityEngine.Object.Destroy(f);
+			UnityEngine.Object.Destroy(a);
+		}
+		GeG.order = 1;
+		Cut(Flying("animal2"));
+		Assert.Equal(0, GeG.order);
+		Assert.Equal(0, SU.soCount);
+	}
 }
