@@ -45,4 +45,26 @@ public class TrialChecksTests
 		Assert.Equal(1, World.Gd.pluginRestartStage);
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void FirstTimeOutFailsTheRoundAndTheNextQuits()
+	{
+		World.Boot();
+		Mg mg = Round();
+		Until(() => TimeUI.is5sBefore);
+		World.Frames(2);
+		Assert.True(mg.isPlay);
+		Assert.Equal(GeG.init_Over, GeG.currentGuiState);
+		Assert.Contains(Host.Objects, g => g.name == "failOver(Clone)");
+		World.Seconds(3.1f);
+		Assert.Equal("Start", Host.Scene);
+		Assert.True(World.Find("/BgUI/FailGUI").activeSelf);
+		Assert.False(Host.QuitRequested);
+
+		Round();
+		Until(() => Host.QuitRequested);
+		Assert.True(TimeUI.is5sBefore);
+		Assert.Equal(0, mg.playerScore);
+		Assert.Empty(Host.Errors);
+	}
 }
