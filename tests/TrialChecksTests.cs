@@ -25,6 +25,20 @@ public class TrialChecksTests
 		}
 	}
 
+	// The uncut fruit on the screen.
+	static GameObject[] Fruit()
+	{
+		return Host.Objects.Where(g => g.GetComponent<fruit>() != null && g.GetComponent<fruit>().team == 0 && g.transform.position.y > -4.5f).ToArray();
+	}
+
+	static void L3(string path, bool change)
+	{
+		if (change)
+		{
+			World.Get<UILabel>(path).text = "changed";
+		}
+	}
+
 	[Fact]
 	public void RoundsAreCountedOnceAndAStartPastTwoQuits()
 	{
@@ -65,6 +79,52 @@ public class TrialChecksTests
 		Until(() => Host.QuitRequested);
 		Assert.True(TimeUI.is5sBefore);
 		Assert.Equal(0, mg.playerScore);
+		Assert.Empty(Host.Errors);
+	}
+
+	// changed: 0 no label, 1 the score L3 before a combo of 4 (SU.Cbn), 2 after it (CF.Scba), 3 the menu L3 (GCK.Ucbn).
+	[Theory]
+	[InlineData(0)]
+	[InlineData(1)]
+	[InlineData(2)]
+	[InlineData(3)]
+	public void AChangedL3QuitsAndAnUntouchedOneGoesOn(int changed)
+	{
+		World.Boot();
+		Mg mg = Round();
+		string score = "/BgUI/Frame/TopLeft/Score/L3";
+		L3(score, changed == 1);
+		// With four fruit up, the flower (one a round) opens a combo and four fruit are cut in it.
+		Until(() => Fruit().Length > 3);
+		World.Send("/BgUI/Frame/BottomLeft/FbButton", "OnFbC");
+		Until(() => SU.combos);
+		for (int i = 0; i < 200 && SU.combos; i++)
+		{
+			GameObject f = SU.soCntSpe < 4 ? Fruit().FirstOrDefault() : null;
+			if (f == null)
+			{
+				World.Frames(1);
+			}
+			else
+			{
+				Vector3 p = Camera.main.WorldToScreenPoint(f.transform.position);
+				Program.Drag(p, p, 1);
+			}
+		}
+		World.Frames(2);
+		Assert.Equal(8, SU.soCount);
+		Assert.Equal(changed == 1, Host.QuitRequested);
+
+		L3(score, changed == 2);
+		Until(() => TimeUI.isTwoSeconds);
+		World.Seconds(1.1f);
+		Assert.Equal(changed == 1 || changed == 2, Host.QuitRequested);
+
+		Until(() => Host.Scene == "Start");
+		L3("/BgUI/L3", changed == 3);
+		World.Seconds(4.1f);
+		Assert.Equal(changed > 0, Host.QuitRequested);
+		Assert.Equal(changed % 3 == 0, mg.isQGQ);
 		Assert.Empty(Host.Errors);
 	}
 }
