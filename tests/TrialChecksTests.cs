@@ -127,4 +127,25 @@ public class TrialChecksTests
 		Assert.Equal(changed % 3 == 0, mg.isQGQ);
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void FlagsTurnTrueOnceUnderTheirThresholdsInTheLastMinute()
+	{
+		World.Boot();
+		Round();
+		TimeUI t = World.Get<TimeUI>("/BgUI/Frame/TopLeft/Time");
+		int[] limit = new[] { "tmpSecond", "tmIinuta", "_5sBefore" }.Select(n => (int)typeof(TimeUI).GetField(n, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(t)).ToArray();
+		Assert.InRange(limit[0], 10, 44);
+		Assert.InRange(limit[1], 40, 49);
+		Assert.InRange(limit[2], 0, 19);
+		while (GeG.currentGuiState != GeG.init_Over)
+		{
+			World.Frames(1);
+			Assert.Equal(TimeUI.minute == 0 && TimeUI.second < limit[0], TimeUI.isTwoSeconds);
+			Assert.Equal(TimeUI.minute == 0 && TimeUI.second < limit[1], TimeUI.is10sBefore);
+			Assert.Equal(TimeUI.minute == 0 && TimeUI.second < limit[2], TimeUI.is5sBefore);
+		}
+		Assert.True(TimeUI.is5sBefore);
+		Assert.Empty(Host.Errors);
+	}
 }
