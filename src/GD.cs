@@ -225,8 +225,7 @@ public class GD : MonoBehaviour
         {
             gdLength = GetStartProcessor();
         }
-        // A result of 0 means no file, or a load or parse failure before a List1 element was
-        // counted; a fresh file is written with launch count 0.
+        // A result of 0 means no file; a fresh file is written with launch count 0.
         if (gdLength == 0)
         {
             FillStartInfo(0);
@@ -451,8 +450,7 @@ public class GD : MonoBehaviour
                                 {
                                     // ExtractId leaves the decoded digits in formatString; a value
                                     // made only of pad characters leaves it empty and Convert
-                                    // throws, which returns the current stockGD of 1 without
-                                    // copying anything.
+                                    // throws, which returns -4 like any file that fails to load.
                                     cpItem[index2] = Convert.ToInt32(formatString);
                                 }
                                 else
@@ -487,7 +485,7 @@ public class GD : MonoBehaviour
         }
         catch (Exception)
         {
-            return stockGD;
+            return -4;
         }
         return stockGD;
     }

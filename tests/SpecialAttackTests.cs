@@ -8,7 +8,8 @@ public class SpecialAttackTests
 	static readonly Color Grey = new Color(0.5f, 0.5f, 0.5f, 1f);
 	static bool Locked { get { return Camera.main.GetComponent<myPublic>().start; } }
 	static GameObject[] All(string name) { return Host.Objects.Where(g => g.name == name || g.tag == name).ToArray(); }
-	static bool Near(Vector3 a, Vector3 b) { return (a - b).magnitude < 0.01f; }
+	static float Dist(Vector3 a, Vector3 b) { return (float)System.Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y) + (a.z - b.z) * (a.z - b.z)); }
+	static bool Near(Vector3 a, Vector3 b) { return Dist(a, b) < 0.01f; }
 
 	static void Play(int level = 1)
 	{
@@ -32,7 +33,7 @@ public class SpecialAttackTests
 		GameObject[] bombs = All("explosion");
 		Assert.Equal(new[] { 75.0, 85, 95 }, bombs.Select(b => System.Math.Round(b.transform.eulerAngles.z)).OrderBy(z => z));
 		Assert.All(bombs, b => Assert.True(Near((Vector3)b.rigidbody2D.velocity / 20f, b.transform.up)));
-		Assert.All(bombs, b => Assert.True((b.transform.position - plane.position - plane.up).magnitude < 0.5f));
+		Assert.All(bombs, b => Assert.True(Dist(b.transform.position, plane.position + plane.up) < 0.5f));
 		Assert.Contains(Host.Objects, g => g.name == "One shot audio" && g.audio.clip.name == "plane");
 		World.Frames(25);
 		Assert.Equal(275f, plane.eulerAngles.z, 2);
@@ -99,7 +100,7 @@ public class SpecialAttackTests
 		World.Frames(4);
 		GameObject[] m = All("arrow");
 		Assert.Equal(9, m.Length);
-		Assert.All(m, g => Assert.Equal(1.2f, (g.transform.position - new Vector3(0f, -5f, -9f)).magnitude, 3));
+		Assert.All(m, g => Assert.Equal(1.2f, Dist(g.transform.position, new Vector3(0f, -5f, -9f)), 3));
 		World.Frames(9);
 		Assert.All(m, g => Assert.True(Near(g.rigidbody2D.velocity, Vector3.zero)));
 		World.Frames(1);

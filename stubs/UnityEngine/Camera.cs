@@ -8,7 +8,7 @@ namespace UnityEngine
 	{
 		public int cullingMask = -1;
 		/// <summary>Half the visible height in world units.</summary>
-		public float orthographicSize = 5f;
+		internal float orthographicSize = 5f;
 
 		/// <summary>The enabled camera tagged MainCamera.</summary>
 		public static Camera main
@@ -32,10 +32,10 @@ namespace UnityEngine
 			get
 			{
 				List<Camera> all = new List<Camera>();
-				foreach (GameObject go in Host.Objects)
+				foreach (GameObject go in Host.live)
 				{
 					Camera c = go.GetComponent<Camera>();
-					if (c != null && c.enabled)
+					if (c != null && c.enabled && go.activeInHierarchy)
 					{
 						all.Add(c);
 					}

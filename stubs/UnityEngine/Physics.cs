@@ -32,7 +32,7 @@ namespace UnityEngine
 
 	public class CircleCollider2D : Collider2D
 	{
-		public float radius = 0.5f;
+		internal float radius = 0.5f;
 
 		internal override float Radius
 		{
