@@ -63,7 +63,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : class { return GetComponent(typeof(T)) as T; }
 
-		public Component GetComponent(Type type)
+		internal Component GetComponent(Type type)
 		{
 			foreach (Component c in components)
 			{

@@ -26,22 +26,12 @@ namespace UnityEngine
 		public override bool Equals(object o) { return ReferenceEquals(this, o); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 
-		public static Object Instantiate(Object original)
-		{
-			GameObject src = original as GameObject ?? ((Component)original).gameObject;
-			Transform t = src.transform;
-			GameObject copy = Host.Copy(src, t.position, t.rotation);
-			return original is GameObject ? (Object)copy : copy.GetComponent(original.GetType());
-		}
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject src = original as GameObject ?? ((Component)original).gameObject;
-			GameObject copy = Host.Copy(src, position, rotation);
-			return original is GameObject ? (Object)copy : copy.GetComponent(original.GetType());
+			return Host.Copy((GameObject)original, position, rotation);
 		}
 
-		/// <summary>Destroys a GameObject (or removes a component) at the end of the frame, or after delay seconds.</summary>
+		/// <summary>Destroys a GameObject at the end of the frame, or after delay seconds.</summary>
 		public static void Destroy(Object obj, float delay = 0f)
 		{
 			if (obj)
@@ -52,8 +42,7 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad(Object target)
 		{
-			GameObject go = target as GameObject ?? ((Component)target).gameObject;
-			go.transform.root.gameObject.kept = true;
+			((GameObject)target).transform.root.gameObject.kept = true;
 		}
 
 		/// <summary>
