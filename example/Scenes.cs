@@ -175,9 +175,8 @@ public static class Scenes
 		With<weapon>(cam);
 
 		// What flies: eight fruit with their halves, the golden apple and the ghost (CF), three animals (CA).
-		GameObject half = Prefab("half");
+		GameObject half = Prefab("half", "Untagged", 0.2f);
 		half.GetComponent<SpriteRenderer>().enabled = false;
-		With<Rigidbody2D>(half).mass = 0.2f;
 		With<fallScreen>(half);
 		Host.Asset(half);
 		GameObject boom = Prefab("explosion", "Untagged", 0f, false);
