@@ -183,4 +183,30 @@ public class MenuTests
 		}
 		Assert.Empty(Host.Errors);
 	}
+
+	// PG's message by progress, and OnRiseOver's step of a maxed round; T4 (the award) has its own test above.
+	[Theory]
+	[InlineData(65, true, 0, "T1")]
+	[InlineData(65, false, 0, "T2")]
+	[InlineData(60, true, 0, "T3")]
+	[InlineData(60, false, 12, "T5")]
+	[InlineData(60, false, 7, "T6")]
+	public void PassScreenPicksItsMessageByProgress(int force, bool max, int rounds, string shown)
+	{
+		World.Boot();
+		GD gd = World.Gd;
+		gd.initForceDirection = force;
+		gd.isMaxStage = max;
+		gd.pluginRestartStage = rounds;
+		gd.isContinue = true;
+		gd.isPass = true;
+		Application.LoadLevel("Start");
+		World.Frames(3);
+		Assert.Equal(shown, string.Concat(Enumerable.Range(1, 6).Where(i => On("PassGUI/Window/Dialog/T" + i)).Select(i => "T" + i)));
+		World.Send("/BgUI/PassGUI", "OnRiseOver");
+		Assert.False(gd.isMaxStage);
+		Assert.Equal(max ? force + 5 : force, gd.initForceDirection);
+		Assert.Equal(max ? rounds + 1 : rounds, gd.pluginRestartStage);
+		Assert.Empty(Host.Errors);
+	}
 }
