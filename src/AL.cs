@@ -128,7 +128,7 @@ public class AL : MonoBehaviour {
 	void OnErrer() {
 			//抓取物件目前的分數
 		GD subGD = GameObject.FindWithTag("GD").GetComponent<GD>();
-			//雙人遊玩計數大於0時
+			//剩餘飛刀數(GeG.order)大於0時
 		if (GeG.order > 0) {
 				//假如目前的pluginStageCount為5
 			if (subGD.pluginStageCount == 5) {
