@@ -58,15 +58,20 @@ public static class Program
 			Drag(new Vector3(Num(a[1]), Num(a[2]), 0f), new Vector3(Num(a[3]), Num(a[4]), 0f), int.Parse(a[5]));
 			return "";
 		case "set":
-			GameObject slider = Find(a[1], true);
-			slider.GetComponent<UISlider>().value = Num(a[2]);
+			GameObject slider = Find(string.Join(" ", a, 1, a.Length - 2), true);
+			if (slider.GetComponent<UIScrollBar>() != null)
+			{
+				slider.GetComponent<UIScrollBar>().value = Num(a[a.Length - 1]);
+				return "";
+			}
+			slider.GetComponent<UISlider>().value = Num(a[a.Length - 1]);
 			if (Scenes.OnChange.ContainsKey(slider))
 			{
 				Scenes.OnChange[slider].Key.SendMessage(Scenes.OnChange[slider].Value);
 			}
 			return "";
 		case "show":
-			return Show(Find(a[1], false));
+			return Show(Find(string.Join(" ", a, 1, a.Length - 1), false));
 		case "list":
 			return string.Join("\n", Host.Objects.Where(go => go.GetComponent<Rigidbody2D>() != null).Select(go => go.name + " " + go.transform.position));
 		default:
@@ -125,6 +130,22 @@ public static class Program
 		if (slider != null)
 		{
 			s += " slider " + slider.value.ToString(CultureInfo.InvariantCulture);
+		}
+		UIScrollBar scroll = go.GetComponent<UIScrollBar>();
+		SpriteRenderer renderer = go.GetComponent<SpriteRenderer>();
+		AudioSource audio = go.GetComponent<AudioSource>();
+		if (scroll != null)
+		{
+			s += " scroll " + scroll.value.ToString(CultureInfo.InvariantCulture);
+		}
+		if (renderer != null)
+		{
+			s += " sprite \"" + (renderer.sprite == null ? "" : renderer.sprite.name) + "\"";
+		}
+		if (audio != null)
+		{
+			s += " sound \"" + (audio.clip == null ? "" : audio.clip.name) + "\"" + (audio.isPlaying ? " playing" : " stopped");
+			s += " volume " + audio.volume.ToString(CultureInfo.InvariantCulture);
 		}
 		return s;
 	}

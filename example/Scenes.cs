@@ -310,7 +310,7 @@ public static class Scenes
 		return b;
 	}
 
-	/// <summary>A missile, bomb or flying knife: it flies straight, with two trails and a disabled outOfScreen.</summary>
+	/// <summary>A missile, bomb or flying knife: it flies straight with an outOfScreen; a missile or knife has two trails, and its outOfScreen is enabled at launch.</summary>
 	static GameObject Flier(string name, string tag, bool trails)
 	{
 		GameObject go = Prefab(name, tag, 1f);
@@ -319,8 +319,8 @@ public static class Scenes
 		{
 			With<SpriteRenderer>(Child(go, "ButtomTrail")).enabled = false;
 			With<SpriteRenderer>(Child(go, "TopTrail")).enabled = false;
-			With<outOfScreen>(go).enabled = false;
 		}
+		With<outOfScreen>(go).enabled = !trails;
 		return go;
 	}
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -35,12 +36,14 @@ public class SpecialAttackTests
 		Assert.All(bombs, b => Assert.True(Near((Vector3)b.rigidbody2D.velocity / 20f, b.transform.up)));
 		Assert.All(bombs, b => Assert.True(Dist(b.transform.position, plane.position + plane.up) < 0.5f));
 		Assert.Contains(Host.Objects, g => g.name == "One shot audio" && g.audio.clip.name == "plane");
-		World.Frames(25);
+		HashSet<GameObject> laid = new HashSet<GameObject>(bombs);
+		System.Action<int> frames = n => { for (int i = 0; i < n; i++) { World.Frames(1); laid.UnionWith(All("explosion")); } };
+		frames(25);
 		Assert.Equal(275f, plane.eulerAngles.z, 2);
-		World.Frames(27);
+		frames(27);
 		Assert.Equal(85f, plane.eulerAngles.z, 2);
-		World.Frames(2);
-		Assert.Equal(57, All("explosion").Length);
+		frames(2);
+		Assert.Equal(57, laid.Count);
 		Assert.Empty(All("plane(Clone)"));
 		World.Frames(56);
 		Assert.True(Locked);
