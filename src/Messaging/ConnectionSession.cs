@@ -72,7 +72,7 @@ namespace Messaging {
 				NetworkStream s=c.GetStream();
 				byte[] head=new byte[4];
 				while(true){
-					if(!Fill(s,head)){
+					if(s.ReadAtLeast(head,head.Length,false)!=head.Length){
 						Post(r,3,null);
 						return;
 					}
@@ -81,7 +81,7 @@ namespace Messaging {
 						throw new IOException("bad length");
 					}
 					byte[] m=new byte[len];
-					if(!Fill(s,m)){
+					if(s.ReadAtLeast(m,m.Length,false)!=m.Length){
 						Post(r,3,null);
 						return;
 					}
@@ -94,17 +94,6 @@ namespace Messaging {
 			}finally{
 				c.Close();
 			}
-		}
-		private static bool Fill(NetworkStream s,byte[] b){
-			int got=0;
-			while(got<b.Length){
-				int n=s.Read(b,got,b.Length-got);
-				if(n<=0){
-					return false;
-				}
-				got+=n;
-			}
-			return true;
 		}
 		private void Post(int r,ushort id,byte[] body){
 			lock(gate){

@@ -69,13 +69,13 @@ namespace LicenceServer {
 			try{
 				NetworkStream s=c.GetStream();
 				byte[] head=new byte[4];
-				while(Fill(s,head)){
+				while(s.ReadAtLeast(head,head.Length,false)==head.Length){
 					int len=head[0]|head[1]<<8|head[2]<<16|head[3]<<24;
 					if(len<2||len>1<<20){
 						break;
 					}
 					byte[] m=new byte[len];
-					if(!Fill(s,m)){
+					if(s.ReadAtLeast(m,m.Length,false)!=m.Length){
 						break;
 					}
 					ushort id=(ushort)(m[0]|m[1]<<8);
@@ -117,17 +117,6 @@ namespace LicenceServer {
 				}
 			}
 			return f;
-		}
-		private static bool Fill(NetworkStream s,byte[] b){
-			int got=0;
-			while(got<b.Length){
-				int n=s.Read(b,got,b.Length-got);
-				if(n<=0){
-					return false;
-				}
-				got+=n;
-			}
-			return true;
 		}
 	}
 }
