@@ -59,9 +59,10 @@ public static class Program
 			return "";
 		case "set":
 			GameObject slider = Find(string.Join(" ", a, 1, a.Length - 2), true);
-			if (slider.GetComponent<UIScrollBar>() != null)
+			UIScrollBar bar = slider.GetComponent<UIScrollBar>();
+			if (bar != null)
 			{
-				slider.GetComponent<UIScrollBar>().value = Num(a[a.Length - 1]);
+				bar.value = Num(a[a.Length - 1]);
 				return "";
 			}
 			slider.GetComponent<UISlider>().value = Num(a[a.Length - 1]);
