@@ -337,8 +337,7 @@ public class CF : MonoBehaviour {
 			newPosition1.y += wPos.y * 0.05f;
 		} else if(nowR == 3){
 			newPosition1.x -= wPos.x * 0.025f;
-			// The right-side extra has its upward impulse reduced, not increased as on the left.
-			newPosition1.y -= wPos.y * 0.05f;
+			newPosition1.y += wPos.y * 0.05f;
 		}
 		randPos = newPosition;
 		randPos1 = newPosition1;
