@@ -14,6 +14,10 @@ namespace BelnoRo
 
 		//タイマー実体。
 		Timer tim = null;
+
+		//running is set and read under it: false from Stop to the next Start.
+		readonly object gate = new object();
+		bool running = false;
 		
 		//フラグ設定。
 		public bool sf
@@ -66,20 +70,32 @@ namespace BelnoRo
 		/// </summary>
 		void OTEvent(object sender, ElapsedEventArgs e) 
 		{
-			// Without auto-reset the timer fires once and is disabled, so a later Start call is
-			// accepted again.
-			if(!autoreset)
+			lock(gate)
 			{
-				tim.Enabled = false;
-			}
+				// A callback already queued when Stop ran sets nothing.
+				if(!running)
+				{
+					return;
+				}
+				// Without auto-reset the timer fires once and is disabled, so a later Start call is
+				// accepted again.
+				if(!autoreset)
+				{
+					tim.Enabled = false;
+				}
 
-			otimer = true;
+				otimer = true;
+			}
 		}
 
 		//実行。
 		//リセットフラグ、時間、名前
 		public void Start(bool res,double fp,string nam) 
 		{
+			lock(gate)
+			{
+				running = true;
+			}
 			// A call while the timer is already running is ignored unless res is true, which
 			// restarts it with the new interval and name.
 			if(!tim.Enabled)
@@ -107,8 +123,12 @@ namespace BelnoRo
 		public void Stop()
 		{
 			// Disabling also clears the flag, so a pending elapsed result is discarded.
-			tim.Enabled = false;
-			otimer = false;
+			lock(gate)
+			{
+				running = false;
+				tim.Enabled = false;
+				otimer = false;
+			}
 		}
 
 
