@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The round's jobs (issue 7) through the example's Game scene, opened from the menu.
+// The round, played in the example's Game scene opened from the menu.
 public class RoundTests
 {
 	const string Banner = "/BgUI/Frame/Center/ShowPassScore", Score = "/BgUI/Frame/TopLeft/Score", Time_ = "/BgUI/Frame/TopLeft/Time";
