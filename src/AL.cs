@@ -52,10 +52,10 @@ public class AL : MonoBehaviour {
 	private void ALrun () {
 
 			//遊戲玩時
-		if (GeG.currentGuiState == 2) {
+		if (GeG.currentGuiState == GeG.init_Play) {
 				//物件正常的狀態
 			if(objState == 0) {
-				// Runs every 0.07 s and only while GeG.currentGuiState is 2, so a paused game freezes
+				// Runs every 0.07 s and only in play (GeG.init_Play), so a paused game freezes
 				// these checks but not the physics.
 				UnHit();
 			}
@@ -82,7 +82,7 @@ public class AL : MonoBehaviour {
 			}
 		}
 			//遊戲結束
-		if (GeG.currentGuiState == 4) {
+		if (GeG.currentGuiState == GeG.init_Over) {
 				//刪除這個程式產生的物件
 			Destroy (this.gameObject);
 		}

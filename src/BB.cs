@@ -41,7 +41,7 @@ public class BB : MonoBehaviour {
 		//每禎執行命令
 	void Update () {
 			//靜態參數，如果是遊戲執行時
-		if (GeG.currentGuiState == 2) {	
+		if (GeG.currentGuiState == GeG.init_Play) {	
 				//如果是 加號狀態時
 			if (NumIsPlus) {	
 					//轉角小於0.5時
@@ -117,7 +117,7 @@ public class BB : MonoBehaviour {
 			}
 		}
 			//當等回答時遊戲結束，摧毀此物件
-		if (GeG.currentGuiState == 4) {
+		if (GeG.currentGuiState == GeG.init_Over) {
 				//摧毀此物件
 			Destroy(this.gameObject);
 		}

@@ -113,7 +113,7 @@ public class CA : MonoBehaviour {
 		//每秒執行
 	void CArun () {
 			//是遊玩狀態時
-		if (GeG.currentGuiState == 2) {
+		if (GeG.currentGuiState == GeG.init_Play) {
 				//假如會換方向
 			if (judgeGoldApple) {
 					//換方向的計時器自動累加

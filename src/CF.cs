@@ -128,7 +128,7 @@ public class CF : MonoBehaviour {
 
 		//每秒執行
 	void CFrun () {
-        if (GeG.currentGuiState == 2)
+        if (GeG.currentGuiState == GeG.init_Play)
         {
 				//換方向的計數器
             createCount++;
@@ -243,7 +243,7 @@ public class CF : MonoBehaviour {
         //產生水果題目(2)
     void CFrun2()
     {
-        if (GeG.currentGuiState == 2)
+        if (GeG.currentGuiState == GeG.init_Play)
         {
             createCount2++;
             // At most 8 fruit in total across the round, since createFruitTotal is never lowered
