@@ -181,13 +181,13 @@ public class AL : MonoBehaviour {
 		//正常狀態的函式
 	void UnHit() {
 			//假如 "AL" 物件的左X，和右X貼邊了
-		if (this.gameObject.transform.position.x < -srcPosition.x && fallKind != 2) {
+		if (this.gameObject.transform.position.x < -srcPosition.x && fallKind != CA.leftSide) {
 			// Edge pushes keep an animal on screen, except that one launched from the left (2) is
 			// not pushed back at the left edge and one from the right (3) not at the right edge,
 			// so it can enter.
 			this.gameObject.rigidbody2D.AddForce(Vector2.right * 0.5f, ForceMode2D.Impulse);
 		}
-		else if (this.gameObject.transform.position.x > srcPosition.x && fallKind != 3) {
+		else if (this.gameObject.transform.position.x > srcPosition.x && fallKind != CA.rightSide) {
 			this.gameObject.rigidbody2D.AddForce(-Vector2.right * 0.5f, ForceMode2D.Impulse);
 		}
 		else if(this.gameObject.transform.position.y > srcPosition.y) {
@@ -241,7 +241,7 @@ public class AL : MonoBehaviour {
 			//設定受力的坐標向量
 		Vector2 forceV2 = new Vector2(random1, random1);
 			//假如目前產生時的方向是左方
-		if (fallKind == 2) {
+		if (fallKind == CA.leftSide) {
 				//設定第二個複製出來的物件，"私有類別判別函式"為tag
 			hitObjcn2.GetComponent<fallScreen> ().isLeft=true;
 				//設定第一個複製出來的物件，"私有類別判別函式"為一般物件

@@ -43,7 +43,7 @@ public class CA : MonoBehaviour {
 	//初始化
 	void Start () {
 		// Side codes match the constants: 1 bottom, 2 left, 3 right.
-		createReferee = 1;
+		createReferee = downSide;
 		judgeRing = false;
 			//GD內的子變數，用來判斷目前pluginStageCount(難度層級)
 		GD subGD = GameObject.FindWithTag ("GD").GetComponent<GD>();
@@ -128,12 +128,12 @@ public class CA : MonoBehaviour {
 						// uses, except that the bottom (1) may be shared.
 						createReferee++;
 							//強制方向值不可超過3
-						if(createReferee > 3) {
-							createReferee = 1;
+						if(createReferee > rightSide) {
+							createReferee = downSide;
 						}
 					}
 						//假如方向和"CF"的方向一樣就再換
-					while(createReferee != 1 && createReferee == gameObject.GetComponent<CF>().createReferee);
+					while(createReferee != downSide && createReferee == gameObject.GetComponent<CF>().createReferee);
 				}
 			}
 
@@ -219,7 +219,7 @@ public class CA : MonoBehaviour {
             //把螢幕大小轉成坐標值
         Vector3 wPos = Camera.main.ScreenToWorldPoint(fooobj);
             //從下方產生
-		if (createReferee == 1) {
+		if (createReferee == downSide) {
             //X坐標位置:-wPos.x * 0.8f 為物件的最左坐標值，wPos.x * 0.8f為物件的最右坐標值
          fooobj.x = Random.Range(-wPos.x * 0.8f, wPos.x * 0.8f);
             //-wPos.y代表為螢幕的最底坐標值
@@ -245,7 +245,7 @@ public class CA : MonoBehaviour {
 			randPos1 = fooobj;
 		}
 			//從左方產生
-		else if (createReferee == 2) {
+		else if (createReferee == leftSide) {
          // Side spawns start on the screen edge in the lower part (-h..-0.65h) and are thrown
          // inward and upward.
          fooobj.x = -wPos.x;
@@ -258,7 +258,7 @@ public class CA : MonoBehaviour {
 			randPos1 = fooobj;
 		}
 			//從右方產生
-		else if (createReferee == 3) {
+		else if (createReferee == rightSide) {
          fooobj.x = wPos.x;
          fooobj.y = Random.Range(-wPos.y, -wPos.y * 0.65f);
 			fooobj.z = -9;

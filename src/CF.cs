@@ -73,7 +73,7 @@ public class CF : MonoBehaviour {
 		createFruitTotal = 0;
 		createGhostTotal = 0;
 		createGoldAppleTotal = 0;
-		createReferee = 1;
+		createReferee = downSide;
 		bonusCount = 0;
 		scoreChecked = false;
 		
@@ -145,14 +145,14 @@ public class CF : MonoBehaviour {
 							//方向值自動累加，每次加1
                             createReferee++;
 							//強制方向值不可超過3
-                            if (createReferee > 3)
+                            if (createReferee > rightSide)
                             {
 								//回到第一個方向
-                                createReferee = 1;
+                                createReferee = downSide;
                             }
                         }
 							//假如方向和"CA"的方向一樣就再換
-                        while (createReferee != 1 && createReferee == gameObject.GetComponent<CA>().createReferee);
+                        while (createReferee != downSide && createReferee == gameObject.GetComponent<CA>().createReferee);
                     }
 						if (11 - fruitSpeed < 3) {
 							bonusCount = 4;
@@ -255,7 +255,7 @@ public class CF : MonoBehaviour {
 				CreateFruits();
 				if (bonusCount > 0) {
 					bonusCount--;
-					if (createReferee == 1) {
+					if (createReferee == downSide) {
 						// During a bonus burst fruit come every tick (0.5 s) from the bottom,
 						// every other tick from the sides.
 						judgeRandom = 1;
@@ -322,7 +322,7 @@ public class CF : MonoBehaviour {
 		Vector3 fooobj = new Vector3 ((float)Screen.width, (float)Screen.height, 0.0f);
         Vector3 wPos = UnityEngine.Camera.main.ScreenToWorldPoint(fooobj);
 			//從下方產生時
-		if (nowR == 1) {
+		if (nowR == downSide) {
 				//假如新位置的x坐標超過0
 			if (newPosition.x > 0) {
 				// Extra fruit gets a slightly stronger throw than the object it follows so the two
@@ -332,10 +332,10 @@ public class CF : MonoBehaviour {
 				newPosition1.x -= wPos.x * 0.05f;
 			}
 			newPosition1.y += wPos.y * 0.02f;
-		} else if (nowR == 2) {
+		} else if (nowR == leftSide) {
 			newPosition1.x += wPos.x * 0.025f;
 			newPosition1.y += wPos.y * 0.05f;
-		} else if(nowR == 3){
+		} else if(nowR == rightSide){
 			newPosition1.x -= wPos.x * 0.025f;
 			newPosition1.y += wPos.y * 0.05f;
 		}
@@ -351,7 +351,7 @@ public class CF : MonoBehaviour {
 		Vector3 fooobj = new Vector3 ((float)Screen.width, (float)Screen.height, 0.0f);
         Vector3 wPos = UnityEngine.Camera.main.ScreenToWorldPoint(fooobj);
 			//從下方產生
-		if (createReferee == 1) {
+		if (createReferee == downSide) {
 				//設定x
          fooobj.x = UnityEngine.Random.Range(-wPos.x * 0.8f, wPos.x * 0.8f);
 				//設定y
@@ -374,7 +374,7 @@ public class CF : MonoBehaviour {
 			randPos1 = fooobj;
 		}
 			//如果創造者為左側時
-		else if (createReferee == 2) {
+		else if (createReferee == leftSide) {
 				//新物件的X坐標
 			fooobj.x = -wPos.x;
 				//新物件的Y坐標
@@ -393,7 +393,7 @@ public class CF : MonoBehaviour {
 			randPos1 = fooobj;
 		}
 			//如果創造者為右側時
-		else if (createReferee == 3) {
+		else if (createReferee == rightSide) {
 				//新物件的X坐標
 			fooobj.x = wPos.x;
 				//新物件的Y坐標

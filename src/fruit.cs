@@ -136,11 +136,11 @@ public class fruit : MonoBehaviour {
     void UnHit()
     {
         //判断水果是否出屏幕
-        if (gameObject.transform.position.x < -screenPos3.x && isFly != 2)
+        if (gameObject.transform.position.x < -screenPos3.x && isFly != CF.leftSide)
         {
             gameObject.rigidbody2D.AddForce(Vector2.right * 0.5f, ForceMode2D.Impulse);
         }
-        else if (gameObject.transform.position.x > screenPos3.x && isFly != 3)
+        else if (gameObject.transform.position.x > screenPos3.x && isFly != CF.rightSide)
         {
             gameObject.rigidbody2D.AddForce(-Vector2.right * 0.5f, ForceMode2D.Impulse);
         }
@@ -234,7 +234,7 @@ public class fruit : MonoBehaviour {
 
         // The halves fly apart: one up and sideways, the other mirrored with a random vertical
         // speed from -7 to 20.
-        if (isFly == 2)
+        if (isFly == CF.leftSide)
         {
             second.GetComponent<fallScreen>().isLeft = true;
             first.GetComponent<fallScreen>().isLeft = false;
