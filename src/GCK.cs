@@ -95,10 +95,10 @@ public class GCK : MonoBehaviour {
 		preTag=GOU.MainGUI_ID;
 		Camera cam=NGUITools.FindCameraForLayer(gameObject.layer);
 
-		// Only this screen's layer gets input. The culling mask also keeps layer 5 visible, since
-		// 32 is 1 << 5.
+		// Only this screen's layer gets input. The culling mask also keeps the NGUI layer
+		// (Gid.c_OPEN_UI) visible.
 		cam.GetComponent<UICamera>().eventReceiverMask=1<<GOU.HelpGUI_Lay;
-		cam.cullingMask=(1<<GOU.HelpGUI_Lay)+32;
+		cam.cullingMask=(1<<GOU.HelpGUI_Lay)+dravavex.Gid.c_OPEN_UI;
 		Transform child=transform.FindChild("HelpGUI");
 		if (child!=null){
 			child.gameObject.SetActive(true);
@@ -131,7 +131,7 @@ public class GCK : MonoBehaviour {
 		Camera cam=NGUITools.FindCameraForLayer(gameObject.layer);
 
 		cam.GetComponent<UICamera>().eventReceiverMask=1<<GOU.SetGUI_Lay;
-		cam.cullingMask=(1<<GOU.SetGUI_Lay)+32;
+		cam.cullingMask=(1<<GOU.SetGUI_Lay)+dravavex.Gid.c_OPEN_UI;
 		transform.FindChild("SetGUI").gameObject.SetActive(true);
 		GD tmpGD=GameObject.FindWithTag("GD").GetComponent<GD>();
 		UISprite ty_0=transform.FindChild("SetGUI/Window/Weapon/WeaponSprite").GetComponent<UISprite>();
@@ -254,7 +254,7 @@ public class GCK : MonoBehaviour {
 		Camera cam=NGUITools.FindCameraForLayer(gameObject.layer);
 
 		cam.GetComponent<UICamera>().eventReceiverMask=1<<GOU.MainGUI_Lay;
-		cam.cullingMask=(1<<GOU.MainGUI_Lay)+32;
+		cam.cullingMask=(1<<GOU.MainGUI_Lay)+dravavex.Gid.c_OPEN_UI;
 		transform.FindChild("MainGUI").gameObject.SetActive(true);
 	}
 
@@ -266,7 +266,7 @@ public class GCK : MonoBehaviour {
 		Camera cam=NGUITools.FindCameraForLayer(gameObject.layer);
 
 		cam.GetComponent<UICamera>().eventReceiverMask=1<<GOU.PassGUI_Lay;
-		cam.cullingMask=(1<<GOU.PassGUI_Lay)+32;
+		cam.cullingMask=(1<<GOU.PassGUI_Lay)+dravavex.Gid.c_OPEN_UI;
 		transform.FindChild("PassGUI").gameObject.SetActive(true);
 	}
 
@@ -278,7 +278,7 @@ public class GCK : MonoBehaviour {
 		Camera cam=NGUITools.FindCameraForLayer(gameObject.layer);
 
 		cam.GetComponent<UICamera>().eventReceiverMask=1<<GOU.FailGUI_Lay;
-		cam.cullingMask=(1<<GOU.FailGUI_Lay)+32;
+		cam.cullingMask=(1<<GOU.FailGUI_Lay)+dravavex.Gid.c_OPEN_UI;
 		transform.FindChild("FailGUI").gameObject.SetActive(true);
 		// Four seconds later the loss screen swaps its text for the new-game, continue and close
 		// buttons, unless it has been closed by then.
@@ -324,7 +324,7 @@ public class GCK : MonoBehaviour {
 		Camera cam=NGUITools.FindCameraForLayer(gameObject.layer);
 
 		cam.GetComponent<UICamera>().eventReceiverMask=1<<GOU.DialogGUI_Lay;
-		cam.cullingMask=(1<<GOU.DialogGUI_Lay)+32;
+		cam.cullingMask=(1<<GOU.DialogGUI_Lay)+dravavex.Gid.c_OPEN_UI;
 		Transform child=transform.FindChild("DialogGUI");
 		if (child!=null){
 			child.gameObject.SetActive(true);

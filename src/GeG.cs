@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using dravavex;
 
 public class GeG : MonoBehaviour
 {
@@ -278,23 +279,22 @@ public class GeG : MonoBehaviour
     /// </summary>
     private void KnifeGameState(byte tagState)
 	{
-		// Codes follow Gid: 1 game, 3 help, 4 settings, 7 pause, 8 dialog with the last dialog
-		// type.
+		// A dialog opens again with the last dialog type.
 		switch(tagState)
 		{
-		case 1:
+		case Gid.cs_NONE:
 			SetNGUIState();
 			break; 
-		case 7:
+		case Gid.cs_PAUSE:
 			ShowPauseGui();
 			break;
-		case 4:
+		case Gid.cs_SET_OVER:
 			ShowSetGui();
 			break;
-		case 3:
+		case Gid.cs_HELP_OVER:
 			ShowHelpGui();
 			break;
-		case 8:
+		case Gid.cs_DIALOG:
 			SetNGUIDilogState(cuOpenT);
 			break;
 		default:
@@ -307,20 +307,20 @@ public class GeG : MonoBehaviour
 		string sName = string.Empty;
 		switch(ctype)
 		{
-		case 1:
+		case Gid.cs_NONE:
 			break;
-		case 7:
+		case Gid.cs_PAUSE:
 			sName = "PauseGUI";
 			break;
-		case 4:
+		case Gid.cs_SET_OVER:
 			sName = "SetGUI";
 			// Closing the settings applies the stored volume.
 			Camera.main.GetComponent<myPublic>().SetVolume(GameObject.FindWithTag("GD").GetComponent<GD>().gameVolume);
 			break;
-		case 3:
+		case Gid.cs_HELP_OVER:
 			sName = "HelpGUI";
 			break;
-		case 8:
+		case Gid.cs_DIALOG:
 			sName = "DialogGUI";
 			break;
 		default:
@@ -353,7 +353,7 @@ public class GeG : MonoBehaviour
 	    }
 	    // Opening a dialog from the game screen pauses it first, as PauseGame does, but without
 	    // pausing the ghosts.
-	    if(openType == 1)
+	    if(openType == Gid.cs_NONE)
 	    {
 	        cgs = currentGuiState;
 	        currentGuiState = init_Pause;	//防止游戏继续进行
@@ -364,12 +364,12 @@ public class GeG : MonoBehaviour
 	    }
 	    CloseNGUIState(openType);		//关闭当前界面
 	    markCloseType = openType;
-	    openType = 8;			//显示对话
-	    Camera.main.cullingMask = 1;
+	    openType = Gid.cs_DIALOG;			//显示对话
+	    Camera.main.cullingMask = Gid.c_OPEN_NONE;
 	    Camera mGui = NGUITools.FindCameraForLayer(gameObject.layer);
 	    // Only layer 15 takes input while the dialog is up.
-	    mGui.GetComponent<UICamera>().eventReceiverMask = (LayerMask)(1<<15);	//NGUI交互Camera
-	    mGui.cullingMask = (1<<5)+(1<<15);					//NGUI视窗 		
+	    mGui.GetComponent<UICamera>().eventReceiverMask = Gid.c_OPEN_DIALOG;	//NGUI交互Camera
+	    mGui.cullingMask = Gid.c_OPEN_UI+Gid.c_OPEN_DIALOG;					//NGUI视窗 		
 		Transform t = transform.FindChild("DialogGUI");
 		t.gameObject.SetActive(true);
 		t = t.FindChild("Window");
@@ -428,13 +428,12 @@ public class GeG : MonoBehaviour
 	
 	private void SetNGUIState()
 	{
-		openType = 1;
-	    markCloseType = 7;
+		openType = Gid.cs_NONE;
+	    markCloseType = Gid.cs_PAUSE;
 		Camera.main.cullingMask = init_Culling_Mask ;
 		Camera tmg = NGUITools.FindCameraForLayer(gameObject.layer);
-		tmg.GetComponent<UICamera> ().eventReceiverMask = 1 << 5;
-		// Addition binds tighter than shift, so this is 1 << 5.
-		tmg.cullingMask =  0 + 1 << 5 ;
+		tmg.GetComponent<UICamera> ().eventReceiverMask = Gid.c_OPEN_UI;
+		tmg.cullingMask = Gid.c_OPEN_UI;
 		// Returns to the state stored on pause; cgs is 1 on scene start, which is the splash
 		// state.
 		currentGuiState = cgs;							//将currentGuiState还原到打开界面前的状态
@@ -492,13 +491,13 @@ public class GeG : MonoBehaviour
 	
 	private void ShowPauseGui()							//游戏暂停界面
 	{
-		markCloseType = 1;
-		openType = 7;
+		markCloseType = Gid.cs_NONE;
+		openType = Gid.cs_PAUSE;
 		showStarGui = true;
-		Camera.main.cullingMask = 1;
+		Camera.main.cullingMask = Gid.c_OPEN_NONE;
 		Camera tmg = NGUITools.FindCameraForLayer(gameObject.layer);
-		tmg.GetComponent<UICamera> ().eventReceiverMask = 1 << 11;
-		tmg.cullingMask = (1<<5) + (1<<11) ;
+		tmg.GetComponent<UICamera> ().eventReceiverMask = Gid.c_OPEN_PAUSE;
+		tmg.cullingMask = Gid.c_OPEN_UI + Gid.c_OPEN_PAUSE;
         Transform t = transform.FindChild("PauseGUI");
         t.gameObject.SetActive(true);
 		PauseGame();
@@ -513,11 +512,11 @@ public class GeG : MonoBehaviour
 	private void ShowSetGui()							//设置界面
 	{
 		showStarGui = true;
-		markCloseType = 7;
-		openType = 4;
+		markCloseType = Gid.cs_PAUSE;
+		openType = Gid.cs_SET_OVER;
 		Camera tmg = NGUITools.FindCameraForLayer(gameObject.layer);
-		tmg.GetComponent<UICamera> ().eventReceiverMask = 1 << 13;
-		tmg.cullingMask = (1<<5) + (1<<13) ;
+		tmg.GetComponent<UICamera> ().eventReceiverMask = Gid.d_OPEN_SET;
+		tmg.cullingMask = Gid.c_OPEN_UI + Gid.d_OPEN_SET;
 		Transform t = transform.FindChild("SetGUI");
 		t.gameObject.SetActive(true);
 		GD temGD = GameObject.FindWithTag("GD").GetComponent<GD>();
@@ -538,11 +537,11 @@ public class GeG : MonoBehaviour
 	private void ShowHelpGui()						//游戏帮助界面
 	{
 		showStarGui = true;
-		markCloseType = 7;
-		openType = 3;
+		markCloseType = Gid.cs_PAUSE;
+		openType = Gid.cs_HELP_OVER;
 		Camera tmg = NGUITools.FindCameraForLayer(gameObject.layer);
-		tmg.GetComponent<UICamera> ().eventReceiverMask = 1 << 12;
-		tmg.cullingMask = (1<<5) + (1<<12) ;
+		tmg.GetComponent<UICamera> ().eventReceiverMask = Gid.c_OPEN_HELP;
+		tmg.cullingMask = Gid.c_OPEN_UI + Gid.c_OPEN_HELP;
 		Transform t = transform.FindChild("HelpGUI");
 		// Without the HelpGUI child the next line throws.
 		if(t != null)

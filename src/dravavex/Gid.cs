@@ -8,8 +8,8 @@ namespace dravavex
     public class Gid
     {
         /// <summary>
-        /// Values not referenced in these files; the screen codes from 1 to 9 match those used by
-        /// GeG.
+        /// Values not referenced in these files; GeG and GCK use the screen codes (cs_*) and the
+        /// layer masks below.
         /// </summary>
         public const int b_PASS_OVER = 1;
 
