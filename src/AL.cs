@@ -38,11 +38,8 @@ public class AL : MonoBehaviour {
 		// ScreenToWorldPoint of the top-right screen corner; with a camera centred on the origin,
 		// x and y give the half-width and half-height of the visible area, and the code mirrors
 		// them with a minus sign for the left and bottom edges.
-		Vector3 v;
 			//抓出螢幕的大小
-		v = Camera.main.ScreenToWorldPoint ( new Vector3(Screen.width, Screen.height, 0));
-			//取得物件原點位置
-		srcPosition = v;
+		srcPosition = Camera.main.ScreenToWorldPoint ( new Vector3(Screen.width, Screen.height, 0));
 
 			//每隔0.07秒，呼叫一次 ALrun 函式
 		InvokeRepeating ("ALrun", 0.1f, 0.07f);

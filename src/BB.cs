@@ -22,10 +22,9 @@ public class BB : MonoBehaviour {
         //初始化
     void Start()
     {
-        BB subBB = this;
         // Oscillates num between about -0.5 and 0.5 in 0.01 steps per frame, used as a small x/y
         // wobble around a steady 10-degree z spin.
-        subBB.Initial();
+        Initial();
     }
 
         //初始化副函式

@@ -215,7 +215,7 @@ public class CA : MonoBehaviour {
     private void CreatePosition()
     { 	
             //螢幕大小資料設定給fooobj暫時
-		Vector3 fooobj = new Vector3 ((float)Screen.width, (float)Screen.height, 0.0f);
+		Vector3 fooobj = new Vector3 (Screen.width, Screen.height, 0.0f);
             //把螢幕大小轉成坐標值
         Vector3 wPos = Camera.main.ScreenToWorldPoint(fooobj);
             //從下方產生

@@ -282,7 +282,7 @@ public class CF : MonoBehaviour {
 				bonusCount = 5;
 			}
 		} else {
-			float expectScore = (float)(totalPlayingSec - nowSec) / (float)totalPlayingSec * targetScore;
+			float expectScore = (float)(totalPlayingSec - nowSec) / totalPlayingSec * targetScore;
 			if (SU.soCount < expectScore - 8f) {
 				bonusCount = 4;
 			}
@@ -299,8 +299,6 @@ public class CF : MonoBehaviour {
 
 			//目前的向量
 		Vector3 put = Vector3.zero;
-		put.x = 0;
-		put.y = 0;
 		// Integer Range: tilt is -120..119 degrees; its sign sets the right flag below.
 		put.z = UnityEngine.Random.Range (-120, 120);
 		obj.transform.localEulerAngles = put;
@@ -319,7 +317,7 @@ public class CF : MonoBehaviour {
 	public void CreateAddFruits( Vector3 newPosition, Vector3 newPosition1, int nowR)
     {
 			//把螢幕轉成x、y坐標
-		Vector3 fooobj = new Vector3 ((float)Screen.width, (float)Screen.height, 0.0f);
+		Vector3 fooobj = new Vector3 (Screen.width, Screen.height, 0.0f);
         Vector3 wPos = UnityEngine.Camera.main.ScreenToWorldPoint(fooobj);
 			//從下方產生時
 		if (nowR == downSide) {
@@ -348,7 +346,7 @@ public class CF : MonoBehaviour {
         //設定產生位置和施力(1)
     void CreatePosition()
     { 	//把螢幕轉成x、y坐標
-		Vector3 fooobj = new Vector3 ((float)Screen.width, (float)Screen.height, 0.0f);
+		Vector3 fooobj = new Vector3 (Screen.width, Screen.height, 0.0f);
         Vector3 wPos = UnityEngine.Camera.main.ScreenToWorldPoint(fooobj);
 			//從下方產生
 		if (createReferee == downSide) {
@@ -428,12 +426,10 @@ public class CF : MonoBehaviour {
 
 			//目前的向量
 		Vector3 put = Vector3.zero;
-		put.x = 0;
-		put.y = 0;
 		put.z = UnityEngine.Random.Range (-120, 120);
 		obj.transform.localEulerAngles = put;
 			//給物件的剛體施力
-		obj.rigidbody2D.AddForce((Vector2)randPos1, ForceMode2D.Impulse);
+		obj.rigidbody2D.AddForce(randPos1, ForceMode2D.Impulse);
 		obj.GetComponent<fruit>().isFly = createReferee;
 		if (put.z >= 0) {
 			obj.GetComponent<fruit>().isLeft = true;
@@ -451,8 +447,6 @@ public class CF : MonoBehaviour {
         createGoldAppleTotal++;
 
         Vector3 put = Vector3.zero;
-        put.x = 0;
-        put.y = 0;
         put.z = UnityEngine.Random.Range(-120, 120);
         obj.transform.localEulerAngles = put;
         obj.rigidbody2D.AddForce(new Vector2(randPos1.x, randPos1.y), ForceMode2D.Impulse);

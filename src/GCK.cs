@@ -208,10 +208,10 @@ public class GCK : MonoBehaviour {
 
 	#region Methodsss.
 	private void Initialize(){
-		CURDLOGTAG=(byte)0x00;
-		curTag=(byte)0x00;
-		preTag=(byte)0x00;
-		nClickHelpBtn=(byte)0x00;
+		CURDLOGTAG=0x00;
+		curTag=0x00;
+		preTag=0x00;
+		nClickHelpBtn=0x00;
 		Mg tMsg=GameObject.FindWithTag("Mg").GetComponent<Mg>();
 		tMsg.isQGQ=false;
 		GD tmpGD=GameObject.FindWithTag("GD").GetComponent<GD>();

@@ -446,8 +446,7 @@ public class GeG : MonoBehaviour
 			showStarGui = false;
 		}
 		GD temp = GameObject.FindWithTag("GD").GetComponent<GD>();
-		AudioSource gAs = temp.ads;
-		gAs.Play();
+		temp.ads.Play();
 		Camera.main.GetComponent<weapon>().haveSwords = temp.nowSwordIndex;
 		//重启游戏
 		Time.timeScale = 1;

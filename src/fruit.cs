@@ -330,7 +330,7 @@ public class fruit : MonoBehaviour {
 
             SU.soCount++;
             // Flips the spin direction for the blown-away fruit.
-            isLeft = (isLeft == true) ? false : true;
+            isLeft = !isLeft;
             isHit = true;
         }
     }
