@@ -157,7 +157,7 @@ public static class Program
 		string s = "[" + Host.Scene + "] t=" + Time.time.ToString("F2", CultureInfo.InvariantCulture);
 		if (GameObject.FindWithTag("BgUI") != null && GameObject.FindWithTag("BgUI").GetComponent<GeG>() != null)
 		{
-			s += " state=" + GeG.currentGuiState + " knives=" + GeG.order;
+			s += " state=" + GeG.currentGuiState + " knives=" + GeG.knivesLeft;
 			s += " score=" + Find("/BgUI/Frame/TopLeft/Score", false).GetComponent<UILabel>().text;
 			s += " time=" + Find("/BgUI/Frame/TopLeft/Time", false).GetComponent<UILabel>().text;
 		}

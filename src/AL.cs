@@ -125,20 +125,20 @@ public class AL : MonoBehaviour {
 	void OnErrer() {
 			//抓取物件目前的分數
 		GD subGD = GameObject.FindWithTag("GD").GetComponent<GD>();
-			//剩餘飛刀數(GeG.order)大於0時
-		if (GeG.order > 0) {
+			//剩餘飛刀數(GeG.knivesLeft)大於0時
+		if (GeG.knivesLeft > 0) {
 				//假如目前的pluginStageCount為5
 			if (subGD.pluginStageCount == 5) {
-				// At pluginStageCount 5 GeG.order drops by 2 per cut and is clamped at 0; at
+				// At pluginStageCount 5 GeG.knivesLeft drops by 2 per cut and is clamped at 0; at
 				// other values it drops by 1 and cannot pass 0 because it is only touched while
 				// above 0.
-				GeG.order -= 2;	
+				GeG.knivesLeft -= 2;	
 					//不可低於0
-				if(GeG.order < 0)
-					GeG.order = 0;
+				if(GeG.knivesLeft < 0)
+					GeG.knivesLeft = 0;
 			}
 			else {
-				GeG.order--;	
+				GeG.knivesLeft--;	
 			}
 		}
 			//扣掉等級的分數

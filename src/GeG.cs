@@ -12,9 +12,9 @@ public class GeG : MonoBehaviour
 	public const int init_Over = 4;						//游戏结束状态
 
 	/// <summary>
-	/// Counts up to 5; the HUD marks knife 1 to 5 - order red, and 0 ends the round as a loss.
+	/// Counts up to 5; the HUD marks knife 1 to 5 - knivesLeft red, and 0 ends the round as a loss.
 	/// </summary>
-	public static int order;							//剩余飞刀数
+	public static int knivesLeft;							//剩余飞刀数
 	public static int currentGuiState;					//当前界面状态
 
 	private int cgs;								//临时存储当前界面状态
@@ -45,7 +45,7 @@ public class GeG : MonoBehaviour
 		isPlay = false;
 		isOverStarted = false;
 		timeOutHandled = false;
-		order = 5;							//飞刀初始数量
+		knivesLeft = 5;							//飞刀初始数量
 		titaniumParsCount = 0;
 		lanchTime = Time.time;
 		startPlayParTime = lanchTime;		//设置启动初始计时为当前时间
@@ -213,12 +213,12 @@ public class GeG : MonoBehaviour
 		if (flyKnife) 
 		{
 			flyKnife = false;
-			if (order < 5)											//设置飞刀
+			if (knivesLeft < 5)											//设置飞刀
 			{
-				// The restored knife is the lowest red one: with order 3, Knife2 turns white.
-				Transform knifeT = transform.FindChild("Frame/TopRight/Knife"+ (5-order).ToString());
+				// The restored knife is the lowest red one: with knivesLeft 3, Knife2 turns white.
+				Transform knifeT = transform.FindChild("Frame/TopRight/Knife"+ (5-knivesLeft).ToString());
 				knifeT.GetComponent<UISprite>().color = Color.white;
-				order++;
+				knivesLeft++;
                 //设置飞刀位置
 				Vector3 temp = new Vector3(0, 9, 0);
                 GameObject plus = Instantiate(flyKnifeObj, temp, Quaternion.AngleAxis(45, Vector3.forward)) as GameObject;
@@ -251,14 +251,14 @@ public class GeG : MonoBehaviour
 			}
 		}
 
-		if(order == 0)														//飞刀全部失去，游戏失败
+		if(knivesLeft == 0)														//飞刀全部失去，游戏失败
 		{            
 			currentGuiState = init_Over;
 			temGd.isPass = false;
 		}
-		if(order < 5)
+		if(knivesLeft < 5)
 		{
-			int knifeNum = 5 - order; 
+			int knifeNum = 5 - knivesLeft; 
 			for (int i = 0; i < knifeNum; i++)							//失去的飞刀显示红色
 			{
 				Transform knifeT = transform.FindChild("Frame/TopRight/Knife"+ (i + 1).ToString());

@@ -98,9 +98,8 @@ public class SU : MonoBehaviour {
                     tmpNumber = 8;
                     isPlayer = true;
 
-                    // The flyKnife flag is set only while fewer than 5 knives are left, as
-                    // GeG.order counts the knives left.
-                    if (GeG.order < 5)
+                    // The flyKnife flag is set only while fewer than 5 knives are left.
+                    if (GeG.knivesLeft < 5)
                     {
                         NGUITools.FindInParents<GeG>(gameObject).flyKnife = true;
                     }

@@ -150,8 +150,8 @@ public class fruit : MonoBehaviour {
         }
 
 
-        // Falling 2 units below the bottom counts as a miss: createFruitTotal and GeG.order
-        // (knives left) are reduced.
+        // Falling 2 units below the bottom counts as a miss: createFruitTotal and GeG.knivesLeft
+        // are reduced.
         if (gameObject.transform.position.y < -screenPos3.y - 2f)
         {
             //扣分、销毁
@@ -180,9 +180,9 @@ public class fruit : MonoBehaviour {
 
             myPublic.UnHitFruitNum++;
 
-            if (GeG.order > 0)
+            if (GeG.knivesLeft > 0)
             {
-                GeG.order--;
+                GeG.knivesLeft--;
             }
 
             Destroy(gameObject);

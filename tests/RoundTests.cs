@@ -38,7 +38,7 @@ public class RoundTests
 		World.Send("/BgUI", "OnMS");
 		World.Frames(2);
 		Assert.Equal(GeG.init_Start, GeG.currentGuiState);
-		Assert.Equal(5, GeG.order);
+		Assert.Equal(5, GeG.knivesLeft);
 		Assert.True(Shown(Banner));
 		Assert.Equal("60分过关!", Text(Banner));
 		Assert.Equal("7", Text(Score + "/StarLevel"));
@@ -63,8 +63,8 @@ public class RoundTests
 	{
 		GD gd = Round(time: 12);
 		World.Seconds(2.1f);
-		while (GeG.order == 5) World.Frames(1);
-		int left = GeG.order;
+		while (GeG.knivesLeft == 5) World.Frames(1);
+		int left = GeG.knivesLeft;
 		SU.combos = true;
 		World.Seconds(1.5f);
 		Assert.True(SU.combos);
@@ -74,7 +74,7 @@ public class RoundTests
 		Assert.Equal("8", Text(Score));
 		Assert.Equal("digit8", Clone("digit").transform.FindChild("sprite/sprite2_down").GetComponent<SpriteRenderer>().sprite.name);
 		Assert.True(Playing("number"));
-		Assert.Equal(left + 1, GeG.order);
+		Assert.Equal(left + 1, GeG.knivesLeft);
 		Assert.Equal(Color.white, Knife(5 - left));
 		GameObject knife = GameObject.FindWithTag("flyKnife");
 		Assert.True(knife.GetComponent<outOfScreen>().enabled);
@@ -195,9 +195,9 @@ public class RoundTests
 			World.Frames(2);
 			while (GeG.currentGuiState != GeG.init_Over)
 			{
-				int left = GeG.order;
+				int left = GeG.knivesLeft;
 				World.Frames(1);
-				for (int i = 1; i <= 5 && left == GeG.order; i++)
+				for (int i = 1; i <= 5 && left == GeG.knivesLeft; i++)
 				{
 					Assert.Equal(i <= 5 - left ? Color.red : Color.white, Knife(i));
 				}

@@ -99,7 +99,7 @@ public class SpawnCutTests
 		Until(() => !f);
 		World.Frames(1);
 		Assert.Equal(1, myPublic.UnHitFruitNum);
-		Assert.Equal(4, GeG.order);
+		Assert.Equal(4, GeG.knivesLeft);
 		Assert.Equal(Color.red, World.Get<UISprite>("/BgUI/Frame/TopRight/Knife1").color);
 		Assert.Equal(-4.5f, All("miss")[0].transform.position.y, 3);
 		Assert.Empty(Host.Errors);
@@ -126,7 +126,7 @@ public class SpawnCutTests
 		Cut(a);
 		World.Frames(3);
 		Assert.Equal((score - 1).ToString(), Score);
-		Assert.Equal(4, GeG.order);
+		Assert.Equal(4, GeG.knivesLeft);
 		Assert.Equal(Color.red, All("digit")[0].transform.FindChild("sprite/sprite2_down").GetComponent<SpriteRenderer>().color);
 		Assert.Equal(-4.5f, All("scoreMark")[0].transform.position.y, 3);
 		Assert.Equal(new[] { "animal0a", "animal0b" }, All("half").Select(h => h.GetComponent<SpriteRenderer>().sprite.name));
@@ -159,9 +159,9 @@ public class SpawnCutTests
 			UnityEngine.Object.Destroy(f);
 			UnityEngine.Object.Destroy(a);
 		}
-		GeG.order = 1;
+		GeG.knivesLeft = 1;
 		Cut(Flying("animal2"));
-		Assert.Equal(0, GeG.order);
+		Assert.Equal(0, GeG.knivesLeft);
 		Assert.Equal(0, SU.soCount);
 	}
 }

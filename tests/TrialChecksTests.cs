@@ -12,7 +12,7 @@ public class TrialChecksTests
 	{
 		World.Send("/BgUI", "OnMS");
 		World.Frames(2);
-		GeG.order = 99;
+		GeG.knivesLeft = 99;
 		return World.Mg;
 	}
 
