@@ -17,7 +17,7 @@ public class GeG : MonoBehaviour
 	public static int knivesLeft;							//剩余飞刀数
 	public static int currentGuiState;					//当前界面状态
 
-	private int cgs;								//临时存储当前界面状态
+	private int savedGuiState;								//临时存储当前界面状态
 	public bool flyKnife;							//是否恢复一把飞刀
 	public AudioClip flySwordAudio;					//飞刀的声音
 	public GameObject flyKnifeObj;					//飞刀预设体
@@ -25,31 +25,31 @@ public class GeG : MonoBehaviour
 	public GameObject failOverObj;					//失败时预设体
 	public GameObject starParObj;					//星星预设体
 
-	private bool isPlay;							//是否播放通关星星特效
+	private bool playStars;							//是否播放通关星星特效
 	private bool isOverStarted;						//是否已开始播放结束动画
 	private bool timeOutHandled;					//是否已处理时间到
-	private float lanchTime;							//当前计时
+	private float nowTime;							//当前计时
 	private float startPlayParTime;					//上次播放特效的时间
 	private float playParTimeInterval;				//特效播放间隔
-	private int titaniumParsCount;					//设置特效的颜色
+	private int starColorCount;					//设置特效的颜色
 	private GameObject playParFrame;				//通关或失败动画的游戏对象
 	private byte openType;							//当前打开界面
 	private byte markCloseType;						//关闭当前界面后要打开的界面
-	private bool showStarGui;						//是否可以按取消键关闭界面
-	private byte cuOpenT;							//当前对话类型
+	private bool canEscape;						//是否可以按取消键关闭界面
+	private byte dialogType;							//当前对话类型
 
 	private void Start()								//初始化
 	{
-		cuOpenT = 0;
+		dialogType = 0;
 		flyKnife = false;
-		isPlay = false;
+		playStars = false;
 		isOverStarted = false;
 		timeOutHandled = false;
 		knivesLeft = 5;							//飞刀初始数量
-		titaniumParsCount = 0;
-		lanchTime = Time.time;
-		startPlayParTime = lanchTime;		//设置启动初始计时为当前时间
-		cgs = 1;
+		starColorCount = 0;
+		nowTime = Time.time;
+		startPlayParTime = nowTime;		//设置启动初始计时为当前时间
+		savedGuiState = init_Start;
 		currentGuiState = init_Start;
 
 		SetNGUIState();									//设置GUI初始状态
@@ -71,11 +71,11 @@ public class GeG : MonoBehaviour
 	{
 		if(currentGuiState == init_Start) 					//如果开始启动GUI界面显示
 		{
-			lanchTime = Time.time;
+			nowTime = Time.time;
 			// The splash stays for 2 seconds, measured from Start.
-			if((lanchTime - startPlayParTime) >= 2f)		//如果启动画面显示2秒后，进入游戏状态
+			if((nowTime - startPlayParTime) >= 2f)		//如果启动画面显示2秒后，进入游戏状态
 			{
-				showStarGui = true;							//可以按取消键关闭界面
+				canEscape = true;							//可以按取消键关闭界面
 				currentGuiState = init_Play;
 				Transform showPassScoreT = transform.FindChild("Frame/Center/ShowPassScore");
 				showPassScoreT.gameObject.SetActive(false);			//关闭通关提示面板
@@ -83,14 +83,14 @@ public class GeG : MonoBehaviour
 		}
 		else if(currentGuiState == init_Play)					//游戏进行状态
 		{
-			ShowShineStar();
+			UpdateKnives();
 		}
 		else if(currentGuiState == init_Over) 					//游戏结束状态
 		{
-			showStarGui = false;
+			canEscape = false;
 			ShowGameOver();
 		}
-		if(showStarGui == true && Input.GetKeyDown(KeyCode.Escape))
+		if(canEscape == true && Input.GetKeyDown(KeyCode.Escape))
 		{
             CloseNGUICurrentGUI();
 		}
@@ -99,66 +99,66 @@ public class GeG : MonoBehaviour
 	{
 		if(isOverStarted == false) 											//第一次进入时播放通关或失败动画
 		{
-			GameOverButton();
+			PlayOverAnimation();
 		}
 		else																//否则检查动画状态
 		{
 			CheckOverAnimation();
 		}
 		// Stars spawn only after a win, at random gaps of 0 to 0.5 s, each removed after 1.2 s.
-		if(isPlay == true)													//设置通关特效播放分隔时间，使得特效不会连续的播放出来
+		if(playStars == true)													//设置通关特效播放分隔时间，使得特效不会连续的播放出来
 		{
-			lanchTime =  Time.time;
-			if ((lanchTime - startPlayParTime) > playParTimeInterval)
+			nowTime =  Time.time;
+			if ((nowTime - startPlayParTime) > playParTimeInterval)
 			{
-				startPlayParTime = lanchTime;
+				startPlayParTime = nowTime;
 				playParTimeInterval = UnityEngine.Random.Range(0f, 0.5f);
-				Vector3 frustumHeight = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.8f, Screen.height * 0.8f, 0));		//设置特效随机出现的坐标
+				Vector3 starArea = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.8f, Screen.height * 0.8f, 0));		//设置特效随机出现的坐标
 				// x spans the full width of 80% of the screen; y runs from -0.6 to 1 of that
 				// height.
-				Vector3 tempPos = new Vector3(UnityEngine.Random.Range(-frustumHeight.x, frustumHeight.x), UnityEngine.Random.Range(-frustumHeight.y*0.6f, frustumHeight.y), -9f);	
+				Vector3 tempPos = new Vector3(UnityEngine.Random.Range(-starArea.x, starArea.x), UnityEngine.Random.Range(-starArea.y*0.6f, starArea.y), -9f);	
 				GameObject star = Instantiate(starParObj, tempPos, Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(0, 360f))) as GameObject;
 				// The counter runs 0 to 6, so only the even steps recolor a star; odd steps keep
 				// the prefab colour.
-				if (titaniumParsCount == 0)
+				if (starColorCount == 0)
 				{
 					star.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 0f, 1f); //设置特效的颜色                
 				}
-				else if(titaniumParsCount == 2)
+				else if(starColorCount == 2)
 				{
 					star.GetComponent<SpriteRenderer>().color = new Color(1f, 0.823f, 0.913f, 1f); //设置特效的颜色   
 				}
-				else if(titaniumParsCount == 4)
+				else if(starColorCount == 4)
 				{
 					star.GetComponent<SpriteRenderer>().color = new Color(0.721f, 0.96f, 0.972f, 1f); //设置特效的颜色   
 				}
-                else if (titaniumParsCount == 6)
+                else if (starColorCount == 6)
                 {
                     star.GetComponent<SpriteRenderer>().color = new Color(0.258f, 0.972f, 0.258f, 1f); //设置特效的颜色   
                 }
-				titaniumParsCount++;
-				if(titaniumParsCount > 6)
+				starColorCount++;
+				if(starColorCount > 6)
 				{
-					titaniumParsCount = 0;
+					starColorCount = 0;
 				}
 				star.audio.Play();
 				Destroy(star, 1.2f);
 			}
 		}
 	}
-	private void GameOverButton () 														//播放通关或失败动画
+	private void PlayOverAnimation () 														//播放通关或失败动画
 	{
 		// Set first so later frames only poll the animation.
 		isOverStarted = true;
 		GD tem_gd = GameObject.FindWithTag("GD").GetComponent<GD>();
 		if(tem_gd.isPass)				//游戏通关
 		{
-			isPlay = true;
+			playStars = true;
 			playParFrame = Instantiate(passOverObj, passOverObj.transform.position, Quaternion.identity) as GameObject; 
 			playParFrame.audio.volume = tem_gd.gameVolume;
 			playParFrame.audio.Play();
-			lanchTime = Time.time;									//计算控制播放时间
-			startPlayParTime = lanchTime;
+			nowTime = Time.time;									//计算控制播放时间
+			startPlayParTime = nowTime;
 			playParTimeInterval = UnityEngine.Random.Range(0f, 0.5f);
 			// Past 10 passed rounds a win also calls AddVeDream.
 			if(tem_gd.pluginRestartStage > 10)
@@ -207,7 +207,7 @@ public class GeG : MonoBehaviour
 		}
 	}
 
-	private void ShowShineStar()										//更新飞刀状态
+	private void UpdateKnives()										//更新飞刀状态
 	{
 		GD temGd = GameObject.FindWithTag("GD").GetComponent<GD>();
 		if (flyKnife) 
@@ -277,7 +277,7 @@ public class GeG : MonoBehaviour
     /// <summary>
     /// 打开相应界面
     /// </summary>
-    private void KnifeGameState(byte tagState)
+    private void OpenNGUIState(byte tagState)
 	{
 		// A dialog opens again with the last dialog type.
 		switch(tagState)
@@ -295,7 +295,7 @@ public class GeG : MonoBehaviour
 			ShowHelpGui();
 			break;
 		case Gid.cs_DIALOG:
-			SetNGUIDilogState(cuOpenT);
+			SetNGUIDilogState(dialogType);
 			break;
 		default:
 			break;
@@ -342,7 +342,7 @@ public class GeG : MonoBehaviour
 	public void CloseNGUICurrentGUI ()
 	{
 		 CloseNGUIState(openType);
-		 KnifeGameState(markCloseType);
+		 OpenNGUIState(markCloseType);
 	}
 
 	public void SetNGUIDilogState (byte targetCall)
@@ -355,7 +355,7 @@ public class GeG : MonoBehaviour
 	    // pausing the ghosts.
 	    if(openType == Gid.cs_NONE)
 	    {
-	        cgs = currentGuiState;
+	        savedGuiState = currentGuiState;
 	        currentGuiState = init_Pause;	//防止游戏继续进行
 	        GameObject.FindWithTag("GD").GetComponent<GD>().ads.Pause();
 	        Time.timeScale = 0;			//游戏时间暂停
@@ -374,13 +374,13 @@ public class GeG : MonoBehaviour
 		t.gameObject.SetActive(true);
 		t = t.FindChild("Window");
 		GD temGD = GameObject.FindWithTag ("GD").GetComponent<GD> ();
-		cuOpenT = targetCall;
-		switch (cuOpenT)
+		dialogType = targetCall;
+		switch (dialogType)
 		{
 		// Type 3 can be closed with Escape or Close; types 1 and 4 must be confirmed, which quits
 		// the game.
 		case 3:
-			showStarGui = true;
+			canEscape = true;
 			// The previously shown option is hidden first, since DialogIndex holds the name of the
 			// last one shown.
 			t.FindChild ("T" + temGD.DialogIndex).gameObject.SetActive (false);					// 设置选项隐藏
@@ -389,14 +389,14 @@ public class GeG : MonoBehaviour
 			t.FindChild("Close" ).gameObject.SetActive(true);		// 设置关闭可见
 			break;
 		case 4:
-			showStarGui = false;
+			canEscape = false;
 			t.FindChild ("T" + temGD.DialogIndex).gameObject.SetActive (false);					// 设置选项隐藏
 			temGD.DialogIndex = 1;											// 更改选项
 			t.FindChild ("T1").gameObject.SetActive (true);		// 显示当前选项
 			t.FindChild("Close" ).gameObject.SetActive(false);		// 设置关闭不可见
 			break;	
 		case 1:
-			showStarGui = false;
+			canEscape = false;
 			t.FindChild ("T" + temGD.DialogIndex).gameObject.SetActive (false);					// 设置选项隐藏
 			temGD.DialogIndex = 2;
 			t.FindChild ("T2").gameObject.SetActive (true);		// 显示当前选项
@@ -410,7 +410,7 @@ public class GeG : MonoBehaviour
 	
 	public void ConfirmDialog ()
 	{
-		switch (cuOpenT)
+		switch (dialogType)
 		{
 		case 3:
 			CloseNGUICurrentGUI ();
@@ -434,16 +434,16 @@ public class GeG : MonoBehaviour
 		Camera tmg = NGUITools.FindCameraForLayer(gameObject.layer);
 		tmg.GetComponent<UICamera> ().eventReceiverMask = Gid.c_OPEN_UI;
 		tmg.cullingMask = Gid.c_OPEN_UI;
-		// Returns to the state stored on pause; cgs is 1 on scene start, which is the splash
-		// state.
-		currentGuiState = cgs;							//将currentGuiState还原到打开界面前的状态
+		// Returns to the state stored on pause; savedGuiState is init_Start, the splash, on scene
+		// start.
+		currentGuiState = savedGuiState;							//将currentGuiState还原到打开界面前的状态
 		if(currentGuiState == init_Play)
 		{
-			showStarGui = true;
+			canEscape = true;
 		}
 		else
 		{
-			showStarGui = false;
+			canEscape = false;
 		}
 		GD temp = GameObject.FindWithTag("GD").GetComponent<GD>();
 		temp.ads.Play();
@@ -477,7 +477,7 @@ public class GeG : MonoBehaviour
 		// Only pauses from active play, so a second call keeps the stored state.
 		if(currentGuiState == init_Play)
 		{
-			cgs = currentGuiState;
+			savedGuiState = currentGuiState;
 			currentGuiState = init_Pause;
 			GameObject.FindWithTag("GD").GetComponent<GD>().ads.Pause();
 			Time.timeScale = 0;
@@ -492,7 +492,7 @@ public class GeG : MonoBehaviour
 	{
 		markCloseType = Gid.cs_NONE;
 		openType = Gid.cs_PAUSE;
-		showStarGui = true;
+		canEscape = true;
 		Camera.main.cullingMask = Gid.c_OPEN_NONE;
 		Camera tmg = NGUITools.FindCameraForLayer(gameObject.layer);
 		tmg.GetComponent<UICamera> ().eventReceiverMask = Gid.c_OPEN_PAUSE;
@@ -510,7 +510,7 @@ public class GeG : MonoBehaviour
 	
 	private void ShowSetGui()							//设置界面
 	{
-		showStarGui = true;
+		canEscape = true;
 		markCloseType = Gid.cs_PAUSE;
 		openType = Gid.cs_SET_OVER;
 		Camera tmg = NGUITools.FindCameraForLayer(gameObject.layer);
@@ -535,7 +535,7 @@ public class GeG : MonoBehaviour
 
 	private void ShowHelpGui()						//游戏帮助界面
 	{
-		showStarGui = true;
+		canEscape = true;
 		markCloseType = Gid.cs_PAUSE;
 		openType = Gid.cs_HELP_OVER;
 		Camera tmg = NGUITools.FindCameraForLayer(gameObject.layer);
@@ -577,7 +577,7 @@ public class GeG : MonoBehaviour
 
 	private void Spoa()
 	{
-		GameOverButton();
+		PlayOverAnimation();
 	}
 
 	private void Ckoa()
@@ -587,12 +587,12 @@ public class GeG : MonoBehaviour
 
 	private void Ckgl()
 	{
-		ShowShineStar();
+		UpdateKnives();
 	}
 
 	private void SUI(byte tagState)
 	{
-		KnifeGameState(tagState);
+		OpenNGUIState(tagState);
 	}
 
 	private void CUI(byte ctype)
