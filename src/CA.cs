@@ -32,7 +32,7 @@ public class CA : MonoBehaviour {
 		//12減去目前的等級
 	private int levelParameter;
 		//是否要輪流換方向
-    private bool judgeGoldApple;
+    private bool changeSide;
 		//是否已經通知過"Mg"
 	private bool judgeRing;
 
@@ -58,11 +58,11 @@ public class CA : MonoBehaviour {
 					//最多同時存在的物件數
 				maxCreateCount = 2;	
 					//會換方向
-				judgeGoldApple = true;
+				changeSide = true;
 			}
 				//pluginStageCount為4時
 			else if(subGD.pluginStageCount > 3) {	
-				judgeGoldApple = true;
+				changeSide = true;
 				// Random.Range on ints excludes the upper bound, so this gives 1 or 2.
 				maxCreateCount = Random.Range(1, 3);
 			}
@@ -73,16 +73,16 @@ public class CA : MonoBehaviour {
 					//假如 judgeTime < 2
 				if (judgeTime < 2) {	
 						//會換方向
-					judgeGoldApple = true;
+					changeSide = true;
 				}
 				else {
-					judgeGoldApple = false;
+					changeSide = false;
 				}
 			}
 				//1和2時
 			else  {	
 					//不換方向
-				judgeGoldApple = false;
+				changeSide = false;
 					//最多同時存在的物件數
 				maxCreateCount = 1;
 			}
@@ -94,11 +94,11 @@ public class CA : MonoBehaviour {
                 //最多同時存在的物件數
             maxCreateCount = 1;
 				//不換方向
-            judgeGoldApple = false;
+            changeSide = false;
 		}
 
 			//依等級設定物件的阻力
-		ChangeGravityScale (subGD.pluginStageCount);
+		ChangeDrag (subGD.pluginStageCount);
 
 			//換方向的計時器初始化
 		timeCount = 0;
@@ -115,7 +115,7 @@ public class CA : MonoBehaviour {
 			//是遊玩狀態時
 		if (GeG.currentGuiState == GeG.init_Play) {
 				//假如會換方向
-			if (judgeGoldApple) {
+			if (changeSide) {
 					//換方向的計時器自動累加
 				timeCount ++;
 					//超過12時
@@ -151,9 +151,9 @@ public class CA : MonoBehaviour {
 					//速度模式小於3時
 				if (GD.revivesCount < 3) {
 						//目前的等級
-					int leftScore = (12 - levelParameter);
+					int level = (12 - levelParameter);
                         //假如等級大於3時
-					if (leftScore > 3)
+					if (level > 3)
 					{
 						// Upper bound 12 - pluginStageCount is exclusive: at 5 this gives 1..6 seconds,
 						// at 2 it gives 5..9.
@@ -164,7 +164,7 @@ public class CA : MonoBehaviour {
 					}
 						
 					// Chance of extra fruit is pluginStageCount/15 per spawn, e.g. 5 of 15 at pluginStageCount 5.
-					if(Random.Range(0, 15) < leftScore) {
+					if(Random.Range(0, 15) < level) {
 						gameObject.transform.GetComponent<CF>().CreateAddFruits(randPos, randPos1, createReferee);
 					}
 				}
@@ -187,26 +187,26 @@ public class CA : MonoBehaviour {
 		}
 	}
 		//依等級設定物件的阻力
-    private void ChangeGravityScale(int jGravity)
+    private void ChangeDrag(int level)
     {
 			//阻力
-        float gravityScale = 0.1f * (5 - jGravity);	
+        float drag = 0.1f * (5 - level);	
 			//角度阻力
-        float angulaScale = 0.01f * (8 - jGravity);	
+        float angularDrag = 0.01f * (8 - level);	
         // Drag falls as pluginStageCount rises: 1 gives drag 0.4, angular drag 0.07; 5 gives
         // 0 and 0.03. Values above 5 would give negative drag. This edits the prefabs, so later
         // Instantiate calls inherit it.
-        Rigidbody2D ground_f;
+        Rigidbody2D body;
 
 			//每一個可產生的物件
         foreach (GameObject g in hitObj)
         {
 				//取得物件的 "Rigidbody2D"
-            ground_f = g.GetComponent<Rigidbody2D>();
+            body = g.GetComponent<Rigidbody2D>();
 				//阻力
-            ground_f.drag = gravityScale;
+            body.drag = drag;
 				//角度阻力
-            ground_f.angularDrag = angulaScale;
+            body.angularDrag = angularDrag;
         }
     }
 
@@ -214,60 +214,60 @@ public class CA : MonoBehaviour {
         //設定產生位置和施力
     private void CreatePosition()
     { 	
-            //螢幕大小資料設定給fooobj暫時
-		Vector3 fooobj = new Vector3 (Screen.width, Screen.height, 0.0f);
+            //螢幕大小資料設定給point暫時
+		Vector3 point = new Vector3 (Screen.width, Screen.height, 0.0f);
             //把螢幕大小轉成坐標值
-        Vector3 wPos = Camera.main.ScreenToWorldPoint(fooobj);
+        Vector3 wPos = Camera.main.ScreenToWorldPoint(point);
             //從下方產生
 		if (createReferee == downSide) {
             //X坐標位置:-wPos.x * 0.8f 為物件的最左坐標值，wPos.x * 0.8f為物件的最右坐標值
-         fooobj.x = Random.Range(-wPos.x * 0.8f, wPos.x * 0.8f);
+         point.x = Random.Range(-wPos.x * 0.8f, wPos.x * 0.8f);
             //-wPos.y代表為螢幕的最底坐標值
-         fooobj.y = -wPos.y;	
+         point.y = -wPos.y;	
 			// Spawn points sit at z -9; impulse vectors reuse the same Vector3 with z 0 because
 			// only x,y are applied.
-			fooobj.z = -9.0f;
+			point.z = -9.0f;
 				//目前的坐標傳遞給randPos
-			randPos = fooobj;
+			randPos = point;
 			// Horizontal impulse points back toward the centre, so something spawned right of
 			// centre is pushed left.
 			if (randPos.x > 0) {
 					//調整水果不要飛出螢幕範圍
-				fooobj.x = Random.Range(-wPos.x * 0.15f, 0f);	
+				point.x = Random.Range(-wPos.x * 0.15f, 0f);	
 			}
 			else {
 					//調整水果不要飛出螢幕範圍
-				fooobj.x = Random.Range(0f, wPos.x * 0.15f);		
+				point.x = Random.Range(0f, wPos.x * 0.15f);		
 			}
             //設定施力的Y = 螢幕最高值 * 0.65 到 螢幕最高值 * 0.75之間的值
-         fooobj.y = Random.Range(wPos.y * 0.65f, wPos.y * 0.75f);
-			fooobj.z = 0;
-			randPos1 = fooobj;
+         point.y = Random.Range(wPos.y * 0.65f, wPos.y * 0.75f);
+			point.z = 0;
+			randPos1 = point;
 		}
 			//從左方產生
 		else if (createReferee == leftSide) {
          // Side spawns start on the screen edge in the lower part (-h..-0.65h) and are thrown
          // inward and upward.
-         fooobj.x = -wPos.x;
-			fooobj.y = Random.Range(-wPos.y, -wPos.y * 0.65f);
-			fooobj.z = -9;
-			randPos = fooobj;
-         fooobj.x = Random.Range(wPos.x * 0.12f, wPos.x * 0.2f);
-         fooobj.y = Random.Range(wPos.y * 0.5f, wPos.y * 0.75f);
-			fooobj.z = 0;
-			randPos1 = fooobj;
+         point.x = -wPos.x;
+			point.y = Random.Range(-wPos.y, -wPos.y * 0.65f);
+			point.z = -9;
+			randPos = point;
+         point.x = Random.Range(wPos.x * 0.12f, wPos.x * 0.2f);
+         point.y = Random.Range(wPos.y * 0.5f, wPos.y * 0.75f);
+			point.z = 0;
+			randPos1 = point;
 		}
 			//從右方產生
 		else if (createReferee == rightSide) {
-         fooobj.x = wPos.x;
-         fooobj.y = Random.Range(-wPos.y, -wPos.y * 0.65f);
-			fooobj.z = -9;
-			randPos = fooobj;
+         point.x = wPos.x;
+         point.y = Random.Range(-wPos.y, -wPos.y * 0.65f);
+			point.z = -9;
+			randPos = point;
          // Range bounds are reversed here; Random.Range still returns a value between them.
-         fooobj.x = Random.Range(-wPos.x * 0.12f, -wPos.x * 0.2f);
-         fooobj.y = Random.Range(wPos.y * 0.5f, wPos.y * 0.75f);
-			fooobj.z = 0;
-			randPos1 = fooobj;
+         point.x = Random.Range(-wPos.x * 0.12f, -wPos.x * 0.2f);
+         point.y = Random.Range(wPos.y * 0.5f, wPos.y * 0.75f);
+			point.z = 0;
+			randPos1 = point;
 
 		}
 	}

@@ -26,7 +26,7 @@ public class CF : MonoBehaviour {
 	public int createReferee;
 
 		//金蘋果和鬼同時存在的最多數量
-	private int maxFruitNumber;
+	private int maxGoldAppleAndGhost;
 		//額外產生水果的次數
 	private int bonusCount;
 		//換方向的計數器
@@ -34,13 +34,13 @@ public class CF : MonoBehaviour {
 		//產生水果的計數器
 	private int createCount2;
 		//產生金蘋果的計數器
-	private int judgeCreate;
+	private int goldAppleCounter;
 		//產生鬼的計數器
-	private int judgeSpeed;
+	private int ghostCounter;
 		//檢查分數的計數器
-	private int judgeSecTime;
+	private int scoreCheckCounter;
 		//產生水果的間隔
-	private int judgeRandom;
+	private int fruitInterval;
 		//11減去目前的等級
 	private int fruitSpeed;
 		//個別的產生生成水果的位置
@@ -50,7 +50,7 @@ public class CF : MonoBehaviour {
 		//剛開始遊戲時的秒數
 	private int totalPlayingSec;
 		//是否要輪流換方向
-    private bool judgeGoldApple;
+    private bool changeSide;
 		//是否已經檢查過分數
     private bool scoreChecked;
 		//開始時的分數紀錄
@@ -78,37 +78,37 @@ public class CF : MonoBehaviour {
 		scoreChecked = false;
 		
 		if (subGD.pluginStageCount == 5) {
-		    maxFruitNumber = 2;
+		    maxGoldAppleAndGhost = 2;
 		} else {
-            maxFruitNumber = 1;
+            maxGoldAppleAndGhost = 1;
 		}
 
 		// fruitSpeed = 11 - pluginStageCount, so 11 - fruitSpeed recovers pluginStageCount: 5 gives 6 and a
 		// ghost every 7 s, a golden apple every 8 s.
 		fruitSpeed = 11 - subGD.pluginStageCount;
 			//產生水果的間隔
-        judgeRandom = UnityEngine.Random.Range(1, 3);
+        fruitInterval = UnityEngine.Random.Range(1, 3);
 			//假如pluginStageCount高於4時要換方向
 		if (subGD.pluginStageCount > 4) {
-			judgeGoldApple = true;
+			changeSide = true;
 		} else if (subGD.pluginStageCount > 2) {
 				//假如judgeRandom比2小時
-			if (judgeRandom < 2) {
-				judgeGoldApple = true;
+			if (fruitInterval < 2) {
+				changeSide = true;
 			}
 				//其他就不換
 			else {
-				judgeGoldApple = false;
+				changeSide = false;
 			}
 		}
 			//pluginStageCount為1或2時不換方向
 		else {
-			judgeGoldApple = false;
+			changeSide = false;
 		}
 
 		// Global gravity for the scene; AL.AfterHit sets the same value again.
 		UnityEngine.Physics2D.gravity = new Vector2 (0.0f, -20.0f);
-        ChangeGravityScale(subGD.pluginStageCount);
+        ChangeDrag(subGD.pluginStageCount);
 
 			//開始時的分數紀錄
 		records =  GameObject.FindWithTag ("Mg").GetComponent<Mg>().roundScore;
@@ -116,9 +116,9 @@ public class CF : MonoBehaviour {
 			//計數器初始化
         createCount = 0;
 		createCount2 = 0;
-		judgeCreate = 0;
-		judgeSpeed = 0;
-		judgeSecTime = 0;
+		goldAppleCounter = 0;
+		ghostCounter = 0;
+		scoreCheckCounter = 0;
 
 			//每隔1秒
         InvokeRepeating("CFrun", 0.05f, 1);
@@ -138,7 +138,7 @@ public class CF : MonoBehaviour {
 				if (createCount > fruitSpeed + 3) {
 					createCount = 0;
 
-                    if (judgeGoldApple)	
+                    if (changeSide)	
                     {
                         do
                         {
@@ -162,21 +162,21 @@ public class CF : MonoBehaviour {
             }
 
 				//產生金蘋果的計數器
-            judgeCreate++;
+            goldAppleCounter++;
 				//金蘋果數小於最大數量且計數器超過間隔時
-            if (createGoldAppleTotal < maxFruitNumber && judgeCreate > fruitSpeed + 2)
+            if (createGoldAppleTotal < maxGoldAppleAndGhost && goldAppleCounter > fruitSpeed + 2)
             {
-                judgeCreate = 0;
+                goldAppleCounter = 0;
                 CreatePosition();
                 CreateGoldApple();
             }
 
 			//產生鬼的計數器
-            judgeSpeed++;
+            ghostCounter++;
 				//鬼數小於最大數量且計數器超過間隔時
-            if (createGhostTotal < maxFruitNumber && judgeSpeed > fruitSpeed)
+            if (createGhostTotal < maxGoldAppleAndGhost && ghostCounter > fruitSpeed)
             {
-                judgeSpeed = 0;
+                ghostCounter = 0;
                 CreatePosition();
                 CreateGhost();
 	
@@ -191,11 +191,11 @@ public class CF : MonoBehaviour {
                 }
             }
 				//檢查分數的間隔
-            judgeSecTime++;
+            scoreCheckCounter++;
             // Score check only every 8+ s and only when no bonus burst is pending.
-            if (judgeSecTime > 7 && bonusCount < 1)
+            if (scoreCheckCounter > 7 && bonusCount < 1)
             {
-                judgeSecTime = 0;
+                scoreCheckCounter = 0;
                 CheckAddFruit();
             }
 
@@ -205,22 +205,22 @@ public class CF : MonoBehaviour {
 	}
 
         //依等級設定物件的阻力
-    private void ChangeGravityScale(int judgeGravity)
+    private void ChangeDrag(int level)
     {
 		//阻力
-        float gravityScale = 0.1f * (5 - judgeGravity);
+        float drag = 0.1f * (5 - level);
 		//角度阻力
-		float angulaScale = 0.01f * (8 - judgeGravity);
-		Rigidbody2D ground_f;
+		float angularDrag = 0.01f * (8 - level);
+		Rigidbody2D body;
 			//每一個可產生的物件
 		foreach (GameObject f in hitObj)
 		{
 				//取得物件的 "Rigidbody2D"
-			ground_f = f.GetComponent<Rigidbody2D>();
+			body = f.GetComponent<Rigidbody2D>();
 				//設定阻力
-			ground_f.drag = gravityScale;
+			body.drag = drag;
 				//設定角度阻力
-			ground_f.angularDrag = angulaScale;
+			body.angularDrag = angularDrag;
 		}
 
 	}
@@ -248,7 +248,7 @@ public class CF : MonoBehaviour {
             createCount2++;
             // At most 8 fruit in total across the round, since createFruitTotal is never lowered
             // here.
-            if (createCount2 >= judgeRandom && createFruitTotal < 8)
+            if (createCount2 >= fruitInterval && createFruitTotal < 8)
             {
 				createCount2 = 0;
 				CreatePosition();
@@ -258,14 +258,14 @@ public class CF : MonoBehaviour {
 					if (createReferee == downSide) {
 						// During a bonus burst fruit come every tick (0.5 s) from the bottom,
 						// every other tick from the sides.
-						judgeRandom = 1;
+						fruitInterval = 1;
 					} else {
-						judgeRandom = 2;
+						fruitInterval = 2;
 					}
 				} else if (11 - fruitSpeed < 4) {
-					judgeRandom = UnityEngine.Random.Range(1, 8);
+					fruitInterval = UnityEngine.Random.Range(1, 8);
 				} else {
-					judgeRandom = UnityEngine.Random.Range(1, 7);
+					fruitInterval = UnityEngine.Random.Range(1, 7);
 				}
 			}
         }
@@ -292,7 +292,8 @@ public class CF : MonoBehaviour {
         //產生鬼
         void CreateGhost()
     {
-		// Ghost count is only incremented here, so once maxFruitNumber ghosts exist no more spawn.
+		// Ghost count is only incremented here, so once maxGoldAppleAndGhost ghosts exist no more
+		// spawn.
 		GameObject obj = (GameObject)Instantiate ( hitObj[ghostKind], randPos, Quaternion.identity);
 			//已產生的鬼數量
 		createGhostTotal ++;
@@ -317,8 +318,8 @@ public class CF : MonoBehaviour {
 	public void CreateAddFruits( Vector3 newPosition, Vector3 newPosition1, int nowR)
     {
 			//把螢幕轉成x、y坐標
-		Vector3 fooobj = new Vector3 (Screen.width, Screen.height, 0.0f);
-        Vector3 wPos = UnityEngine.Camera.main.ScreenToWorldPoint(fooobj);
+		Vector3 point = new Vector3 (Screen.width, Screen.height, 0.0f);
+        Vector3 wPos = UnityEngine.Camera.main.ScreenToWorldPoint(point);
 			//從下方產生時
 		if (nowR == downSide) {
 				//假如新位置的x坐標超過0
@@ -346,68 +347,68 @@ public class CF : MonoBehaviour {
         //設定產生位置和施力(1)
     void CreatePosition()
     { 	//把螢幕轉成x、y坐標
-		Vector3 fooobj = new Vector3 (Screen.width, Screen.height, 0.0f);
-        Vector3 wPos = UnityEngine.Camera.main.ScreenToWorldPoint(fooobj);
+		Vector3 point = new Vector3 (Screen.width, Screen.height, 0.0f);
+        Vector3 wPos = UnityEngine.Camera.main.ScreenToWorldPoint(point);
 			//從下方產生
 		if (createReferee == downSide) {
 				//設定x
-         fooobj.x = UnityEngine.Random.Range(-wPos.x * 0.8f, wPos.x * 0.8f);
+         point.x = UnityEngine.Random.Range(-wPos.x * 0.8f, wPos.x * 0.8f);
 				//設定y
-         fooobj.y = -wPos.y;	
-			fooobj.z = -9.0f;
+         point.y = -wPos.y;	
+			point.z = -9.0f;
 				//新物件位置
-			randPos = fooobj;
+			randPos = point;
 				//新物件的X坐標
 			if (randPos.x > 0) {
-				fooobj.x = UnityEngine.Random.Range(-wPos.x * 0.15f, 0f);
+				point.x = UnityEngine.Random.Range(-wPos.x * 0.15f, 0f);
 			}
 			else {
-				fooobj.x = UnityEngine.Random.Range(0f, wPos.x * 0.15f);
+				point.x = UnityEngine.Random.Range(0f, wPos.x * 0.15f);
 			}
 				//施力的Y
-         fooobj.y = UnityEngine.Random.Range(wPos.y * 0.65f, wPos.y * 0.75f);
+         point.y = UnityEngine.Random.Range(wPos.y * 0.65f, wPos.y * 0.75f);
 				//施力的Z
-			fooobj.z = 0;
+			point.z = 0;
 				//新物件的施力
-			randPos1 = fooobj;
+			randPos1 = point;
 		}
 			//如果創造者為左側時
 		else if (createReferee == leftSide) {
 				//新物件的X坐標
-			fooobj.x = -wPos.x;
+			point.x = -wPos.x;
 				//新物件的Y坐標
-			fooobj.y = UnityEngine.Random.Range(-wPos.y, -wPos.y * 0.65f);
+			point.y = UnityEngine.Random.Range(-wPos.y, -wPos.y * 0.65f);
 				//新物件的Z坐標
-			fooobj.z = -9;
+			point.z = -9;
 				//新物件位置
-			randPos = fooobj;
+			randPos = point;
 				//施力的X
-			fooobj.x = UnityEngine.Random.Range(wPos.x * 0.12f, wPos.x * 0.2f);
+			point.x = UnityEngine.Random.Range(wPos.x * 0.12f, wPos.x * 0.2f);
 				//施力的Y
-			fooobj.y = UnityEngine.Random.Range(wPos.y * 0.5f, wPos.y * 0.75f);
+			point.y = UnityEngine.Random.Range(wPos.y * 0.5f, wPos.y * 0.75f);
 				//施力的Z
-			fooobj.z = 0;
+			point.z = 0;
 				//新物件的施力
-			randPos1 = fooobj;
+			randPos1 = point;
 		}
 			//如果創造者為右側時
 		else if (createReferee == rightSide) {
 				//新物件的X坐標
-			fooobj.x = wPos.x;
+			point.x = wPos.x;
 				//新物件的Y坐標
-			fooobj.y = UnityEngine.Random.Range(-wPos.y, -wPos.y * 0.65f); 
+			point.y = UnityEngine.Random.Range(-wPos.y, -wPos.y * 0.65f); 
 				//新物件的Z坐標
-			fooobj.z = -9;
+			point.z = -9;
 				//新物件位置
-			randPos = fooobj;
+			randPos = point;
 				//施力的X
-			fooobj.x = UnityEngine.Random.Range(-wPos.x * 0.12f, -wPos.x * 0.2f);
+			point.x = UnityEngine.Random.Range(-wPos.x * 0.12f, -wPos.x * 0.2f);
 				//施力的Y
-			fooobj.y = UnityEngine.Random.Range(wPos.y * 0.5f, wPos.y * 0.75f);
+			point.y = UnityEngine.Random.Range(wPos.y * 0.5f, wPos.y * 0.75f);
 				//施力的Z
-			fooobj.z = 0;
+			point.z = 0;
 				//新物件的施力
-			randPos1 = fooobj;
+			randPos1 = point;
 
 		}
 	}
