@@ -20,15 +20,15 @@ public class GCK : MonoBehaviour {
 	private void SelectUI(byte tid){
 		/// UI is changed, according to the tag, tid.
 		switch (tid){
-		case(GOU.MainGUI_ID): SwitchToMainGUI(); break;
-		case(GOU.HelpGUI_ID): SwitchToHelpGUI(); break;
-		case(GOU.SetGUI_ID): SwitchToSetGUI(); break;
-		case(GOU.PassGUI_ID): SwitchToPassGUI(); break;
-		case(GOU.FailGUI_ID): SwitchToFailGUI(); break;
-		// Dialog IDs overlap the screen IDs in value, so the dialog kind lives in CURDLOGTAG and
+		case(GUIConst.MainGUI_ID): SwitchToMainGUI(); break;
+		case(GUIConst.HelpGUI_ID): SwitchToHelpGUI(); break;
+		case(GUIConst.SetGUI_ID): SwitchToSetGUI(); break;
+		case(GUIConst.PassGUI_ID): SwitchToPassGUI(); break;
+		case(GUIConst.FailGUI_ID): SwitchToFailGUI(); break;
+		// Dialog IDs overlap the screen IDs in value, so the dialog kind lives in curDialogTag and
 		// is never passed through as a screen tag.
-		case(GOU.DialogGUI_ID): SwDg(CURDLOGTAG); break;
-		case(GOU.MainEsc_ID): SwDg(GOU.DialogH_ID); break;
+		case(GUIConst.DialogGUI_ID): SwDg(curDialogTag); break;
+		case(GUIConst.MainEsc_ID): SwDg(GUIConst.DialogH_ID); break;
 		default: break;
 		}
 	}
@@ -38,24 +38,24 @@ public class GCK : MonoBehaviour {
 		/// according to Tag, tid.
 	  	string name=System.String.Empty;
 		switch (tid){
-		case(GOU.MainGUI_ID): name="MainGUI"; break;
-		case(GOU.HelpGUI_ID): name="HelpGUI"; break;
-		case(GOU.SetGUI_ID): name="SetGUI"; break;
-		case(GOU.PassGUI_ID): name="PassGUI"; break;
-		case(GOU.FailGUI_ID): name="FailGUI"; break;
-		case(GOU.DialogGUI_ID): name="DialogGUI"; break;
+		case(GUIConst.MainGUI_ID): name="MainGUI"; break;
+		case(GUIConst.HelpGUI_ID): name="HelpGUI"; break;
+		case(GUIConst.SetGUI_ID): name="SetGUI"; break;
+		case(GUIConst.PassGUI_ID): name="PassGUI"; break;
+		case(GUIConst.FailGUI_ID): name="FailGUI"; break;
+		case(GUIConst.DialogGUI_ID): name="DialogGUI"; break;
 		default: break;
 		}
 		if (name.Length>0){
-			Transform ta =transform.FindChild(name);
-			if (ta!=null){
+			Transform screen =transform.FindChild(name);
+			if (screen!=null){
 				// The win screen's changes are saved only when it was actually showing, so closing
 				// a hidden one saves nothing.
-				if (tid==GOU.PassGUI_ID){
-					if (ta.gameObject.activeInHierarchy)
-						ta.GetComponent<PG>().myRiseOver(true);
+				if (tid==GUIConst.PassGUI_ID){
+					if (screen.gameObject.activeInHierarchy)
+						screen.GetComponent<PG>().myRiseOver(true);
 				}
-				ta.gameObject.SetActive(false);
+				screen.gameObject.SetActive(false);
 
 			}
 		}	
@@ -90,15 +90,15 @@ public class GCK : MonoBehaviour {
 		SwitchToHelpGUI();
 	}
 	private void SwitchToHelpGUI(){
-		Enb=true;
-		curTag=GOU.HelpGUI_ID;
-		preTag=GOU.MainGUI_ID;
+		escapeEnabled=true;
+		curTag=GUIConst.HelpGUI_ID;
+		preTag=GUIConst.MainGUI_ID;
 		Camera cam=NGUITools.FindCameraForLayer(gameObject.layer);
 
 		// Only this screen's layer gets input. The culling mask also keeps the NGUI layer
 		// (Gid.c_OPEN_UI) visible.
-		cam.GetComponent<UICamera>().eventReceiverMask=1<<GOU.HelpGUI_Lay;
-		cam.cullingMask=(1<<GOU.HelpGUI_Lay)+dravavex.Gid.c_OPEN_UI;
+		cam.GetComponent<UICamera>().eventReceiverMask=1<<GUIConst.HelpGUI_Lay;
+		cam.cullingMask=(1<<GUIConst.HelpGUI_Lay)+dravavex.Gid.c_OPEN_UI;
 		Transform child=transform.FindChild("HelpGUI");
 		if (child!=null){
 			child.gameObject.SetActive(true);
@@ -125,35 +125,35 @@ public class GCK : MonoBehaviour {
 	}
 
 	private void SwitchToSetGUI(){
-		Enb=true;
-		curTag=GOU.SetGUI_ID;
-		preTag=GOU.MainGUI_ID;
+		escapeEnabled=true;
+		curTag=GUIConst.SetGUI_ID;
+		preTag=GUIConst.MainGUI_ID;
 		Camera cam=NGUITools.FindCameraForLayer(gameObject.layer);
 
-		cam.GetComponent<UICamera>().eventReceiverMask=1<<GOU.SetGUI_Lay;
-		cam.cullingMask=(1<<GOU.SetGUI_Lay)+dravavex.Gid.c_OPEN_UI;
+		cam.GetComponent<UICamera>().eventReceiverMask=1<<GUIConst.SetGUI_Lay;
+		cam.cullingMask=(1<<GUIConst.SetGUI_Lay)+dravavex.Gid.c_OPEN_UI;
 		transform.FindChild("SetGUI").gameObject.SetActive(true);
 		GD tmpGD=GameObject.FindWithTag("GD").GetComponent<GD>();
-		UISprite ty_0=transform.FindChild("SetGUI/Window/Weapon/WeaponSprite").GetComponent<UISprite>();
-		ty_0.spriteName=dravavex.Gid.strW[tmpGD.nowSwordIndex];
-		UILabel ty_1=transform.FindChild("SetGUI/Window/Weapon/ID").GetComponent<UILabel>();
+		UISprite weaponSprite=transform.FindChild("SetGUI/Window/Weapon/WeaponSprite").GetComponent<UISprite>();
+		weaponSprite.spriteName=dravavex.Gid.strW[tmpGD.nowSwordIndex];
+		UILabel weaponId=transform.FindChild("SetGUI/Window/Weapon/ID").GetComponent<UILabel>();
 		// Shows the selected weapon as a one-based position out of weaponKinds, for example index 0 of 5
 		// reads 1/5.
-		ty_1.text=(tmpGD.nowSwordIndex+1).ToString()+'/'+(tmpGD.weaponKinds).ToString();				
-		UISlider ty_3=transform.FindChild("SetGUI/Window/Volume/Horizontal Slider").GetComponent<UISlider>();
-		ty_3.value=tmpGD.gameVolume;				
+		weaponId.text=(tmpGD.nowSwordIndex+1).ToString()+'/'+(tmpGD.weaponKinds).ToString();				
+		UISlider volumeSlider=transform.FindChild("SetGUI/Window/Volume/Horizontal Slider").GetComponent<UISlider>();
+		volumeSlider.value=tmpGD.gameVolume;				
 	}	
 
 	public void OnMore(){
 	}
 	public void OnDgO(){
-		switch (CURDLOGTAG){
-		case(GOU.DialogA_ID): OnBUI(); break;
-		case(GOU.DialogR_ID):
+		switch (curDialogTag){
+		case(GUIConst.DialogA_ID): OnBUI(); break;
+		case(GUIConst.DialogR_ID):
 			GameObject.FindWithTag("GD").GetComponent<GD>().Exit();
 			break;
-		case(GOU.DialogB_ID):
-		case(GOU.DialogH_ID):
+		case(GUIConst.DialogB_ID):
+		case(GUIConst.DialogH_ID):
 			GameObject.FindWithTag("GD").GetComponent<GD>().Exit();
 			break;
 		default: break;
@@ -167,7 +167,7 @@ public class GCK : MonoBehaviour {
 	/// <summary>
 	///  Constant for the value in tag.
 	/// </summary>
-	private static class GOU {
+	private static class GUIConst {
 		public const	byte	MainGUI_ID=0x02;
 		public const	byte	HelpGUI_ID=0x03;
 		public const	byte	SetGUI_ID=0x04;
@@ -196,19 +196,19 @@ public class GCK : MonoBehaviour {
 
 	#region All member.
 	/// <summary>
-	/// Enb turns Escape handling on or off; some dialogs switch it off so they cannot be backed out
-	/// of with Escape.
+	/// escapeEnabled turns Escape handling on or off; some dialogs switch it off so they cannot be
+	/// backed out of with Escape.
 	/// </summary>
-	private bool Enb;
+	private bool escapeEnabled;
 	private byte preTag;
 	private byte curTag;
-	private byte CURDLOGTAG;
+	private byte curDialogTag;
 	private byte nClickHelpBtn;
 	#endregion
 
-	#region Methodsss.
+	#region Methods.
 	private void Initialize(){
-		CURDLOGTAG=0x00;
+		curDialogTag=0x00;
 		curTag=0x00;
 		preTag=0x00;
 		nClickHelpBtn=0x00;
@@ -241,44 +241,44 @@ public class GCK : MonoBehaviour {
 	}
 
 	private void QuitFromGUI(){
-		if (Enb && Input.GetKeyDown(KeyCode.Escape)){
+		if (escapeEnabled && Input.GetKeyDown(KeyCode.Escape)){
 			OnBUI();
 		}
 	}
 	
 	private void SwitchToMainGUI(){
 		/// Switch to Main GUI.
-		Enb=true;
-		curTag=GOU.MainGUI_ID;
-		preTag=GOU.MainEsc_ID;
+		escapeEnabled=true;
+		curTag=GUIConst.MainGUI_ID;
+		preTag=GUIConst.MainEsc_ID;
 		Camera cam=NGUITools.FindCameraForLayer(gameObject.layer);
 
-		cam.GetComponent<UICamera>().eventReceiverMask=1<<GOU.MainGUI_Lay;
-		cam.cullingMask=(1<<GOU.MainGUI_Lay)+dravavex.Gid.c_OPEN_UI;
+		cam.GetComponent<UICamera>().eventReceiverMask=1<<GUIConst.MainGUI_Lay;
+		cam.cullingMask=(1<<GUIConst.MainGUI_Lay)+dravavex.Gid.c_OPEN_UI;
 		transform.FindChild("MainGUI").gameObject.SetActive(true);
 	}
 
 	private void SwitchToPassGUI(){
 		/// Switch to Pass GUI.
-		Enb=true;
-		curTag=GOU.PassGUI_ID;
-		preTag=GOU.MainGUI_ID;
+		escapeEnabled=true;
+		curTag=GUIConst.PassGUI_ID;
+		preTag=GUIConst.MainGUI_ID;
 		Camera cam=NGUITools.FindCameraForLayer(gameObject.layer);
 
-		cam.GetComponent<UICamera>().eventReceiverMask=1<<GOU.PassGUI_Lay;
-		cam.cullingMask=(1<<GOU.PassGUI_Lay)+dravavex.Gid.c_OPEN_UI;
+		cam.GetComponent<UICamera>().eventReceiverMask=1<<GUIConst.PassGUI_Lay;
+		cam.cullingMask=(1<<GUIConst.PassGUI_Lay)+dravavex.Gid.c_OPEN_UI;
 		transform.FindChild("PassGUI").gameObject.SetActive(true);
 	}
 
 	private void SwitchToFailGUI(){
 		/// Switch to Fail GUI.
-		Enb=true;
-		curTag=GOU.FailGUI_ID;
-		preTag=GOU.MainGUI_ID;
+		escapeEnabled=true;
+		curTag=GUIConst.FailGUI_ID;
+		preTag=GUIConst.MainGUI_ID;
 		Camera cam=NGUITools.FindCameraForLayer(gameObject.layer);
 
-		cam.GetComponent<UICamera>().eventReceiverMask=1<<GOU.FailGUI_Lay;
-		cam.cullingMask=(1<<GOU.FailGUI_Lay)+dravavex.Gid.c_OPEN_UI;
+		cam.GetComponent<UICamera>().eventReceiverMask=1<<GUIConst.FailGUI_Lay;
+		cam.cullingMask=(1<<GUIConst.FailGUI_Lay)+dravavex.Gid.c_OPEN_UI;
 		transform.FindChild("FailGUI").gameObject.SetActive(true);
 		// Four seconds later the loss screen swaps its text for the new-game, continue and close
 		// buttons, unless it has been closed by then.
@@ -312,7 +312,7 @@ public class GCK : MonoBehaviour {
 		Application.LoadLevel("Game");
 	}
 	#endregion
-	#region Funcccc.
+	#region Functions.
 	public void SwDg(byte err){
 		/// Switch to Dialog GUI.
 		if (err<1) return;
@@ -320,21 +320,21 @@ public class GCK : MonoBehaviour {
 		// The screen under the dialog becomes the Back target, so closing the dialog returns to
 		// it.
 		preTag=curTag;
-		curTag=GOU.DialogGUI_ID;
+		curTag=GUIConst.DialogGUI_ID;
 		Camera cam=NGUITools.FindCameraForLayer(gameObject.layer);
 
-		cam.GetComponent<UICamera>().eventReceiverMask=1<<GOU.DialogGUI_Lay;
-		cam.cullingMask=(1<<GOU.DialogGUI_Lay)+dravavex.Gid.c_OPEN_UI;
+		cam.GetComponent<UICamera>().eventReceiverMask=1<<GUIConst.DialogGUI_Lay;
+		cam.cullingMask=(1<<GUIConst.DialogGUI_Lay)+dravavex.Gid.c_OPEN_UI;
 		Transform child=transform.FindChild("DialogGUI");
 		if (child!=null){
 			child.gameObject.SetActive(true);
 		}
 		child=child.FindChild("Window");		
-		CURDLOGTAG=err;
+		curDialogTag=err;
 		GD tmpGD=GameObject.FindWithTag("GD").GetComponent<GD>();
-		switch(CURDLOGTAG){
-		case(GOU.DialogA_ID):
-			Enb=true;
+		switch(curDialogTag){
+		case(GUIConst.DialogA_ID):
+			escapeEnabled=true;
 			// Hides whichever text the last dialog showed before showing this one's; DialogIndex
 			// records which text is visible.
 			child.FindChild("T"+tmpGD.DialogIndex.ToString()).gameObject.SetActive(false);
@@ -342,22 +342,22 @@ public class GCK : MonoBehaviour {
 			child.FindChild("T1").gameObject.SetActive(true);
 			child.FindChild("Close").gameObject.SetActive(true);
 			break;
-		case(GOU.DialogR_ID):
-			Enb=false;
+		case(GUIConst.DialogR_ID):
+			escapeEnabled=false;
 			child.FindChild("T"+tmpGD.DialogIndex.ToString()).gameObject.SetActive(false);
 			tmpGD.DialogIndex=1;
 			child.FindChild("T1").gameObject.SetActive(true);
 			child.FindChild("Close").gameObject.SetActive(false);
 			break;
-		case(GOU.DialogB_ID):
-			Enb=false;
+		case(GUIConst.DialogB_ID):
+			escapeEnabled=false;
 			child.FindChild("T"+tmpGD.DialogIndex.ToString()).gameObject.SetActive(false);
 			tmpGD.DialogIndex=2;
 			child.FindChild("T2").gameObject.SetActive(true);
 			child.FindChild("Close").gameObject.SetActive(false);
 			break;
-		case(GOU.DialogH_ID):
-			Enb=true;
+		case(GUIConst.DialogH_ID):
+			escapeEnabled=true;
 			child.FindChild("T"+tmpGD.DialogIndex.ToString()).gameObject.SetActive(false);
 			tmpGD.DialogIndex=3;
 			child.FindChild("T3").gameObject.SetActive(true);
