@@ -24,8 +24,8 @@ public class AL : MonoBehaviour {
 		//物件狀態種類
 	public int objState;
 
-		//物件的位置原點
-	private Vector3 srcPosition;
+		//螢幕右上角的世界坐標
+	private Vector3 screenCorner;
 		//是否二次判定
 	private bool hitTwice;
 
@@ -39,7 +39,7 @@ public class AL : MonoBehaviour {
 		// x and y give the half-width and half-height of the visible area, and the code mirrors
 		// them with a minus sign for the left and bottom edges.
 			//抓出螢幕的大小
-		srcPosition = Camera.main.ScreenToWorldPoint ( new Vector3(Screen.width, Screen.height, 0));
+		screenCorner = Camera.main.ScreenToWorldPoint ( new Vector3(Screen.width, Screen.height, 0));
 
 			//每隔0.07秒，呼叫一次 ALrun 函式
 		InvokeRepeating ("ALrun", 0.1f, 0.07f);
@@ -60,7 +60,7 @@ public class AL : MonoBehaviour {
 			else if (objState == 1) {
 				// Only a weapon cut costs points; knife hits (state 2) run AfterHit without the
 				// penalty.
-				OnErrer();
+				LosePoints();
 				AfterHit();
 			}
 				//飛刀擊中
@@ -122,7 +122,7 @@ public class AL : MonoBehaviour {
 		}
 	}
 		//扣分函式
-	void OnErrer() {
+	void LosePoints() {
 			//抓取物件目前的分數
 		GD subGD = GameObject.FindWithTag("GD").GetComponent<GD>();
 			//剩餘飛刀數(GeG.knivesLeft)大於0時
@@ -153,14 +153,14 @@ public class AL : MonoBehaviour {
 			//目前產生的記分贴圖的大小
 		Vector3 spriteSize = digitText.GetComponent<SpriteRenderer> ().bounds.size;
 			//假如目前"AL"物件的x位置，超出容許的右X坐標值
-		if (this.transform.position.x >= srcPosition.x) {
+		if (this.transform.position.x >= screenCorner.x) {
 			// The score popup is clamped to stay inside the screen: with a half-width of 8 and a
 			// 2-unit sprite, an animal at x = 9 puts the popup at x = 7.
-			pos.x = srcPosition.x - spriteSize.x/2;
+			pos.x = screenCorner.x - spriteSize.x/2;
 		}
 			//假如目前"AL"物件的x位置，超出容許的左X坐標值
-		else if (this.transform.position.x <= -srcPosition.x) {
-			pos.x = -srcPosition.x + spriteSize.x/2;
+		else if (this.transform.position.x <= -screenCorner.x) {
+			pos.x = -screenCorner.x + spriteSize.x/2;
 		}
 		else {
 				//假如這個物件的位置，沒有超出容許的X坐標值
@@ -168,32 +168,32 @@ public class AL : MonoBehaviour {
 		}
 		// The popup always sits on the bottom edge, raised by half its height so it is fully
 		// visible.
-		pos.y = -srcPosition.y + spriteSize.y/2;
+		pos.y = -screenCorner.y + spriteSize.y/2;
 			//產生記分物件
-		GameObject my_tag = (GameObject)Instantiate (digitText, pos, Quaternion.identity);
+		GameObject scoreMark = (GameObject)Instantiate (digitText, pos, Quaternion.identity);
 			//1秒後把記分物件銷毀
-		Destroy (my_tag, 1.0f);
+		Destroy (scoreMark, 1.0f);
 	}
 
 		//正常狀態的函式
 	void UnHit() {
 			//假如 "AL" 物件的左X，和右X貼邊了
-		if (this.gameObject.transform.position.x < -srcPosition.x && fallKind != CA.leftSide) {
+		if (this.gameObject.transform.position.x < -screenCorner.x && fallKind != CA.leftSide) {
 			// Edge pushes keep an animal on screen, except that one launched from the left (2) is
 			// not pushed back at the left edge and one from the right (3) not at the right edge,
 			// so it can enter.
 			this.gameObject.rigidbody2D.AddForce(Vector2.right * 0.5f, ForceMode2D.Impulse);
 		}
-		else if (this.gameObject.transform.position.x > srcPosition.x && fallKind != CA.rightSide) {
+		else if (this.gameObject.transform.position.x > screenCorner.x && fallKind != CA.rightSide) {
 			this.gameObject.rigidbody2D.AddForce(-Vector2.right * 0.5f, ForceMode2D.Impulse);
 		}
-		else if(this.gameObject.transform.position.y > srcPosition.y) {
+		else if(this.gameObject.transform.position.y > screenCorner.y) {
 			// Only reached when not pushed sideways this tick; a light downward nudge pulls it
 			// back below the top edge.
 			this.gameObject.rigidbody2D.AddForce(-Vector2.up * 0.1f, ForceMode2D.Impulse);
 		}
 			//物件是否有超過Y坐標(也就是到底部時)
-		if (this.gameObject.transform.position.y < -srcPosition.y - 2) {
+		if (this.gameObject.transform.position.y < -screenCorner.y - 2) {
 				//減少已產生的物件數
 			Camera.main.GetComponent<CA>().createObjectTotal--;
 				//銷毀這個物件
@@ -355,11 +355,11 @@ public class AL : MonoBehaviour {
 		//播放小動物的叫聲
 	void PlayAnimalSound() {
 			//建立一個新的物件並命名
-		GameObject tag = new GameObject("animalSoundObject");
+		GameObject soundObj = new GameObject("animalSoundObject");
 			//設定這個物件的位置為攝影機的位置
-		tag.transform.position = Camera.main.transform.position; 
+		soundObj.transform.position = Camera.main.transform.position; 
 			//把音效的audioSource功能新增到音效物件上
-		AudioSource audio = tag.AddComponent<AudioSource>();
+		AudioSource audio = soundObj.AddComponent<AudioSource>();
 			//設定音效的大小，讀取GD的音效環境變數來作設定
 		audio.volume = GameObject.FindWithTag ("GD").GetComponent<GD>().gameVolume;
 			//設定音效檔為小動物叫聲
@@ -367,6 +367,6 @@ public class AL : MonoBehaviour {
 			//播放音效
 		audio.Play();
 			//完畢後刪除音效物件
-		Destroy (tag, audio.clip.length);
+		Destroy (soundObj, audio.clip.length);
 	}
 }

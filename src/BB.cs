@@ -92,12 +92,12 @@ public class BB : MonoBehaviour {
 				eff_mouseObj.GetComponent<Animator>().enabled = true;
 
                     //產生等待答題的音效物件
-                GameObject tag = new GameObject();
+                GameObject soundObj = new GameObject();
 
 					//聲音的特效來源為螢幕的中間位置
-				tag.transform.position = Camera.main.transform.position; 
+				soundObj.transform.position = Camera.main.transform.position; 
 					//把音效的audioSource"功能"新增到音效"物件"上
-				AudioSource audio = tag.AddComponent<AudioSource>();
+				AudioSource audio = soundObj.AddComponent<AudioSource>();
 					//設定音效的大小，讀取GD的音效環境變數來作設定
 				audio.volume = subGD.gameVolume;
 					//設定剛剛上一步新增的AudioSource的"clip"特性來當作要播放的音效檔
@@ -105,7 +105,7 @@ public class BB : MonoBehaviour {
 					//播放音效
 				audio.Play();
 					//以剛剛播放的音效的長度來計算時間，完畢後，摧毀音效物件
-				Destroy (tag, audio.clip.length);
+				Destroy (soundObj, audio.clip.length);
 
 					//摧毀此物件
 				Destroy(this.gameObject);
