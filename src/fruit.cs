@@ -13,7 +13,7 @@ public class fruit : MonoBehaviour {
     public int team;
     public int isFly;
     public bool isLeft;//左右判断
-    private bool isSmall;//旋转判断
+    private bool isAdd;//旋转判断
     private float angle;
     private Vector3 screenPos3;
     private bool isHit;
@@ -21,7 +21,7 @@ public class fruit : MonoBehaviour {
     void Start()
     {
         isHit = false;
-        isSmall = true;
+        isAdd = true;
         angle = 0f;
         team = 0;
         // Top-right screen corner in world space; the negated value is used as the bottom-left
@@ -95,7 +95,7 @@ public class fruit : MonoBehaviour {
     {
         if (GeG.currentGuiState == GeG.init_Play)
         {
-            if (isSmall)
+            if (isAdd)
             {
                 if (angle < 0.5f)
                 {
@@ -104,7 +104,7 @@ public class fruit : MonoBehaviour {
 
                 if (angle >= 0.5f)
                 {
-                    isSmall = false;
+                    isAdd = false;
                 }
             }
             else
@@ -116,7 +116,7 @@ public class fruit : MonoBehaviour {
 
                 if (angle <= -0.5f)
                 {
-                    isSmall = true;
+                    isAdd = true;
                 }
             }
 
@@ -227,10 +227,10 @@ public class fruit : MonoBehaviour {
         firstSprite.sprite = spriteSecond;
         firstSprite.enabled = true;
 
-        float tmpAngle = Random.Range(7f, 15f); //Get factors to speed
-        float tmpMul = Random.Range(-7f, 20f);
+        float tmpSpeed = Random.Range(7f, 15f); //Get factors to speed
+        float tmpSpeedY = Random.Range(-7f, 20f);
 
-        Vector2 tmpForce = new Vector2(tmpAngle, tmpAngle); //Force
+        Vector2 tmpForce = new Vector2(tmpSpeed, tmpSpeed); //Force
 
         // The halves fly apart: one up and sideways, the other mirrored with a random vertical
         // speed from -7 to 20.
@@ -240,7 +240,7 @@ public class fruit : MonoBehaviour {
             first.GetComponent<fallScreen>().isLeft = false;
             first.rigidbody2D.velocity = tmpForce;
             tmpForce.x = -tmpForce.x;
-            tmpForce.y = tmpMul;
+            tmpForce.y = tmpSpeedY;
             second.rigidbody2D.velocity = tmpForce;
         }
         else
@@ -249,7 +249,7 @@ public class fruit : MonoBehaviour {
             second.GetComponent<fallScreen>().isLeft = false;
             second.rigidbody2D.velocity = tmpForce;
             tmpForce.x = -tmpForce.x;
-            tmpForce.y = tmpMul;
+            tmpForce.y = tmpSpeedY;
             first.rigidbody2D.velocity = tmpForce;
         }
 
