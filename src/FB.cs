@@ -23,7 +23,7 @@ public class FB : MonoBehaviour {
 	private void Initial ()
 	{
 		xW = false;
-		nSparet = 0;
+		nFrame = 0;
 	}
 	
 	void PlayFlower()
@@ -31,16 +31,16 @@ public class FB : MonoBehaviour {
 		if(	GeG.currentGuiState==GeG.init_Play && xW ){
 			// Only the first frame spawns; the later frames only count toward the 60-frame lockout
 			// before start is released.
-			if (nSparet == 0){
+			if (nFrame == 0){
 				Vector3 pos=Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height,0));
 				float y = Random.Range(-pos.y*0.4f,pos.y*0.4f);
 				float x = Random.Range(-pos.x*0.4f,pos.x*0.4f);
 				GameObject go1=Instantiate(flower,flower.transform.position,Quaternion.identity) as GameObject;
 				go1.GetComponent<BB>().newPosition=new Vector3(x,y,-9.0f);
 			}
-			nSparet++;
-			if (nSparet>60) {
-				nSparet = 0;
+			nFrame++;
+			if (nFrame>60) {
+				nFrame = 0;
 				xW = false;
 				Camera.main.GetComponentInChildren<myPublic>().start = false;
 			}
@@ -48,5 +48,5 @@ public class FB : MonoBehaviour {
 	}
 	#endregion
 	
-	private int nSparet;
+	private int nFrame;
 }

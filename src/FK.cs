@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Missile salvo: lays nSparet missiles out in a fan around an emitter at the bottom centre of the
+/// Missile salvo: lays nMissile missiles out in a fan around an emitter at the bottom centre of the
 /// screen, then fires them all together.
 /// </summary>
 public class FK : MonoBehaviour {
@@ -16,7 +16,7 @@ public class FK : MonoBehaviour {
 	/// The array holds at most 24 missiles, so flushEnemyCounter from GD must stay at or below 24.
 	/// </summary>
 	private GameObject[] attacks=new GameObject[24];
-	private int nSparet;
+	private int nMissile;
 	private int nAttack;
 	private int j;
 	private float angle;
@@ -37,16 +37,16 @@ public class FK : MonoBehaviour {
 		emitter.transform.position=pos;
 		j=0;
 		nAttack=0;
-		nSparet=GameObject.FindWithTag("GD").GetComponent<GD>().flushEnemyCounter;
-		if (nSparet<17)
+		nMissile=GameObject.FindWithTag("GD").GetComponent<GD>().flushEnemyCounter;
+		if (nMissile<17)
 		{
 			// Spreads the salvo over a fixed arc; with 2 missiles sp is 166, and a count of 1
 			// would divide by zero.
-			sp=166.0f/(nSparet-1);
+			sp=166.0f/(nMissile-1);
 		}
 		else
 		{
-			sp=170.0f/(nSparet-1);
+			sp=170.0f/(nMissile-1);
 		}
 	}
 	
@@ -57,7 +57,7 @@ public class FK : MonoBehaviour {
 			if (nAttack==0){
 				this.gameObject.audio.clip = attackFront;
 				this.gameObject.audio.Play();
-				if (nSparet<17)
+				if (nMissile<17)
 				{
 					angle=-7.0f;
 				}
@@ -69,7 +69,7 @@ public class FK : MonoBehaviour {
 			int i;
 			Vector3 zoffset = new Vector3(0, 0.0f, 0);
 			Vector3 offset;
-			if (nSparet<17){
+			if (nMissile<17){
 				// Two missiles are placed per frame for small salvos and three for larger ones, so
 				// the fan builds up over several frames.
 				i=2;
@@ -79,7 +79,7 @@ public class FK : MonoBehaviour {
 				i=3;
 				offset=new Vector3(-1.5f,0.0f,0.0f);
 			}
-			while (nAttack<nSparet && i>0)
+			while (nAttack<nMissile && i>0)
 			{
 				i--;
 				zoffset.z=angle;
@@ -92,12 +92,12 @@ public class FK : MonoBehaviour {
 			}
 			// Once every missile is placed, nAttack counts frames instead: launch happens at frame
 			// 20 or 28, the trails switch on two frames later, and the attack ends after 60.
-			if (nAttack>=nSparet) nAttack++;
-			if (nSparet<17) {i=20;} else {i=28;};
+			if (nAttack>=nMissile) nAttack++;
+			if (nMissile<17) {i=20;} else {i=28;};
 			if (nAttack==i)
 			{
 				j=0;
-				while (j<nSparet)
+				while (j<nMissile)
 				{
 					// Each missile flies along its own negative right axis, so the fan angle sets
 					// its direction.
@@ -110,7 +110,7 @@ public class FK : MonoBehaviour {
 			else if (nAttack==i+2)
 			{
 				j=0;
-				while (j<nSparet)
+				while (j<nMissile)
 				{
 					attacks[j].transform.FindChild("ButtomTrail").GetComponent<SpriteRenderer>().enabled=true;
 					attacks[j].transform.FindChild("TopTrail").GetComponent<SpriteRenderer>().enabled=true;
