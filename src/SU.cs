@@ -87,16 +87,16 @@ public class SU : MonoBehaviour {
                 combos = false;
                 lSO = 0;
                 rSO = 0;
-                bool isPlayer = false;
-                byte tmpNumber = 0;
+                bool isBonus = false;
+                byte bonus = 0;
 
                 // Bonus by fruit cut during the combo: 6 or more gives 8, 5 gives 6, 4 gives 4,
                 // fewer gives nothing.
                 if(soCntSpe >= 6)
                 {
                     soCount += 8;
-                    tmpNumber = 8;
-                    isPlayer = true;
+                    bonus = 8;
+                    isBonus = true;
 
                     // The flyKnife flag is set only while fewer than 5 knives are left.
                     if (GeG.knivesLeft < 5)
@@ -107,14 +107,14 @@ public class SU : MonoBehaviour {
                 else if (soCntSpe >= 5)
                 {
                     soCount += 6;
-                    tmpNumber = 6;
-                    isPlayer = true;
+                    bonus = 6;
+                    isBonus = true;
                 }
                 else if (soCntSpe >= 4)
                 {
                     soCount += 4;
-                    tmpNumber = 4;
-                    isPlayer = true;
+                    bonus = 4;
+                    isBonus = true;
 
                     //播放切水果音
                     isCbnNormal = true;
@@ -122,9 +122,9 @@ public class SU : MonoBehaviour {
                 
                 // Count is reset even when no bonus was given, so the next combo starts from zero.
                 soCntSpe = 0;
-                if (isPlayer)
+                if (isBonus)
                 {
-                    Camera.main.GetComponentInChildren<digit>().ShowDigitRise(true, tmpNumber, posSO);
+                    Camera.main.GetComponentInChildren<digit>().ShowDigitRise(true, bonus, posSO);
                 }
             }
         }

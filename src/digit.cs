@@ -8,10 +8,10 @@ public class digit : MonoBehaviour {
     public AudioClip numberAudioClip;
 
     /// <summary>
-    /// is0or1 true shows a bonus digit with sound; false shows a red penalty digit. n must be 0 to
+    /// isBonus true shows a bonus digit with sound; false shows a red penalty digit. n must be 0 to
     /// 9.
     /// </summary>
-    public void ShowDigitRise(bool is0or1,byte n, Vector3 v3)
+    public void ShowDigitRise(bool isBonus,byte n, Vector3 v3)
     {
         // Keeps the number from spawning above 4 world units.
         if (v3.y > 4f)
@@ -21,7 +21,7 @@ public class digit : MonoBehaviour {
 
         GameObject prefab = (GameObject)Instantiate(digitPrefab, v3, Quaternion.identity);
 
-        if (is0or1)
+        if (isBonus)
         {
             // Slots 10 and 11 hold the two leading symbols; 0 to 9 are digits.
             prefab.transform.FindChild("sprite/sprite1_down").GetComponent<SpriteRenderer>().sprite = DigitSPR[10];
