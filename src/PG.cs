@@ -8,24 +8,24 @@ using dravavex;
 /// </summary>
 public class PG : MonoBehaviour {
     public AudioClip myAudio;
-    private bool isGameOver;
+    private bool isRiseOver;
 
 	// Use this for initialization
 	void Start () {
-        isGameOver = false;
+        isRiseOver = false;
         GD gd = GameObject.FindWithTag("GD").GetComponent<GD>();
 
-        GameObject ga = new GameObject();
-        ga.transform.position = new Vector3(0f, 0f, -10f);
-        AudioSource audioSource = ga.AddComponent<AudioSource>();
+        GameObject soundObj = new GameObject();
+        soundObj.transform.position = new Vector3(0f, 0f, -10f);
+        AudioSource audioSource = soundObj.AddComponent<AudioSource>();
         audioSource.volume = gd.gameVolume;
         audioSource.clip = myAudio;
         audioSource.Play();
         // 何秒後に削除
-        Destroy(ga, audioSource.clip.length);
+        Destroy(soundObj, audioSource.clip.length);
 
-        Transform tran0 = transform.FindChild("Window/Star_1/StarLevel");
-        tran0.GetComponent<UILabel>().text = gd.bossStage.ToString();
+        Transform starLevel = transform.FindChild("Window/Star_1/StarLevel");
+        starLevel.GetComponent<UILabel>().text = gd.bossStage.ToString();
 
         // Above initForceDirection 60 the dialog only chooses between two messages; no weapon award is shown.
         if(gd.initForceDirection > 60)
@@ -84,9 +84,9 @@ public class PG : MonoBehaviour {
     public void myRiseOver(bool isPlayAnima)
     {
         // Guard so a second call (button plus timed close) cannot add score or save twice.
-        if(isGameOver == false)
+        if(isRiseOver == false)
         {
-            isGameOver = true;
+            isRiseOver = true;
             transform.FindChild("Window/Star_1/Add1").gameObject.SetActive(false);
 
             GD gd = GameObject.FindWithTag("GD").GetComponent<GD>();
@@ -96,8 +96,8 @@ public class PG : MonoBehaviour {
                 gd.bossStage++;
             }
 
-            Transform tran0 = transform.FindChild("Window/Star_1/StarLevel");
-            tran0.GetComponent<UILabel>().text = gd.bossStage.ToString();
+            Transform starLevel = transform.FindChild("Window/Star_1/StarLevel");
+            starLevel.GetComponent<UILabel>().text = gd.bossStage.ToString();
 
             if (gd.isMaxStage)
             {

@@ -35,9 +35,9 @@ public class SG : MonoBehaviour {
                 }
             }
 
-            UILabel tmpLable = transform.FindChild("Window/Weapon/ID").GetComponent<UILabel>();
+            UILabel tmpLabel = transform.FindChild("Window/Weapon/ID").GetComponent<UILabel>();
             // Shown from 1, e.g. nowSwordIndex 0 with weaponKinds 3 reads "1/3".
-            tmpLable.text = (gd.nowSwordIndex + 1).ToString() + '/' + gd.weaponKinds.ToString();
+            tmpLabel.text = (gd.nowSwordIndex + 1).ToString() + '/' + gd.weaponKinds.ToString();
         }
     }
 
@@ -57,8 +57,8 @@ public class SG : MonoBehaviour {
                 }
             }
 
-            UILabel tmpLable = transform.FindChild("Window/Weapon/ID").GetComponent<UILabel>();
-            tmpLable.text = (gd.nowSwordIndex + 1).ToString() + '/' + gd.weaponKinds.ToString();
+            UILabel tmpLabel = transform.FindChild("Window/Weapon/ID").GetComponent<UILabel>();
+            tmpLabel.text = (gd.nowSwordIndex + 1).ToString() + '/' + gd.weaponKinds.ToString();
         }
     }
 }

@@ -4,7 +4,7 @@ public class UnD : MonoBehaviour {
     
     public GameObject[] UnDs = new GameObject[2]; //UnDs
 
-    private GameObject[] temgs = new GameObject[2];
+    private GameObject[] copies = new GameObject[2];
 
     /// <summary>
     /// Static, so each prefab is created only once across scene loads and kept alive.
@@ -17,9 +17,9 @@ public class UnD : MonoBehaviour {
         {
             if (isHave[i] == false)
             {
-                temgs[i] = (GameObject)Instantiate(UnDs[i], UnDs[i].transform.position, UnDs[i].transform.rotation);
+                copies[i] = (GameObject)Instantiate(UnDs[i], UnDs[i].transform.position, UnDs[i].transform.rotation);
 
-                DontDestroyOnLoad(temgs[i]);
+                DontDestroyOnLoad(copies[i]);
 
                 isHave[i] = true;
             }
