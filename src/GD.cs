@@ -344,7 +344,7 @@ public class GD : MonoBehaviour
                     {
                         int itemLength = xe.ChildNodes.Count;
                         XmlElement xesub1;
-                        int ecValue, itemID;
+                        int index, itemID;
                         // The array is sized by the number of items in the file but six values are
                         // filled, so a file with fewer than six items throws and the catch drops
                         // the save.
@@ -355,13 +355,13 @@ public class GD : MonoBehaviour
                         propIntegers[3] = bossStage;
                         propIntegers[4] = weaponKinds;
                         propIntegers[5] = flushEnemyCounter;
-                        for (ecValue = 0; ecValue < itemLength; ecValue++)
+                        for (index = 0; index < itemLength; index++)
                         {
-                            xesub1 = (XmlElement)xe.ChildNodes[ecValue];
+                            xesub1 = (XmlElement)xe.ChildNodes[index];
                             // Items whose name doesn't match their position keep their old value.
-                            if (xesub1.Name == "Item" + ecValue.ToString())
+                            if (xesub1.Name == "Item" + index.ToString())
                             {
-                                itemID = CreateID(propIntegers[ecValue]);
+                                itemID = CreateID(propIntegers[index]);
                                 xesub1.SetAttribute("id", itemID.ToString());
                                 xesub1.SetAttribute("v", formatString);
                             }
@@ -416,7 +416,7 @@ public class GD : MonoBehaviour
     /// </summary>
     private int GetStartProcessor()
     {
-        int stockGD = 0;
+        int listCount = 0;
         try
         {
             if (System.IO.File.Exists(gamePath))
@@ -433,11 +433,11 @@ public class GD : MonoBehaviour
                     xe = (XmlElement)root.ChildNodes[index];
                     if (xe.Name == "List1")
                     {
-                        stockGD++;
+                        listCount++;
                         int itemLength = xe.ChildNodes.Count;
                         int itemID;
                         string itemValue;
-                        int[] cpItem = new int[itemLength];
+                        int[] items = new int[itemLength];
                         for (index2 = 0; index2 < itemLength; index2++)
                         {
                             XmlElement xesub1 = (XmlElement)xe.ChildNodes[index2];
@@ -451,7 +451,7 @@ public class GD : MonoBehaviour
                                     // ExtractId leaves the decoded digits in formatString; a value
                                     // made only of pad characters leaves it empty and Convert
                                     // throws, which returns -4 like any file that fails to load.
-                                    cpItem[index2] = Convert.ToInt32(formatString);
+                                    items[index2] = Convert.ToInt32(formatString);
                                 }
                                 else
                                 {
@@ -465,19 +465,19 @@ public class GD : MonoBehaviour
                         }
                         // Fields are only changed after every item decoded, so a bad item leaves
                         // the defaults from ReloadStage in place.
-                        if (stockGD == 1)
+                        if (listCount == 1)
                         {
-                            pluginStageCount = cpItem[0];
-                            initForceDirection = cpItem[1];
-                            pluginRestartStage = cpItem[2];
-                            bossStage = cpItem[3];
-                            weaponKinds = cpItem[4];
-                            flushEnemyCounter = cpItem[5];
+                            pluginStageCount = items[0];
+                            initForceDirection = items[1];
+                            pluginRestartStage = items[2];
+                            bossStage = items[3];
+                            weaponKinds = items[4];
+                            flushEnemyCounter = items[5];
                         }
                         break;
                     }
                 }
-                if (stockGD == 0)
+                if (listCount == 0)
                 {
                     return -3;
                 }
@@ -487,29 +487,29 @@ public class GD : MonoBehaviour
         {
             return -4;
         }
-        return stockGD;
+        return listCount;
     }
 
     /// <summary>
     /// 游戏数据编码转换。
     /// </summary>
-    private int CreateID(int pItem)
+    private int CreateID(int item)
     {
         int index = UnityEngine.Random.Range(0, 3);
         int k, numLength;
-        string e = "378";
-        int[] numList = new int[] { 19, 57, 29 };
+        string rowMark = "378";
+        int[] digitShift = new int[] { 19, 57, 29 };
         this.formatString = string.Empty;
         // 前两位为随机填充字符，第三位为序号字符。
         k = UnityEngine.Random.Range(0, 12);
         this.formatString += Gid.fill[index][k];
         k = UnityEngine.Random.Range(0, 12);
         this.formatString += Gid.fill[index][k];
-        this.formatString += e[index];
-        string name = pItem.ToString();
+        this.formatString += rowMark[index];
+        string digits = item.ToString();
         // Values of five or more digits give a negative pad count and only the first four digits
         // are encoded.
-        numLength = 4 - name.Length;
+        numLength = 4 - digits.Length;
         for (k = 0; k < 4; k++)
         {
             if (k < numLength)
@@ -519,7 +519,7 @@ public class GD : MonoBehaviour
             else
             {
                 // Example with row 0: the digit '4' plus 19 gives 'G'.
-                this.formatString += (char)(name[k - numLength] + numList[index]);
+                this.formatString += (char)(digits[k - numLength] + digitShift[index]);
             }
         }
         // 末尾追加三位随机填充字符。
@@ -534,45 +534,45 @@ public class GD : MonoBehaviour
     /// <summary>
     /// 游戏数据解码校验。
     /// </summary>
-    private int ExtractId(int index, string cDate)
+    private int ExtractId(int index, string code)
     {
         // 验证数据是否合法。
-        if (cDate.Length != 10)
+        if (code.Length != 10)
         {
             return 10;
         }
-        if (!this.IsPlantTrueCD(index, cDate[0]))
+        if (!this.IsFillChar(index, code[0]))
         {
             return 1;
         }
-        if (!this.IsPlantTrueCD(index, cDate[1]))
+        if (!this.IsFillChar(index, code[1]))
         {
             return 2;
         }
-        string tipPart = "378";
-        if (cDate[2] != tipPart[index])
+        string rowMark = "378";
+        if (code[2] != rowMark[index])
         {
             return 3;
         }
-        string[] cstd = new string[] { "CL", "ir", "MV" };
-        int[] plantList = new int[] { 19, 57, 29 };
+        string[] digitRange = new string[] { "CL", "ir", "MV" };
+        int[] digitShift = new int[] { 19, 57, 29 };
         this.formatString = string.Empty;
         int i;
         for (i = 0; i < 4; i++)
         {
-            char c = cDate[3 + i];
+            char c = code[3 + i];
             // Characters outside the row's shifted digit range must be pad characters from cut;
             // these add no digit.
-            if ((c < cstd[index][0]) || (c > cstd[index][1]))
+            if ((c < digitRange[index][0]) || (c > digitRange[index][1]))
             {
-                if (!this.AssertJamStandard(index, c))
+                if (!this.IsCutChar(index, c))
                 {
                     return 4;
                 }
             }
             else
             {
-                this.formatString += (char)(c - plantList[index]);
+                this.formatString += (char)(c - digitShift[index]);
                 // Values above 8000 are rejected, checked after each added digit.
                 if (System.Convert.ToInt32(formatString) > 8000)
                 {
@@ -582,7 +582,7 @@ public class GD : MonoBehaviour
         }
         for (i = 0; i < 3; i++)
         {
-            if (!this.IsPlantTrueCD(index, cDate[7 + i]))
+            if (!this.IsFillChar(index, code[7 + i]))
             {
                 return 6;
             }
@@ -593,19 +593,19 @@ public class GD : MonoBehaviour
     /// <summary>
     /// 判断填充字符是否合法。
     /// </summary>
-    private bool IsPlantTrueCD(int index, char powerFactor)
+    private bool IsFillChar(int index, char c)
     {
         bool flag = false;
-        if (powerFactor < Gid.fill[index][4])
+        if (c < Gid.fill[index][4])
         {
-            if (powerFactor >= Gid.fill[index][0] && powerFactor <= Gid.fill[index][3])
+            if (c >= Gid.fill[index][0] && c <= Gid.fill[index][3])
             {
                 flag = true;
             }
         }
-        else if (powerFactor > Gid.fill[index][7])
+        else if (c > Gid.fill[index][7])
         {
-            if (powerFactor >= Gid.fill[index][8] && powerFactor <= Gid.fill[index][11])
+            if (c >= Gid.fill[index][8] && c <= Gid.fill[index][11])
             {
                 flag = true;
             }
@@ -620,17 +620,17 @@ public class GD : MonoBehaviour
     /// <summary>
     /// 判断数字位中的填充字符是否合法。
     /// </summary>
-    private bool AssertJamStandard(int deck, char cr)
+    private bool IsCutChar(int index, char c)
     {
         bool flag = false;
-        if (cr < Gid.cut[deck][4])
+        if (c < Gid.cut[index][4])
         {
-            if (cr >= Gid.cut[deck][0] && cr <= Gid.cut[deck][3])
+            if (c >= Gid.cut[index][0] && c <= Gid.cut[index][3])
             {
                 flag = true;
             }
         }
-        else if (cr <= Gid.cut[deck][7])
+        else if (c <= Gid.cut[index][7])
         {
             flag = true;
         }
